@@ -1,0 +1,30 @@
+using System.Text;
+using Newtonsoft.Json;
+using elvotor;
+using elvotor.Model;
+
+namespace RaldeVex.Services.Chatbot;
+
+public class ChatService
+{
+    public async Task<StrainChatResponse> SendMessage(string inputMessage, string threadId)
+    {
+        var content = new StringContent(
+            JsonConvert.SerializeObject(new { userInput = inputMessage, conversationId = threadId }),
+            Encoding.UTF8,
+            "application/json"
+        );
+
+
+        using var client = new HttpClient();
+        var response = await client.PostAsync(AppConstants.FirebaseConstants.StrainRecommendationLink, content);
+
+        if (response.IsSuccessStatusCode) {
+            var data = JsonConvert.DeserializeObject<StrainChatResponse>(await response.Content.ReadAsStringAsync());
+            return data;
+        }
+        else {
+            throw new Exception("Error: " + response.StatusCode);
+        }
+    }
+}

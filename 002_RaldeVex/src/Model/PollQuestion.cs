@@ -1,0 +1,6 @@
+namespace RaldeVex.Model;
+
+public class PollQuestion
+{
+    public int CannabisUses { get; set; }
+}

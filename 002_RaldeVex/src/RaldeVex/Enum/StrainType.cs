@@ -1,0 +1,8 @@
+namespace elvotor.Enum;
+
+public enum StrainType
+{
+	Hybrid,
+	Indica,
+	Sativa
+}

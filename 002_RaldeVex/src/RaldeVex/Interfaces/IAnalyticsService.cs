@@ -1,0 +1,6 @@
+namespace elvotor.Interfaces;
+
+public interface IAnalyticsService
+{
+	void LogEvent(string eventName, IDictionary<string, object> parameters);
+}

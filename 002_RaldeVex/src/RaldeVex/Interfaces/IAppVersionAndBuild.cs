@@ -1,0 +1,8 @@
+namespace elvotor.Interfaces
+{
+    public interface IAppVersionAndBuild
+    {
+        string GetVersionNumber();
+        string GetBuildNumber();
+    }
+}

@@ -1,0 +1,6 @@
+namespace elvotor.Interfaces;
+
+public interface IColorHelper
+{
+	void GetColor(Color color);
+}

@@ -1,0 +1,6 @@
+namespace elvotor.Interfaces;
+
+public interface IInAppReview
+{
+	void LaunchReview();
+}
