@@ -2,10 +2,11 @@ using System.Text;
 using Newtonsoft.Json;
 using elvotor;
 using elvotor.Model;
+using elvotor.Interfaces;
 
-namespace RaldeVex.Services.Chatbot;
+namespace elvotor.Services;
 
-public class ChatService
+public class ChatService : IChatService
 {
     public async Task<StrainChatResponse> SendMessage(string inputMessage, string threadId)
     {
