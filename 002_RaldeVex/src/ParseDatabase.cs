@@ -620,9 +620,9 @@ Items.GroupBy(Model => Model.Group)
         {
 
             Random r = new Random();
-            int rInt = r.Next(0, 1820); //for ints
+            int rInt = r.Next(0, await ParseObject.GetQuery("straindatabaseV3").CountAsync()); //for ints
 
-            var results = await ParseObject.GetQuery("straindatabaseV3").OrderBy("name").Skip(rInt).FindAsync();
+            var results = await ParseObject.GetQuery("straindatabaseV3").OrderBy("name").Skip(rInt).Limit(1).FindAsync();
 
             var Model = new StrainsModel();
 
