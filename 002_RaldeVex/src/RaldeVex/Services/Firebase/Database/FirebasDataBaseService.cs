@@ -3,11 +3,9 @@ using Firebase.Database.Query;
 using elvotor;
 using elvotor.AppConstants;
 using elvotor.Repositories;
-using RaldeVex.Helpers.Extension;
 using RaldeVex.Model;
 using RaldeVex.Services.Firebase.Authenticator;
 using RaldeVex.Services.Connectivity;
-using RaldeVex.Shared.ARModel;
 
 namespace RaldeVex.Services.Firebase.Database
 {
@@ -76,7 +74,7 @@ namespace RaldeVex.Services.Firebase.Database
                     .Child(userId)
                     .OnceAsync<StrainsModel>();
 
-                await cache.UpdateCacheEntityAsync(CacheConstants.SavedStrainsKey, strains);
+                await cache.UpdateCacheEntityAsync(CacheConstants.SavedStrainsKey, strains.Select(strain => strain.Object));
 
                 return [.. strains.Select(strain => strain.Object)];
 
