@@ -32,7 +32,7 @@ public sealed class RecommendationServer : IDisposable
         var url = Environment.GetEnvironmentVariable("RALDEVEX_CHAT_URL");
         if (string.IsNullOrEmpty(url) || !Uri.TryCreate(url, UriKind.Absolute, out var uri) || !uri.IsLoopback)
             return null;
-        try { return new RecommendationServer(url, StrainData.Rows()); }
+        try { return new RecommendationServer(url, Strains()); }
         catch (HttpListenerException) { return null; } // already served, e.g. by another run
     }
 
@@ -96,6 +96,14 @@ public sealed class RecommendationServer : IDisposable
         foreach (var end in new[] { "ing", "ed", "es", "s", "y" })
             if (w.EndsWith(end) && w.Length - end.Length >= 4) return w[..^end.Length];
         return w;
+    }
+
+    // The strain rows of the data set the Parse stand-in serves.
+    public static IEnumerable<JObject> Strains()
+    {
+        using var stream = typeof(RecommendationServer).Assembly.GetManifestResourceStream("Parse.strains.json");
+        using var reader = new StreamReader(stream);
+        return JObject.Parse(reader.ReadToEnd())["classes"]["straindatabaseV5"].Children<JObject>().ToList();
     }
 
     public void Dispose() => listener.Close();

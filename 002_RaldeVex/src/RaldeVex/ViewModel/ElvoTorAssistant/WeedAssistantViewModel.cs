@@ -43,6 +43,7 @@ namespace RaldeVex.ViewModel.ElvoTorAssistant
                 Author = Asssistant,
                 Text = "Hi there! I’m your personal cannabis assistant.\nTell me what you're looking for—whether it’s help with sleep, pain relief, creativity, or just want to chill—and I’ll recommend the best strains for you. Just type how you’re feeling or what you need help with to get started!\n",
             });
+            CurrentUser = User;
             ChatTypingIndicator = new ChatTypingIndicator();
             ChatTypingIndicator.Authors.Add(Asssistant);
             ChatTypingIndicator.AvatarViewType = AvatarViewType.Image;
