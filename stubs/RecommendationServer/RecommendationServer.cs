@@ -26,10 +26,9 @@ public sealed class RecommendationServer : IDisposable
         _ = Task.Run(Serve);
     }
 
-    // Starts the server at RALDEVEX_CHAT_URL when it points at this machine; else nothing.
-    public static RecommendationServer StartFromSetting()
+    // Starts the server at the service URL (RALDEVEX_CHAT_URL) when it points at this machine; else nothing.
+    public static RecommendationServer StartAt(string url)
     {
-        var url = Environment.GetEnvironmentVariable("RALDEVEX_CHAT_URL");
         if (string.IsNullOrEmpty(url) || !Uri.TryCreate(url, UriKind.Absolute, out var uri) || !uri.IsLoopback)
             return null;
         try { return new RecommendationServer(url, Strains()); }
