@@ -1,0 +1,340 @@
+// Stand-in for MAUI's pages and navigation (Page, ContentPage, NavigationPage, INavigation) and the alerts, action sheets and prompts a user answers on the console.
+using System.Collections.ObjectModel;
+using StandIn.Device;
+
+namespace Microsoft.Maui.Controls
+{
+    public interface INavigation
+    {
+        IReadOnlyList<Page> NavigationStack { get; }
+        IReadOnlyList<Page> ModalStack { get; }
+        void InsertPageBefore(Page page, Page before);
+        void RemovePage(Page page);
+        Task PushAsync(Page page);
+        Task PushAsync(Page page, bool animated);
+        Task<Page> PopAsync();
+        Task<Page> PopAsync(bool animated);
+        Task PopToRootAsync();
+        Task PopToRootAsync(bool animated);
+        Task PushModalAsync(Page page);
+        Task PushModalAsync(Page page, bool animated);
+        Task<Page> PopModalAsync();
+        Task<Page> PopModalAsync(bool animated);
+    }
+
+    /// <summary>A stack of pages (NavigationPage, Shell tab) whose pages are logical children of the owner.</summary>
+    public sealed class PageStack
+    {
+        readonly Element owner;
+        readonly int root;
+        internal readonly List<Page> Pages = new();
+        /// <param name="root">How many pages stay when popping (a NavigationPage keeps its root; a Shell tab's content is not in its stack).</param>
+        public PageStack(Element owner, int root = 1) { this.owner = owner; this.root = root; }
+        public Element Owner => owner;
+        public IReadOnlyList<Page> Items => Pages.AsReadOnly();
+        public Page Top => Pages.Count > 0 ? Pages[^1] : null;
+
+        public void Push(Page page)
+        {
+            if (page == null) throw new ArgumentNullException(nameof(page));
+            if (Pages.Contains(page)) throw new InvalidOperationException("Page must not already have a parent.");
+            Pages.Add(page);
+            owner.AddLogicalChild(page);
+            Window.UpdateVisible(owner);
+        }
+
+        public Page Pop()
+        {
+            if (Pages.Count <= root) return null;
+            var page = Pages[^1];
+            Pages.RemoveAt(Pages.Count - 1);
+            owner.RemoveLogicalChild(page);
+            Window.UpdateVisible(owner);
+            return page;
+        }
+
+        public void Insert(Page page, Page before)
+        {
+            var i = Pages.IndexOf(before);
+            if (i < 0) throw new ArgumentException("before must be in the navigation stack");
+            Pages.Insert(i, page);
+            owner.AddLogicalChild(page);
+        }
+
+        public void Remove(Page page)
+        {
+            if (!Pages.Remove(page)) return;
+            owner.RemoveLogicalChild(page);
+            Window.UpdateVisible(owner);
+        }
+    }
+
+    /// <summary>A page's Navigation: the stack of the NavigationPage or Shell tab it is in; modal pages go to its window.</summary>
+    internal sealed class PageNavigation : INavigation
+    {
+        readonly Element element;
+        public PageNavigation(Element element) { this.element = element; }
+
+        PageStack Stack
+        {
+            get
+            {
+                for (var e = element; e != null; e = e.Parent)
+                {
+                    if (e is NavigationPage np) return np.Stack;
+                    if (e is ShellSection ss) return ss.Stack;
+                    if (e is Shell shell) return shell.CurrentItem?.CurrentItem?.Stack;
+                    if (e is Window w && w.Page != null && w.Page != element) return new PageNavigation(w.Page).Stack;
+                }
+                return null;
+            }
+        }
+
+        PageStack Required => Stack ?? throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
+        Window Window => Window.Of(element) ?? Application.Current?.Windows.FirstOrDefault();
+
+        public IReadOnlyList<Page> NavigationStack => Stack?.Owner is ShellSection ss ? ss.NavigationStack : Stack?.Items ?? (element is Page p ? new[] { p } : Array.Empty<Page>());
+        public IReadOnlyList<Page> ModalStack => Window?.ModalPages.AsReadOnly() ?? (IReadOnlyList<Page>)Array.Empty<Page>();
+        public void InsertPageBefore(Page page, Page before) => Required.Insert(page, before);
+        public void RemovePage(Page page) => Required.Remove(page);
+        public Task PushAsync(Page page) => PushAsync(page, true);
+        public Task PushAsync(Page page, bool animated)
+        {
+            var stack = Required;
+            stack.Push(page);
+            (stack.Owner as NavigationPage)?.RaisePushed(page);
+            return Task.CompletedTask;
+        }
+        public Task<Page> PopAsync() => PopAsync(true);
+        public Task<Page> PopAsync(bool animated)
+        {
+            var stack = Required;
+            var page = stack.Pop();
+            if (page != null) (stack.Owner as NavigationPage)?.RaisePopped(page);
+            return Task.FromResult(page);
+        }
+        public Task PopToRootAsync() => PopToRootAsync(true);
+        public Task PopToRootAsync(bool animated)
+        {
+            var stack = Required;
+            for (Page page; (page = stack.Pop()) != null;) { (stack.Owner as NavigationPage)?.RaisePopped(page); }
+            return Task.CompletedTask;
+        }
+        public Task PushModalAsync(Page page) => PushModalAsync(page, true);
+        public Task PushModalAsync(Page page, bool animated)
+        {
+            var w = Window ?? throw new InvalidOperationException("There is no window to show the page in.");
+            w.PushModal(page);
+            return Task.CompletedTask;
+        }
+        public Task<Page> PopModalAsync() => PopModalAsync(true);
+        public Task<Page> PopModalAsync(bool animated) => Task.FromResult(Window?.PopModal());
+    }
+
+    public partial class Page : VisualElement
+    {
+        public static readonly BindableProperty TitleProperty = BP.Make<Page, string>(nameof(Title));
+        public static readonly BindableProperty IconImageSourceProperty = BP.Make<Page, ImageSource>(nameof(IconImageSource));
+        public static readonly BindableProperty BackgroundImageSourceProperty = BP.Make<Page, ImageSource>(nameof(BackgroundImageSource));
+        public static readonly BindableProperty IsBusyProperty = BP.Make<Page, bool>(nameof(IsBusy));
+        public static readonly BindableProperty PaddingProperty = BP.Make<Page, Thickness>(nameof(Padding));
+
+        bool hasAppeared;
+        INavigation navigation;
+
+        public Page() { ToolbarItems = new ElementCollection<ToolbarItem>(this); }
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+        public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
+        public ImageSource BackgroundImageSource { get => (ImageSource)GetValue(BackgroundImageSourceProperty); set => SetValue(BackgroundImageSourceProperty, value); }
+        public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
+        public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
+        public IList<ToolbarItem> ToolbarItems { get; }
+        public INavigation Navigation => navigation ??= new PageNavigation(this);
+        public Window Window => Window.Of(this);
+        public bool HasAppeared => hasAppeared;
+
+        public event EventHandler Appearing, Disappearing, NavigatedTo, NavigatedFrom;
+
+        protected virtual void OnAppearing() { }
+        protected virtual void OnDisappearing() { }
+        protected virtual bool OnBackButtonPressed() => false;
+        protected virtual void OnNavigatedTo(EventArgs args) => NavigatedTo?.Invoke(this, args);
+        protected virtual void OnNavigatedFrom(EventArgs args) => NavigatedFrom?.Invoke(this, args);
+
+        public void SendAppearing()
+        {
+            if (hasAppeared) return;
+            hasAppeared = true;
+            OnAppearing();
+            Appearing?.Invoke(this, EventArgs.Empty);
+            OnNavigatedTo(EventArgs.Empty);
+        }
+
+        public void SendDisappearing()
+        {
+            if (!hasAppeared) return;
+            hasAppeared = false;
+            OnDisappearing();
+            Disappearing?.Invoke(this, EventArgs.Empty);
+            OnNavigatedFrom(EventArgs.Empty);
+        }
+
+        public bool SendBackButtonPressed() => OnBackButtonPressed();
+
+        public Task DisplayAlert(string title, string message, string cancel) => Dialog.Show(new Dialog(DialogKind.Alert, title, message, null, cancel, null, null));
+        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+            => Dialog.Show(new Dialog(DialogKind.Alert, title, message, accept, cancel, null, null)).ContinueWith(t => t.Result == accept, TaskContinuationOptions.ExecuteSynchronously);
+        public Task DisplayAlertAsync(string title, string message, string cancel) => DisplayAlert(title, message, cancel);
+        public Task<bool> DisplayAlertAsync(string title, string message, string accept, string cancel) => DisplayAlert(title, message, accept, cancel);
+        public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
+            => Dialog.Show(new Dialog(DialogKind.ActionSheet, title, null, null, cancel, destruction, buttons));
+        public Task<string> DisplayActionSheetAsync(string title, string cancel, string destruction, params string[] buttons) => DisplayActionSheet(title, cancel, destruction, buttons);
+        public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null,
+            int maxLength = -1, Keyboard keyboard = null, string initialValue = "")
+            => Dialog.Show(new Dialog(DialogKind.Prompt, title, message, accept, cancel, null, null) { Placeholder = placeholder, InitialValue = initialValue, MaxLength = maxLength });
+    }
+
+    public partial class TemplatedPage : Page
+    {
+        public static readonly BindableProperty ControlTemplateProperty = BP.Make<TemplatedPage, ControlTemplate>(nameof(ControlTemplate));
+        public ControlTemplate ControlTemplate { get => (ControlTemplate)GetValue(ControlTemplateProperty); set => SetValue(ControlTemplateProperty, value); }
+    }
+
+    [ContentProperty(nameof(Content))]
+    public partial class ContentPage : TemplatedPage
+    {
+        public static readonly BindableProperty ContentProperty = BP.Make<ContentPage, View>(nameof(Content), changed: ContentSlot.Changed);
+        public static readonly BindableProperty HideSoftInputOnTappedProperty = BP.Make<ContentPage, bool>(nameof(HideSoftInputOnTapped));
+        public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public bool HideSoftInputOnTapped { get => (bool)GetValue(HideSoftInputOnTappedProperty); set => SetValue(HideSoftInputOnTappedProperty, value); }
+    }
+
+    public class NavigationEventArgs : EventArgs
+    {
+        public NavigationEventArgs(Page page) { Page = page; }
+        public Page Page { get; }
+    }
+
+    public partial class NavigationPage : Page
+    {
+        public static readonly BindableProperty HasNavigationBarProperty = BP.Attached<NavigationPage, bool>("HasNavigationBar", true);
+        public static readonly BindableProperty HasBackButtonProperty = BP.Attached<NavigationPage, bool>("HasBackButton", true);
+        public static readonly BindableProperty BackButtonTitleProperty = BP.Attached<NavigationPage, string>("BackButtonTitle");
+        public static readonly BindableProperty TitleViewProperty = BP.Attached<NavigationPage, View>("TitleView", changed: (b, o, n) => { if (n is Element e) e.Parent = (Element)b; });
+        public static readonly BindableProperty TitleIconImageSourceProperty = BP.Attached<NavigationPage, ImageSource>("TitleIconImageSource");
+        public static readonly BindableProperty IconColorProperty = BP.Attached<NavigationPage, Color>("IconColor");
+        public static readonly BindableProperty BarBackgroundColorProperty = BP.Make<NavigationPage, Color>(nameof(BarBackgroundColor));
+        public static readonly BindableProperty BarBackgroundProperty = BP.Make<NavigationPage, Brush>(nameof(BarBackground));
+        public static readonly BindableProperty BarTextColorProperty = BP.Make<NavigationPage, Color>(nameof(BarTextColor));
+
+        internal PageStack Stack { get; }
+
+        public NavigationPage() { Stack = new PageStack(this); }
+        public NavigationPage(Page root) : this() { Stack.Push(root); }
+
+        public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
+        public Brush BarBackground { get => (Brush)GetValue(BarBackgroundProperty); set => SetValue(BarBackgroundProperty, value); }
+        public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
+        public Page CurrentPage => Stack.Top;
+        public Page RootPage => Stack.Pages.FirstOrDefault();
+
+        public event EventHandler<NavigationEventArgs> Pushed, Popped, PoppedToRoot;
+        internal void RaisePushed(Page p) => Pushed?.Invoke(this, new NavigationEventArgs(p));
+        internal void RaisePopped(Page p) => Popped?.Invoke(this, new NavigationEventArgs(p));
+
+        public Task PushAsync(Page page) => Navigation.PushAsync(page);
+        public Task PushAsync(Page page, bool animated) => Navigation.PushAsync(page, animated);
+        public Task<Page> PopAsync() => Navigation.PopAsync();
+        public Task<Page> PopAsync(bool animated) => Navigation.PopAsync(animated);
+        public Task PopToRootAsync() => Navigation.PopToRootAsync();
+        public Task PopToRootAsync(bool animated) => Navigation.PopToRootAsync(animated);
+
+        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
+        public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
+        public static bool GetHasBackButton(BindableObject page) => (bool)page.GetValue(HasBackButtonProperty);
+        public static void SetHasBackButton(BindableObject page, bool value) => page.SetValue(HasBackButtonProperty, value);
+        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
+        public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
+        public static View GetTitleView(BindableObject page) => (View)page.GetValue(TitleViewProperty);
+        public static void SetTitleView(BindableObject page, View value) => page.SetValue(TitleViewProperty, value);
+        public static ImageSource GetTitleIconImageSource(BindableObject page) => (ImageSource)page.GetValue(TitleIconImageSourceProperty);
+        public static void SetTitleIconImageSource(BindableObject page, ImageSource value) => page.SetValue(TitleIconImageSourceProperty, value);
+        public static Color GetIconColor(BindableObject page) => (Color)page.GetValue(IconColorProperty);
+        public static void SetIconColor(BindableObject page, Color value) => page.SetValue(IconColorProperty, value);
+
+        protected override bool OnBackButtonPressed()
+        {
+            if (CurrentPage?.SendBackButtonPressed() == true) return true;
+            if (Stack.Pages.Count <= 1) return false;
+            Navigation.PopAsync();
+            return true;
+        }
+    }
+
+    public enum DialogKind { Alert, ActionSheet, Prompt }
+
+    /// <summary>An open alert, action sheet or prompt; the user's answer (the button text, or the prompt's text) completes it.</summary>
+    public sealed class Dialog
+    {
+        static readonly List<Dialog> open = new();
+        readonly TaskCompletionSource<string> answer = new(TaskCreationOptions.RunContinuationsAsynchronously);
+
+        public Dialog(DialogKind kind, string title, string message, string accept, string cancel, string destruction, string[] buttons)
+        {
+            Kind = kind; Title = title; Message = message; Accept = accept; Cancel = cancel; Destruction = destruction;
+            Buttons = buttons?.Where(b => b != null).ToArray() ?? Array.Empty<string>();
+        }
+
+        public DialogKind Kind { get; }
+        public string Title { get; }
+        public string Message { get; }
+        public string Accept { get; }
+        public string Cancel { get; }
+        public string Destruction { get; }
+        public string[] Buttons { get; }
+        public string Placeholder { get; init; }
+        public string InitialValue { get; init; }
+        public int MaxLength { get; init; } = -1;
+
+        /// <summary>The dialogs waiting for an answer, oldest first.</summary>
+        public static IReadOnlyList<Dialog> Open { get { lock (open) return open.ToList(); } }
+
+        public IEnumerable<string> Choices => Kind == DialogKind.ActionSheet
+            ? Buttons.Concat(new[] { Destruction, Cancel }).Where(b => b != null)
+            : new[] { Accept, Cancel }.Where(b => b != null);
+
+        internal static Task<string> Show(Dialog d)
+        {
+            lock (open) open.Add(d);
+            UiLoop.Main.WaitingForUser = () => Open.Count > 0;
+            return d.answer.Task;
+        }
+
+        /// <summary>Answers with a button's text (an alert or action sheet) or the text typed (a prompt; the cancel text cancels).</summary>
+        public void Answer(string text)
+        {
+            text = text?.Trim() ?? "";
+            string result;
+            if (Kind == DialogKind.Prompt)
+                result = Cancel != null && text.Equals(Cancel, StringComparison.OrdinalIgnoreCase) ? null
+                    : Accept != null && text.Equals(Accept, StringComparison.OrdinalIgnoreCase) ? InitialValue ?? "" : text;
+            else
+            {
+                result = Choices.FirstOrDefault(c => c.Equals(text, StringComparison.OrdinalIgnoreCase));
+                if (result == null && text.Length == 0 && Choices.Count() == 1) result = Choices.First();
+                if (result == null) throw new ArgumentException($"\"{text}\" is not one of: {string.Join(", ", Choices)}");
+            }
+            lock (open) open.Remove(this);
+            answer.TrySetResult(result);
+        }
+
+        public override string ToString()
+        {
+            var head = $"[{Kind.ToString().ToLowerInvariant()}] " + string.Join(": ", new[] { Title, Message }.Where(s => !string.IsNullOrEmpty(s)));
+            if (Kind == DialogKind.Prompt)
+                return head + (string.IsNullOrEmpty(Placeholder) ? "" : $" ({Placeholder})") + $"  -> answer TEXT, or {Cancel}";
+            return head + "  -> answer " + string.Join(" | ", Choices);
+        }
+    }
+}

@@ -1,0 +1,325 @@
+// Stand-in for MAUI Shell: items, tabs and contents (pages made from ContentTemplate), each tab's navigation stack, the flyout and its menu items, routes.
+using System.Collections;
+using System.Reflection;
+
+namespace Microsoft.Maui.Controls
+{
+    public enum FlyoutBehavior { Disabled, Flyout, Locked }
+    public enum FlyoutDisplayOptions { AsSingleItem, AsMultipleItems }
+
+    /// <summary>A list of shell elements that also takes what MAUI converts implicitly (a MenuItem, a ShellContent, a page).</summary>
+    public class ShellElementCollection<T> : ElementCollection<T>, IList where T : Element
+    {
+        public ShellElementCollection(Element owner) : base(owner) { }
+        int IList.Add(object value)
+        {
+            Add(Convert(value));
+            return Count - 1;
+        }
+
+        static T Convert(object value)
+        {
+            if (value is T t) return t;
+            foreach (var m in typeof(T).GetMethods(BindingFlags.Public | BindingFlags.Static))
+                if (m.Name == "op_Implicit" && m.ReturnType == typeof(T) && m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+                    return (T)m.Invoke(null, new[] { value });
+            throw new ArgumentException($"{value?.GetType().Name} can not be added to a list of {typeof(T).Name}");
+        }
+    }
+
+    public partial class BaseShellItem : Element
+    {
+        public static readonly BindableProperty TitleProperty = BP.Make<BaseShellItem, string>(nameof(Title));
+        public static readonly BindableProperty IconProperty = BP.Make<BaseShellItem, ImageSource>(nameof(Icon));
+        public static readonly BindableProperty FlyoutIconProperty = BP.Make<BaseShellItem, ImageSource>(nameof(FlyoutIcon));
+        public static readonly BindableProperty IsEnabledProperty = BP.Make<BaseShellItem, bool>(nameof(IsEnabled), true);
+        public static readonly BindableProperty IsVisibleProperty = BP.Make<BaseShellItem, bool>(nameof(IsVisible), true);
+        public static readonly BindableProperty FlyoutItemIsVisibleProperty = BP.Attached<BaseShellItem, bool>(nameof(FlyoutItemIsVisible), true);
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+        public ImageSource Icon { get => (ImageSource)GetValue(IconProperty); set => SetValue(IconProperty, value); }
+        public ImageSource FlyoutIcon { get => (ImageSource)GetValue(FlyoutIconProperty); set => SetValue(FlyoutIconProperty, value); }
+        public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
+        public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
+        public bool FlyoutItemIsVisible { get => (bool)GetValue(FlyoutItemIsVisibleProperty); set => SetValue(FlyoutItemIsVisibleProperty, value); }
+        public string Route { get; set; }
+
+        /// <summary>The name shown for the item: its title, else its icon's name.</summary>
+        public virtual string ShownName => !string.IsNullOrEmpty(Title) ? Title : Icon?.ToString() is { } i ? Path.GetFileNameWithoutExtension(i) : Route ?? GetType().Name;
+    }
+
+    [ContentProperty(nameof(Content))]
+    public partial class ShellContent : BaseShellItem
+    {
+        public static readonly BindableProperty ContentProperty = BP.Make<ShellContent, object>(nameof(Content), changed: ContentSlot.Changed);
+        public static readonly BindableProperty ContentTemplateProperty = BP.Make<ShellContent, DataTemplate>(nameof(ContentTemplate));
+        Page made;
+
+        public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public DataTemplate ContentTemplate { get => (DataTemplate)GetValue(ContentTemplateProperty); set => SetValue(ContentTemplateProperty, value); }
+
+        /// <summary>The page: Content if it is one, else made once from ContentTemplate.</summary>
+        public Page Page
+        {
+            get
+            {
+                if (Content is Page p) return p;
+                if (made == null && ContentTemplate != null)
+                {
+                    made = (Page)ContentTemplate.CreateContent();
+                    AddLogicalChild(made);
+                }
+                return made;
+            }
+        }
+
+        public override string ShownName => !string.IsNullOrEmpty(Title) || Icon != null ? base.ShownName : (Content as Page)?.Title ?? made?.Title ?? base.ShownName;
+
+        public static implicit operator ShellContent(TemplatedPage page) => new ShellContent { Content = page };
+    }
+
+    [ContentProperty(nameof(Items))]
+    public partial class ShellSection : BaseShellItem
+    {
+        ShellContent current;
+        public ShellSection()
+        {
+            Items = new ShellElementCollection<ShellContent>(this);
+            Stack = new PageStack(this, 0);
+        }
+
+        public IList<ShellContent> Items { get; }
+        internal PageStack Stack { get; }
+        public IReadOnlyList<Page> NavigationStack => new Page[] { CurrentItem?.Page }.Concat(Stack.Items).ToList();
+        public ShellContent CurrentItem
+        {
+            get => current ?? Items.FirstOrDefault();
+            set { current = value; OnPropertyChanged(); Window.UpdateVisible(this); }
+        }
+
+        /// <summary>The page shown: the top of the tab's stack, else its content's page.</summary>
+        public Page CurrentPage => Stack.Top ?? CurrentItem?.Page;
+
+        public override string ShownName => !string.IsNullOrEmpty(Title) || Icon != null ? base.ShownName : CurrentItem?.ShownName ?? base.ShownName;
+
+        public static implicit operator ShellSection(ShellContent content) => new ShellSection { Items = { content } };
+        public static implicit operator ShellSection(TemplatedPage page) => (ShellContent)page;
+    }
+
+    public partial class Tab : ShellSection { }
+
+    [ContentProperty(nameof(Items))]
+    public partial class ShellItem : BaseShellItem
+    {
+        ShellSection current;
+        public ShellItem() { Items = new ShellElementCollection<ShellSection>(this); }
+
+        public IList<ShellSection> Items { get; }
+        public FlyoutDisplayOptions FlyoutDisplayOptions { get; set; }
+        public ShellSection CurrentItem
+        {
+            get => current ?? Items.FirstOrDefault(i => i.IsVisible);
+            set { current = value; OnPropertyChanged(); Window.UpdateVisible(this); }
+        }
+
+        public static implicit operator ShellItem(ShellSection section) => new ShellItem { Items = { section } };
+        public static implicit operator ShellItem(ShellContent content) => (ShellSection)content;
+        public static implicit operator ShellItem(TemplatedPage page) => (ShellSection)(ShellContent)page;
+        public static implicit operator ShellItem(MenuItem item) => new MenuShellItem(item);
+    }
+
+    public partial class FlyoutItem : ShellItem { }
+    public partial class TabBar : ShellItem { }
+
+    /// <summary>A MenuItem placed among the Shell's items: shown in the flyout, tapped like the item.</summary>
+    public sealed partial class MenuShellItem : ShellItem
+    {
+        public MenuShellItem(MenuItem menuItem)
+        {
+            MenuItem = menuItem;
+            AddLogicalChild(menuItem);
+        }
+        public MenuItem MenuItem { get; }
+        public override string ShownName => MenuItem.Text ?? base.ShownName;
+    }
+
+    public class ShellNavigationState
+    {
+        public ShellNavigationState() { }
+        public ShellNavigationState(string location) { Location = new Uri(location ?? "", UriKind.RelativeOrAbsolute); }
+        public ShellNavigationState(Uri location) { Location = location; }
+        public Uri Location { get; set; }
+        public static implicit operator ShellNavigationState(string value) => new ShellNavigationState(value);
+        public static implicit operator ShellNavigationState(Uri value) => new ShellNavigationState(value);
+        public override string ToString() => Location?.OriginalString ?? "";
+    }
+
+    public class ShellNavigatedEventArgs : EventArgs
+    {
+        public ShellNavigatedEventArgs(ShellNavigationState previous, ShellNavigationState current) { Previous = previous; Current = current; }
+        public ShellNavigationState Previous { get; }
+        public ShellNavigationState Current { get; }
+    }
+
+    public interface IQueryAttributable
+    {
+        void ApplyQueryAttributes(IDictionary<string, object> query);
+    }
+
+    public static class Routing
+    {
+        static readonly Dictionary<string, Func<Element>> routes = new();
+        public static void RegisterRoute(string route, Type type) => routes[route] = () => (Element)Activator.CreateInstance(type);
+        public static void UnRegisterRoute(string route) => routes.Remove(route);
+        internal static Element Create(string route) => routes.TryGetValue(route, out var f) ? f() : null;
+    }
+
+    [ContentProperty(nameof(Items))]
+    public partial class Shell : Page
+    {
+        public static readonly BindableProperty TitleViewProperty = BP.Attached<Shell, View>("TitleView", changed: (b, o, n) => { if (n is Element e) e.Parent = (Element)b; });
+        public static readonly BindableProperty NavBarIsVisibleProperty = BP.Attached<Shell, bool>("NavBarIsVisible", true);
+        public static readonly BindableProperty TabBarIsVisibleProperty = BP.Attached<Shell, bool>("TabBarIsVisible", true);
+        public static readonly BindableProperty NavBarHasShadowProperty = BP.Attached<Shell, bool>("NavBarHasShadow", true);
+        public static readonly BindableProperty PresentationModeProperty = BP.Attached<Shell, int>("PresentationMode");
+        public static new readonly BindableProperty BackgroundColorProperty = BP.Attached<Shell, Color>("BackgroundColor");
+        public static readonly BindableProperty ForegroundColorProperty = BP.Attached<Shell, Color>("ForegroundColor");
+        public static readonly BindableProperty TitleColorProperty = BP.Attached<Shell, Color>("TitleColor");
+        public static readonly BindableProperty DisabledColorProperty = BP.Attached<Shell, Color>("DisabledColor");
+        public static readonly BindableProperty UnselectedColorProperty = BP.Attached<Shell, Color>("UnselectedColor");
+        public static readonly BindableProperty TabBarBackgroundColorProperty = BP.Attached<Shell, Color>("TabBarBackgroundColor");
+        public static readonly BindableProperty TabBarForegroundColorProperty = BP.Attached<Shell, Color>("TabBarForegroundColor");
+        public static readonly BindableProperty TabBarTitleColorProperty = BP.Attached<Shell, Color>("TabBarTitleColor");
+        public static readonly BindableProperty TabBarUnselectedColorProperty = BP.Attached<Shell, Color>("TabBarUnselectedColor");
+        public static readonly BindableProperty TabBarDisabledColorProperty = BP.Attached<Shell, Color>("TabBarDisabledColor");
+        public static readonly BindableProperty FlyoutBehaviorProperty = BP.Attached<Shell, FlyoutBehavior>("FlyoutBehavior", FlyoutBehavior.Flyout);
+        public static readonly BindableProperty FlyoutHeaderProperty = BP.Make<Shell, object>(nameof(FlyoutHeader), changed: ContentSlot.Changed);
+        public static readonly BindableProperty FlyoutHeaderTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(FlyoutHeaderTemplate));
+        public static readonly BindableProperty FlyoutFooterProperty = BP.Make<Shell, object>(nameof(FlyoutFooter), changed: ContentSlot.Changed);
+        public static readonly BindableProperty ItemTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(ItemTemplate));
+        public static readonly BindableProperty MenuItemTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(MenuItemTemplate));
+        public static readonly BindableProperty FlyoutIsPresentedProperty = BP.Make<Shell, bool>(nameof(FlyoutIsPresented), false, BindingMode.TwoWay);
+        public static readonly BindableProperty FlyoutBackgroundColorProperty = BP.Make<Shell, Color>(nameof(FlyoutBackgroundColor));
+
+        ShellItem current;
+        ShellNavigationState state = new ShellNavigationState("//");
+
+        public Shell() { Items = new ShellElementCollection<ShellItem>(this); }
+
+        public static Shell Current => Application.Current?.Windows.FirstOrDefault()?.Page as Shell ?? Application.Current?.MainPage as Shell;
+
+        public IList<ShellItem> Items { get; }
+        public object FlyoutHeader { get => GetValue(FlyoutHeaderProperty); set => SetValue(FlyoutHeaderProperty, value); }
+        public DataTemplate FlyoutHeaderTemplate { get => (DataTemplate)GetValue(FlyoutHeaderTemplateProperty); set => SetValue(FlyoutHeaderTemplateProperty, value); }
+        public object FlyoutFooter { get => GetValue(FlyoutFooterProperty); set => SetValue(FlyoutFooterProperty, value); }
+        public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
+        public DataTemplate MenuItemTemplate { get => (DataTemplate)GetValue(MenuItemTemplateProperty); set => SetValue(MenuItemTemplateProperty, value); }
+        public bool FlyoutIsPresented { get => (bool)GetValue(FlyoutIsPresentedProperty); set => SetValue(FlyoutIsPresentedProperty, value); }
+        public Color FlyoutBackgroundColor { get => (Color)GetValue(FlyoutBackgroundColorProperty); set => SetValue(FlyoutBackgroundColorProperty, value); }
+        public FlyoutBehavior FlyoutBehavior { get => (FlyoutBehavior)GetValue(FlyoutBehaviorProperty); set => SetValue(FlyoutBehaviorProperty, value); }
+        public ShellNavigationState CurrentState => state;
+
+        public ShellItem CurrentItem
+        {
+            get => current ?? Items.FirstOrDefault(i => i is not MenuShellItem && i.IsVisible);
+            set
+            {
+                if (value is MenuShellItem m) { m.MenuItem.OnClicked(); return; }
+                var old = CurrentState;
+                current = value;
+                state = new ShellNavigationState("//" + (value?.Route ?? value?.ShownName));
+                OnPropertyChanged();
+                Window.UpdateVisible(this);
+                Navigated?.Invoke(this, new ShellNavigatedEventArgs(old, state));
+            }
+        }
+
+        /// <summary>The page shown: the current tab's page.</summary>
+        public Page CurrentPage => CurrentItem?.CurrentItem?.CurrentPage;
+
+        /// <summary>What the flyout lists: the visible flyout items, then the menu items.</summary>
+        public IEnumerable<ShellItem> FlyoutItems => Items.Where(i => i.IsVisible && i.FlyoutItemIsVisible);
+
+        public event EventHandler<ShellNavigatedEventArgs> Navigated;
+
+        public static View GetTitleView(BindableObject b) => (View)b.GetValue(TitleViewProperty);
+        public static void SetTitleView(BindableObject b, View value) => b.SetValue(TitleViewProperty, value);
+        public static bool GetNavBarIsVisible(BindableObject b) => (bool)b.GetValue(NavBarIsVisibleProperty);
+        public static void SetNavBarIsVisible(BindableObject b, bool value) => b.SetValue(NavBarIsVisibleProperty, value);
+        public static bool GetTabBarIsVisible(BindableObject b) => (bool)b.GetValue(TabBarIsVisibleProperty);
+        public static void SetTabBarIsVisible(BindableObject b, bool value) => b.SetValue(TabBarIsVisibleProperty, value);
+        public static FlyoutBehavior GetFlyoutBehavior(BindableObject b) => (FlyoutBehavior)b.GetValue(FlyoutBehaviorProperty);
+        public static void SetFlyoutBehavior(BindableObject b, FlyoutBehavior value) => b.SetValue(FlyoutBehaviorProperty, value);
+        public static Color GetBackgroundColor(BindableObject b) => (Color)b.GetValue(BackgroundColorProperty);
+        public static void SetBackgroundColor(BindableObject b, Color value) => b.SetValue(BackgroundColorProperty, value);
+        public static Color GetForegroundColor(BindableObject b) => (Color)b.GetValue(ForegroundColorProperty);
+        public static void SetForegroundColor(BindableObject b, Color value) => b.SetValue(ForegroundColorProperty, value);
+        public static Color GetTitleColor(BindableObject b) => (Color)b.GetValue(TitleColorProperty);
+        public static void SetTitleColor(BindableObject b, Color value) => b.SetValue(TitleColorProperty, value);
+        public static void SetTabBarBackgroundColor(BindableObject b, Color value) => b.SetValue(TabBarBackgroundColorProperty, value);
+        public static void SetTabBarTitleColor(BindableObject b, Color value) => b.SetValue(TabBarTitleColorProperty, value);
+        public static void SetTabBarUnselectedColor(BindableObject b, Color value) => b.SetValue(TabBarUnselectedColorProperty, value);
+
+        public Task GoToAsync(ShellNavigationState state) => GoToAsync(state, true, null);
+        public Task GoToAsync(ShellNavigationState state, bool animate) => GoToAsync(state, animate, null);
+        public Task GoToAsync(ShellNavigationState state, IDictionary<string, object> parameters) => GoToAsync(state, true, parameters);
+
+        /// <summary>Routes: "//route" selects the item, tab or content with that route; ".." goes back; a registered route is pushed; "?a=b" is handed to IQueryAttributable.</summary>
+        public async Task GoToAsync(ShellNavigationState state, bool animate, IDictionary<string, object> parameters)
+        {
+            var text = state.ToString();
+            var query = new Dictionary<string, object>(parameters ?? new Dictionary<string, object>());
+            var q = text.IndexOf('?');
+            if (q >= 0)
+            {
+                foreach (var pair in text[(q + 1)..].Split('&', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var kv = pair.Split('=', 2);
+                    query[Uri.UnescapeDataString(kv[0])] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1]) : "";
+                }
+                text = text[..q];
+            }
+            var absolute = text.StartsWith("//");
+            var parts = text.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            Page last = null;
+            foreach (var part in parts)
+            {
+                if (part == "..") { await Navigation.PopAsync(); continue; }
+                if (absolute && SelectRoute(part)) continue;
+                var made = Routing.Create(part) ?? throw new ArgumentException($"unable to figure out route for: {part}");
+                last = made as Page ?? new ContentPage { Content = made as View };
+                await Navigation.PushAsync(last);
+            }
+            var target = last ?? CurrentPage;
+            if (query.Count > 0)
+            {
+                if (target is IQueryAttributable qa) qa.ApplyQueryAttributes(query);
+                if (target?.BindingContext is IQueryAttributable vm) vm.ApplyQueryAttributes(query);
+            }
+        }
+
+        bool SelectRoute(string route)
+        {
+            foreach (var item in Items)
+            {
+                if (item.Route == route) { CurrentItem = item; return true; }
+                foreach (var section in item.Items)
+                {
+                    if (section.Route == route) { CurrentItem = item; item.CurrentItem = section; return true; }
+                    foreach (var content in section.Items)
+                        if (content.Route == route) { CurrentItem = item; item.CurrentItem = section; section.CurrentItem = content; return true; }
+                }
+            }
+            return false;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            if (CurrentPage?.SendBackButtonPressed() == true) return true;
+            var stack = CurrentItem?.CurrentItem?.Stack;
+            if (stack == null || stack.Pages.Count == 0) return false;
+            stack.Pop();
+            return true;
+        }
+    }
+}
