@@ -10,7 +10,6 @@ using RaldeVex.Services.Google;
 using RaldeVex.Services.Pages;
 using RaldeVex.Utility;
 using RaldeVex.ViewModel;
-using RaldeVex.ViewModel.Home;
 
 namespace RaldeVex
 {
@@ -31,7 +30,6 @@ namespace RaldeVex
             builder.Services.AddSingleton<CacheRepository>();
             builder.Services.AddSingleton<ParseManager>();
             builder.Services.AddSingleton<DashboardService>();
-            builder.Services.AddTransient<DashboardPageViewModel>();
             builder.Services.AddSingleton<ChatService>();
 
             var app = builder.Build();

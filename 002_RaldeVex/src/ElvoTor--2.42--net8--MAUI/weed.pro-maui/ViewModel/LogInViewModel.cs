@@ -64,7 +64,7 @@ namespace RaldeVex.ViewModel
             try
             {
                     var result = await _firebase.SignInWithGoogle();
-                    if (result is SignInResult.Success)
+                    if (result == SignInResult.Success)
                     {
                         Services.Navigation.NavigationService.ReplaceCurrentMainPage(new AppShell());
                     }

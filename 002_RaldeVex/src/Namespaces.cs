@@ -1,0 +1,5 @@
+// Namespaces that using lines of the first commit name and that hold no type.
+namespace elvotor.CustomControl { }
+namespace elvotor.ViewModels { }
+namespace RaldeVex.Services.Firebase.Cloud { }
+namespace CommunityToolkit.Maui.Alerts { }
