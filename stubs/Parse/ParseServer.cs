@@ -13,7 +13,7 @@ namespace Parse
 
         internal static void ThrowIfOffline()
         {
-            if (Environment.GetEnvironmentVariable("RALDEVEX_OFFLINE") == "1")
+            if (Microsoft.Maui.Networking.ConnectivityImplementation.Offline)
                 throw new HttpRequestException("The Parse server cannot be reached: no internet connection.");
         }
 

@@ -45,7 +45,7 @@ namespace Firebase.Database
         // Each request carries the signed-in user's token; the database's rules refuse requests without one.
         internal async Task<T> Request<T>(Func<JObject, T> action)
         {
-            if (Environment.GetEnvironmentVariable("RALDEVEX_OFFLINE") == "1")
+            if (Microsoft.Maui.Networking.ConnectivityImplementation.Offline)
                 throw new HttpRequestException("The Firebase database cannot be reached: no internet connection.");
             if (Options.AuthTokenAsyncFactory != null && string.IsNullOrEmpty(await Options.AuthTokenAsyncFactory()))
                 throw new HttpRequestException("Permission denied: the request has no auth token.");
@@ -54,18 +54,11 @@ namespace Firebase.Database
                 var file = StoreFile();
                 var root = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
                 var result = action(root);
-                Directory.CreateDirectory(Path.GetDirectoryName(file)!);
                 File.WriteAllText(file, root.ToString());
                 return result;
             }
         }
 
-        static string StoreFile()
-        {
-            var folder = Environment.GetEnvironmentVariable("RALDEVEX_DATA");
-            if (string.IsNullOrEmpty(folder))
-                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RaldeVex");
-            return Path.Combine(folder, "firebase-database.json");
-        }
+        static string StoreFile() => Path.Combine(Microsoft.Maui.Storage.DataFolder.Path, "firebase-database.json");
     }
 }
