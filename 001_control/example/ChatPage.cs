@@ -1,0 +1,42 @@
+using Syncfusion.Maui.Chat;
+using Syncfusion.Maui.ListView;
+
+namespace ChatExample
+{
+    /// <summary>
+    /// A page with one SfChat bound to the example's conversation; taps, long presses and swipes are reported in the title.
+    /// </summary>
+    public class ChatPage : ContentPage
+    {
+        public ChatPage(ChatViewModel viewModel)
+        {
+            this.Title = "Chat example";
+            this.BindingContext = viewModel;
+            this.Chat = new SfChat
+            {
+                ShowTimeBreak = true,
+                ShowOutgoingMessageAvatar = true,
+                ShowOutgoingMessageAuthorName = true,
+                AllowSwiping = true,
+                LoadMoreBehavior = LoadMoreOption.Auto,
+                ShowAttachmentButton = true,
+            };
+            this.Chat.SetBinding(SfChat.CurrentUserProperty, nameof(ChatViewModel.CurrentUser));
+            this.Chat.SetBinding(SfChat.MessagesProperty, nameof(ChatViewModel.Messages));
+            this.Chat.SetBinding(SfChat.SuggestionsProperty, nameof(ChatViewModel.Suggestions));
+            this.Chat.SetBinding(SfChat.TypingIndicatorProperty, nameof(ChatViewModel.TypingIndicator));
+            this.Chat.SetBinding(SfChat.ShowTypingIndicatorProperty, nameof(ChatViewModel.ShowTypingIndicator));
+            this.Chat.SetBinding(SfChat.SendMessageCommandProperty, nameof(ChatViewModel.SendMessageCommand));
+            this.Chat.SetBinding(SfChat.LoadMoreCommandProperty, nameof(ChatViewModel.LoadMoreCommand));
+            this.Chat.SetBinding(SfChat.IsLazyLoadingProperty, nameof(ChatViewModel.IsLazyLoading));
+            this.Chat.EndSwipeTemplate = new DataTemplate(() => new Label { Text = "Swiped" });
+            this.Chat.MessageTapped += (s, e) => this.Title = $"Tapped: {(e.Message as ITextMessage)?.Text}";
+            this.Chat.MessageLongPressed += (s, e) => this.Title = $"Long-pressed: {(e.Message as ITextMessage)?.Text}";
+            this.Chat.SwipeEnded += (s, e) => this.Title = $"Swiped: {(e.Message as ITextMessage)?.Text}";
+            this.Chat.AttachmentButtonClicked += (s, e) => this.Title = "Attachment button clicked";
+            this.Content = this.Chat;
+        }
+
+        public SfChat Chat { get; }
+    }
+}

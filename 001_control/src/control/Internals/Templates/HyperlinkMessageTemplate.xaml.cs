@@ -1,0 +1,133 @@
+using System;
+using System.Threading.Tasks;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls;
+using Syncfusion.Maui.Chat.Helpers;
+
+namespace Syncfusion.Maui.Chat.Internals
+{
+    /// <summary>
+    /// Represents the visual structure template for an incoming hyperlink message bubble.
+    /// </summary>
+    public partial class HyperlinkMessageTemplate : BaseMessageTemplate
+    {
+        /// <summary>
+        /// Initializes a new instance of the HyperlinkMessageTemplate class.
+        /// </summary>
+        public HyperlinkMessageTemplate()
+        {
+            this.InitializeComponent();
+            this.BindingContextChanged += OnHyperlinkBindingContextChanged;
+        }
+
+        /// <inheritdoc />
+        protected override void SetStyle()
+        {
+            base.SetStyle();
+            this.actualMessageBorder.IsVisible = true;
+            this.textMessageBorder.StrokeShape = new Microsoft.Maui.Controls.Shapes.RoundRectangle()
+            {
+                CornerRadius = SfChatHelpers.GetBorderShape(this.Chat, "Incoming", 8),
+            };
+
+            if (!SfChatHelpers.ShouldApplyBackgroundFromResources(this.GetType().ToString()))
+            {
+                this.textMessageContainer.SetBinding(Microsoft.Maui.Controls.VisualElement.BackgroundProperty, new Binding("IncomingMessageBackground", BindingMode.Default, null, null, null, this.Chat.ChatStyle));
+            }
+
+            this.IncomingMessageTextView.SetStyle(this.Chat);
+            this.hyperlinkText.SetBinding(Microsoft.Maui.Controls.Label.TextColorProperty, new Binding("IncomingHyperlinkColor", BindingMode.Default, null, null, null, this.Chat.ChatStyle));
+            this.linkDetailsBorder.SetBinding(Microsoft.Maui.Controls.VisualElement.BackgroundProperty, new Binding("HyperlinkDescriptionBackground", BindingMode.Default, null, null, null, this.Chat.ChatStyle));
+            this.linkTitle.SetBinding(Microsoft.Maui.Controls.Label.TextColorProperty, new Binding("HyperlinkMetaTitleTextColor", BindingMode.Default, null, null, null, this.Chat.ChatStyle));
+            this.linkContent.SetBinding(Microsoft.Maui.Controls.Label.TextColorProperty, new Binding("HyperlinkDescriptionTextColor", BindingMode.Default, null, null, null, this.Chat.ChatStyle));
+        }
+
+        private async void OnHyperlinkBindingContextChanged(object sender, EventArgs e)
+        {
+            if (BindingContext is IHyperlinkMessage message)
+            {
+                await GetMetaTagValuesAsync(message);
+            }
+        }
+
+        private async Task GetMetaTagValuesAsync(IHyperlinkMessage message)
+        {
+            try
+            {
+                using (var client = new HttpClient())
+                {
+                    var response = await client.GetAsync(message.Url);
+                    if (response.IsSuccessStatusCode)
+                    {
+                        string responseFromServer = await response.Content.ReadAsStringAsync();
+
+                        this.linkTitle.Text = await Task.Run(() => this.GetLinkTitle(responseFromServer)).ConfigureAwait(true);
+                        this.linkContent.Text = await Task.Run(() => this.GetDescription(responseFromServer)).ConfigureAwait(true);
+                        this.linkImage.Source = await Task.Run(() => this.GetLinkImage(responseFromServer)).ConfigureAwait(true);
+
+                        if (this.linkTitle.Text == null)
+                        {
+                            this.HideLinkDetails(message);
+                        }
+                    }
+                    else
+                    {
+                        System.Console.WriteLine($"HTTP request failed with status code: {response.StatusCode}");
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                this.HideLinkDetails(message);
+            }
+        }
+
+        private void HideLinkDetails(IHyperlinkMessage message)
+        {
+            this.linkDetailsBorder.IsVisible = false;
+            int linkStartIndex = this.Chat.ChatListView.DataSource.DisplayItems.IndexOf(message);
+            this.Chat.ChatListView.RefreshItem(linkStartIndex, linkStartIndex, false);
+        }
+
+        private string GetDescription(string htmlCode)
+        {
+            Regex descRegex = new Regex("<meta (?:name|property)=\"(description|og:description)\" content=\"(.*?)\"", RegexOptions.IgnoreCase);
+            Match match = descRegex.Match(htmlCode);
+            if (match.Success)
+                return match.Groups[2].Value;
+            else
+                return this.linkTitle.Text;
+        }
+
+        private string GetLinkTitle(string htmlCode)
+        {
+            var regex = new Regex("<title>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Match match = regex.Match(htmlCode);
+            if (match.Success)
+                return match.Groups[1].Value;
+            else
+            {
+                this.linkTitle.IsVisible = true;
+                return this.linkTitle.Text;
+            }
+        }
+
+        private Microsoft.Maui.Controls.ImageSource GetLinkImage(string url)
+        {
+            Regex urlRegex = new Regex("<meta property=\"og:image\".*? content=\"(.*?)\"", RegexOptions.IgnoreCase);
+            Match match = urlRegex.Match(url);
+            if (match.Success)
+                return Microsoft.Maui.Controls.ImageSource.FromUri(new Uri(match.Groups[1].Value));
+            else
+                return null;
+        }
+
+        private void OnMessageHyperLinkTapped(object sender, TappedEventArgs e)
+        {
+            HyperlinkMessage message = this.BindingContext as HyperlinkMessage;
+            Launcher.OpenAsync(new Uri(message.Url));
+        }
+    }
+}
