@@ -13,6 +13,7 @@ namespace Syncfusion.Maui.ListView
     public enum SelectionMode { None, Single, SingleDeselect, Multiple }
     public enum LoadMoreOption { None, Manual, Auto, AutoOnScroll }
     public enum LoadMorePosition { Start, End }
+    public enum ItemsLayoutOrientation { Vertical, Horizontal }
 
     public class ItemTappedEventArgs : EventArgs
     {

@@ -56,7 +56,7 @@ namespace Syncfusion.Maui.Chat
             this.ItemSpacing = new Thickness(0, Chat.MessageSpacing, 0, 0);
             this.AutoFitMode = AutoFitMode.DynamicHeight;
             this.IsStickyFooter = true;
-            this.SelectionMode = SelectionMode.None;
+            this.SelectionMode = Syncfusion.Maui.ListView.SelectionMode.None;
             this.ScrollBarVisibility = ScrollBarVisibility.Never;
             this.MouseHoverColor = Colors.Transparent;
             this.RippleColor = Colors.Transparent;
@@ -453,7 +453,7 @@ namespace Syncfusion.Maui.Chat
             }
         }
 
-        private void OnChatListViewItemTapped(object? sender, ItemTappedEventArgs e)
+        private void OnChatListViewItemTapped(object? sender, Syncfusion.Maui.ListView.ItemTappedEventArgs e)
         {
             Chat!.ShouldRetainFocusInEditor = true;
 
