@@ -9,6 +9,7 @@ namespace RaldeVex
         public static void Main(string[] args)
         {
             UiLoop.Main.Attach();
+            using var recommendations = RaldeVex.Stubs.RecommendationServer.StartAt(elvotor.AppConstants.FirebaseConstants.StrainRecommendationLink);
             var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
             new ConsoleDevice(app).Run(Console.In, Console.Out);
         }
