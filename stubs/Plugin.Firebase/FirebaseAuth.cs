@@ -182,6 +182,7 @@ namespace Plugin.Firebase.Auth
             Save();
         }
 
+        [JsonIgnore]
         public IFirebaseUser Current =>
             Find(CurrentUid) is { } a ? new PluginFirebaseUser { Uid = a.Uid, Email = a.Email } : null;
 
