@@ -1,7 +1,6 @@
 using elvotor;
-using elvotor.Repositories;
+using Microsoft.Extensions.DependencyInjection;
 using Plugin.Firebase.Auth;
-using RaldeVex.Services.Firebase.Authenticator;
 using RaldeVex.Services.Firebase.Database;
 using Xunit;
 
@@ -11,17 +10,19 @@ namespace RaldeVex.Tests;
 public class DataTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("raldevex-data-").FullName;
-    readonly ParseManager parse = new();
+    readonly ParseManager parse;
 
     public DataTests()
     {
         Environment.SetEnvironmentVariable("RALDEVEX_DATA", folder);
         Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        parse = MauiProgram.CreateMauiApp().Services.GetRequiredService<ParseManager>();
     }
 
     public void Dispose() => Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
 
-    static FirebasDataBaseService Service() => new(new FirebaseAuthenticatorService(), new CacheRepository());
+    // As the app has it: the one FirebasDataBaseService that MauiProgram registers, made once the user is signed in or out.
+    static FirebasDataBaseService Service() => MauiProgram.CreateMauiApp().Services.GetRequiredService<FirebasDataBaseService>();
 
     static async Task<FirebasDataBaseService> SignedInService(string email)
     {
