@@ -3,3 +3,5 @@ namespace elvotor.CustomControl { }
 namespace elvotor.ViewModels { }
 namespace RaldeVex.Services.Firebase.Cloud { }
 namespace CommunityToolkit.Maui.Alerts { }
+namespace RaldeVex.Views.Shared { }
+namespace RaldeVex.Models.StorageModel { }

@@ -1,5 +1,11 @@
 namespace elvotor.AppConstants
 {
+    public static class Constants
+    {
+        public static bool InAppPurchased => RaldeVex.AppConstants.Constants.InAppPurchased;
+        public const int FreeUsesLimit = RaldeVex.AppConstants.Constants.FreeUsesLimit;
+    }
+
     public static class FirebaseConstants
     {
         public const string FirebaseDatabaseLink = "https://elvotor.firebaseio.com/";

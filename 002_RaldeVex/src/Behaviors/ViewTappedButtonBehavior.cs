@@ -21,15 +21,12 @@ namespace elvotor.Behaviors
             tap.Tapped += async (s, e) =>
             {
                 if (AnimationType == AnimationType.Scale)
-                {
-                    await bindable.ScaleTo(0.9, 50);
-                    await bindable.ScaleTo(1, 50);
-                }
+                    bindable.Scale = 0.9;
                 else if (AnimationType == AnimationType.Fade)
-                {
-                    await bindable.FadeTo(0.5, 50);
-                    await bindable.FadeTo(1, 50);
-                }
+                    bindable.Opacity = 0.5;
+                await Task.Delay(100);
+                bindable.Scale = 1;
+                bindable.Opacity = 1;
             };
             bindable.GestureRecognizers.Add(tap);
         }
