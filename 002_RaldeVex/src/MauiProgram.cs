@@ -10,6 +10,7 @@ using RaldeVex.Services.Google;
 using RaldeVex.Services.Pages;
 using RaldeVex.Utility;
 using RaldeVex.ViewModel;
+using RaldeVex.ViewModel.Home;
 
 namespace RaldeVex
 {
@@ -31,6 +32,7 @@ namespace RaldeVex
             builder.Services.AddSingleton<ParseManager>();
             builder.Services.AddSingleton<DashboardService>();
             builder.Services.AddSingleton<ChatService>();
+            builder.Services.AddTransient<DashboardPageViewModel>();
 
             var app = builder.Build();
 

@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion.Maui.Inputs' SfRating: holds its value (clamped to the item count, rounded to its precision) and raises ValueChanged; nothing is drawn.
 using Microsoft.Maui.Controls;
+using StandIn.Device;
 
 namespace Syncfusion.Maui.Inputs
 {
@@ -25,8 +26,12 @@ namespace Syncfusion.Maui.Inputs
         public double NewValue { get; }
     }
 
-    public class SfRating : View
+    public class SfRating : View, IConsoleView
     {
+        // On the console: the value out of the item count; typing a number rates.
+        public void Render(ScreenBuilder screen) =>
+            screen.Text($"rating {Value}/{ItemCount}", IsReadOnly ? null : new ConsoleAction { Type = t => Value = double.Parse(t, System.Globalization.CultureInfo.InvariantCulture) }, this);
+
         public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(double), typeof(SfRating), 0d, BindingMode.TwoWay,
             coerceValue: (b, v) => ((SfRating)b).Coerce((double)v),
             propertyChanged: (b, o, n) => ((SfRating)b).ValueChanged?.Invoke(b, new ValueChangedEventArgs((double)o, (double)n)));
