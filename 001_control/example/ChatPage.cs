@@ -20,18 +20,20 @@ namespace ChatExample
                 AllowSwiping = true,
                 LoadMoreBehavior = LoadMoreOption.Auto,
                 ShowAttachmentButton = true,
+                AllowMultilineInput = false,
             };
-            this.Chat.SetBinding(SfChat.CurrentUserProperty, nameof(ChatViewModel.CurrentUser));
-            this.Chat.SetBinding(SfChat.MessagesProperty, nameof(ChatViewModel.Messages));
-            this.Chat.SetBinding(SfChat.SuggestionsProperty, nameof(ChatViewModel.Suggestions));
-            this.Chat.SetBinding(SfChat.TypingIndicatorProperty, nameof(ChatViewModel.TypingIndicator));
-            this.Chat.SetBinding(SfChat.ShowTypingIndicatorProperty, nameof(ChatViewModel.ShowTypingIndicator));
-            this.Chat.SetBinding(SfChat.SendMessageCommandProperty, nameof(ChatViewModel.SendMessageCommand));
-            this.Chat.SetBinding(SfChat.LoadMoreCommandProperty, nameof(ChatViewModel.LoadMoreCommand));
-            this.Chat.SetBinding(SfChat.IsLazyLoadingProperty, nameof(ChatViewModel.IsLazyLoading));
+            this.Chat.SetBinding(SfChat.CurrentUserProperty, new Binding(nameof(ChatViewModel.CurrentUser)));
+            this.Chat.SetBinding(SfChat.MessagesProperty, new Binding(nameof(ChatViewModel.Messages)));
+            this.Chat.SetBinding(SfChat.SuggestionsProperty, new Binding(nameof(ChatViewModel.Suggestions)));
+            this.Chat.SetBinding(SfChat.TypingIndicatorProperty, new Binding(nameof(ChatViewModel.TypingIndicator)));
+            this.Chat.SetBinding(SfChat.ShowTypingIndicatorProperty, new Binding(nameof(ChatViewModel.ShowTypingIndicator)));
+            this.Chat.SetBinding(SfChat.SendMessageCommandProperty, new Binding(nameof(ChatViewModel.SendMessageCommand)));
+            this.Chat.SetBinding(SfChat.LoadMoreCommandProperty, new Binding(nameof(ChatViewModel.LoadMoreCommand)));
+            this.Chat.SetBinding(SfChat.IsLazyLoadingProperty, new Binding(nameof(ChatViewModel.IsLazyLoading)));
             this.Chat.EndSwipeTemplate = new DataTemplate(() => new Label { Text = "Swiped" });
             this.Chat.MessageTapped += (s, e) => this.Title = $"Tapped: {(e.Message as ITextMessage)?.Text}";
             this.Chat.MessageLongPressed += (s, e) => this.Title = $"Long-pressed: {(e.Message as ITextMessage)?.Text}";
+            this.Chat.MessageDoubleTapped += (s, e) => this.Title = $"Double-tapped: {(e.Message as ITextMessage)?.Text}";
             this.Chat.SwipeEnded += (s, e) => this.Title = $"Swiped: {(e.Message as ITextMessage)?.Text}";
             this.Chat.AttachmentButtonClicked += (s, e) => this.Title = "Attachment button clicked";
             this.Content = this.Chat;

@@ -49,6 +49,8 @@ namespace StandIn.Device
         public void Send(string handle) => Act(handle, a => a.Send, "send", f => f());
         public void Swipe(string handle) => Act(handle, a => a.Swipe, "swipe", f => f());
         public void Refresh(string handle) => Act(handle, a => a.Refresh, "refresh", f => f());
+        public void DoubleTap(string handle) => Act(handle, a => a.DoubleTap, "double-tap", f => f());
+        public void Hold(string handle) => Act(handle, a => a.Hold, "hold (long-press)", f => f());
 
         void Act<T>(string handle, Func<ConsoleAction, T> pick, string verb, Action<T> run) where T : Delegate
         {
@@ -185,13 +187,15 @@ namespace StandIn.Device
                 case "send": Send(rest); break;
                 case "swipe": Swipe(rest); break;
                 case "refresh": Refresh(rest); break;
+                case "doubletap": DoubleTap(rest); break;
+                case "hold": Hold(rest); break;
                 case "back": Back(); break;
                 case "tab": Tab(rest); break;
                 case "menu": Menu(); break;
                 case "answer": Answer(rest); break;
                 case "show": RunUntilIdle(); break;
                 case "quit": case "exit": return false;
-                default: throw new ArgumentException($"unknown command \"{cmd}\" (tap H, type H TEXT, send H, swipe H, refresh H, back, tab N, menu, answer TEXT, show, quit)");
+                default: throw new ArgumentException($"unknown command \"{cmd}\" (tap H, type H TEXT, send H, swipe H, refresh H, doubletap H, hold H, back, tab N, menu, answer TEXT, show, quit)");
             }
             return true;
         }

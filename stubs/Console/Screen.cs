@@ -13,6 +13,8 @@ namespace StandIn.Device
         public Action Send;
         public Action Swipe;
         public Action Refresh;
+        public Action DoubleTap;
+        public Action Hold;
     }
 
     /// <summary>A control that shows itself its own way on the console (e.g. a list that realizes its items).</summary>
@@ -149,9 +151,11 @@ namespace StandIn.Device
             var swipes = recognizers.OfType<SwipeGestureRecognizer>().ToList();
             if (taps.Count == 0 && swipes.Count == 0) return null;
             var single = taps.Where(t => t.NumberOfTapsRequired <= 1).ToList();
+            var doubles = taps.Where(t => t.NumberOfTapsRequired == 2).ToList();
             return new ConsoleAction
             {
                 Tap = taps.Count == 0 ? null : () => { foreach (var t in single.Count > 0 ? single : taps) t.SendTapped(sender); },
+                DoubleTap = doubles.Count == 0 ? null : () => { foreach (var t in doubles) t.SendTapped(sender); },
                 Swipe = swipes.Count == 0 ? null : () => { foreach (var s in swipes) s.SendSwiped(sender, s.Direction); },
             };
         }

@@ -67,22 +67,7 @@ namespace Syncfusion.Maui.ListView
         public ItemType ItemType { get; internal set; }
         public object DataItem { get; internal set; }
 
-        internal void Wire(SfListView listView)
-        {
-            ListView = listView;
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (s, e) => Tap();
-            GestureRecognizers.Add(tap);
-            var doubleTap = new TapGestureRecognizer { NumberOfTapsRequired = 2 };
-            doubleTap.Tapped += (s, e) => DoubleTap();
-            GestureRecognizers.Add(doubleTap);
-            foreach (var direction in new[] { SwipeDirection.Left, SwipeDirection.Right })
-            {
-                var swipe = new SwipeGestureRecognizer { Direction = direction };
-                swipe.Swiped += (s, e) => Swipe(e.Direction);
-                GestureRecognizers.Add(swipe);
-            }
-        }
+        internal void Wire(SfListView listView) => ListView = listView;
 
         public void Tap() => ListView?.OnItemTapped(this);
         public void DoubleTap() => ListView?.OnItemDoubleTapped(this);
@@ -130,7 +115,7 @@ namespace Syncfusion.Maui.ListView
 
     public class LinearLayout : ListViewLayout { }
 
-    public class SfListView : ContentView
+    public class SfListView : ContentView, StandIn.Device.IConsoleView
     {
         static BindableProperty P<T>(string name, T value = default, Action<SfListView> changed = null) =>
             BindableProperty.Create(name, typeof(T), typeof(SfListView), value,
@@ -487,6 +472,32 @@ namespace Syncfusion.Maui.ListView
             }
 
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs { DataItem = item.DataItem, Direction = direction, Index = index, Offset = swiping.OffSet });
+        }
+
+        /// <summary>Shows the lines on the console; each record can be tapped, double-tapped, held and swiped. Being shown loads the view.</summary>
+        void StandIn.Device.IConsoleView.Render(StandIn.Device.ScreenBuilder screen)
+        {
+            IsViewLoaded = true;
+            foreach (var item in VisualContainer.Children.OfType<ListViewItem>().ToList())
+            {
+                if (!item.IsVisible)
+                    continue;
+                if (item.ItemType != ItemType.Record || item is ListViewEmptyItem)
+                {
+                    screen.View(item);
+                    continue;
+                }
+
+                var line = item;
+                var action = new StandIn.Device.ConsoleAction
+                {
+                    Tap = line.Tap,
+                    DoubleTap = line.DoubleTap,
+                    Hold = line.LongPress,
+                    Swipe = AllowSwiping ? () => line.Swipe(EndSwipeTemplate != null || StartSwipeTemplate == null ? SwipeDirection.Left : SwipeDirection.Right) : null,
+                };
+                screen.Block(action, line, () => screen.View(line.Content));
+            }
         }
 
         class NotConverter : IValueConverter
