@@ -66,7 +66,7 @@ namespace RaldeVex.ViewModel.ElvoTorAssistant
                 ShowTypingIndicator = true;
                 var strainResponse = await chat.SendMessage(evt.Message.Text, threadId);
                 threadId = strainResponse.threadId;
-              
+                ChatSuggestions = new ChatSuggestions();
                 if (strainResponse.suggestionObjects.Count > 0)
                 {
                     foreach (SuggestionObject suggestion in strainResponse.suggestionObjects)
