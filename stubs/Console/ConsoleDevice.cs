@@ -126,7 +126,7 @@ namespace StandIn.Device
                     foreach (var item in shell.FlyoutItems)
                     {
                         var it = item;
-                        b.Text(it.ShownName, new ConsoleAction { Tap = () => { shell.FlyoutIsPresented = false; shell.CurrentItem = it; } }, it is MenuShellItem m ? m.MenuItem : it);
+                        b.Text(it.ShownName, new ConsoleAction { Tap = () => { shell.FlyoutIsPresented = false; shell.CurrentItem = it; } }, it is MenuShellItem m ? (Element)m.MenuItem : it);
                     }
                 }
                 if (shell?.CurrentItem is { } current && Shell.GetTabBarIsVisible(page) && current.Items.Count(s => s.IsVisible) > 1)

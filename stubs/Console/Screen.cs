@@ -113,7 +113,6 @@ namespace StandIn.Device
                 case ImageButton ib: Text("<" + ImageName(ib.Source) + ">", new ConsoleAction { Tap = ib.SendClicked }, ib); return;
                 case InputView iv: InputLine(iv); return;
                 case CheckBox cb: Text(cb.IsChecked ? "[x]" : "[ ]", gestures ?? new ConsoleAction { Tap = () => { if (cb.IsEnabled) cb.IsChecked = !cb.IsChecked; } }, cb); return;
-                case Switch sw: Text(sw.IsToggled ? "(on)" : "(off)", gestures ?? new ConsoleAction { Tap = () => { if (sw.IsEnabled) sw.IsToggled = !sw.IsToggled; } }, sw); return;
                 case Image img: if (img.Source != null && !img.Source.IsEmpty || gestures != null) Text(ImageName(img.Source), gestures, img); return;
                 case ActivityIndicator ai: if (ai.IsRunning) Text("(loading...)"); return;
                 case ListView lv: Block(gestures, lv, () => ListViewLines(lv), false); return;
@@ -136,7 +135,6 @@ namespace StandIn.Device
             ScrollView sv => new object[] { sv.Content },
             Border b => new object[] { b.Content },
             ViewCell vc => new object[] { vc.View },
-            TextCell tc => new object[] { tc.Text, tc.Detail },
             _ => e.LogicalChildren.Where(c => c is VisualElement),
         };
 
@@ -216,7 +214,7 @@ namespace StandIn.Device
             {
                 Text(section.Title);
                 foreach (var cell in section)
-                    Block(cell is TextCell tc && tc.Command != null ? new ConsoleAction { Tap = tc.OnTapped } : null, cell, () => View(cell));
+                    View(cell);
             }
         }
 

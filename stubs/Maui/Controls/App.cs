@@ -170,6 +170,8 @@ namespace Microsoft.Maui.Controls
             foreach (var p in Enumerable.Reverse(shown)) if (!now.Contains(p)) { p.SendDisappearing(); (Parent as Application)?.RaisePageDisappearing(p); }
             var before = shown;
             shown = now;
+            var d = DeviceDisplay.MainDisplayInfo;
+            foreach (var p in now) if (p.Width < 0) p.Layout(new Rect(0, 0, d.Width / d.Density, d.Height / d.Density));
             foreach (var p in now) if (!before.Contains(p)) { p.SendAppearing(); (Parent as Application)?.RaisePageAppearing(p); }
         }
     }

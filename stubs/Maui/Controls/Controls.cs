@@ -1,4 +1,4 @@
-// Stand-in for MAUI's controls (Label/Span, Button, ImageButton, Entry, Editor, SearchBar, CheckBox, Switch, Image and image sources): holders of their values, no rendering.
+// Stand-in for MAUI's controls (Label/Span, Button, ImageButton, Entry, Editor, SearchBar, CheckBox, Image and image sources): holders of their values, no rendering.
 using System.Reflection;
 using System.Windows.Input;
 
@@ -7,10 +7,8 @@ namespace Microsoft.Maui
     public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
     [Flags] public enum TextDecorations { None = 0, Underline = 1, Strikethrough = 2 }
     public enum TextTransform { None, Default, Lowercase, Uppercase }
-    public enum TextType { Text, Html }
     public enum Aspect { AspectFit, AspectFill, Fill, Center }
     public enum ReturnType { Default, Done, Go, Next, Search, Send }
-    public enum ClearButtonVisibility { Never, WhileEditing }
     [Flags] public enum KeyboardFlags { None = 0, CapitalizeSentence = 1, Spellcheck = 2, Suggestions = 4, CapitalizeWord = 8, CapitalizeCharacter = 16, CapitalizeNone = 32, All = -1 }
 
     public class Keyboard
@@ -57,7 +55,6 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty CharacterSpacingProperty = BP.Make<Label, double>(nameof(CharacterSpacing));
         public static readonly BindableProperty TextDecorationsProperty = BP.Make<Label, TextDecorations>(nameof(TextDecorations));
         public static readonly BindableProperty TextTransformProperty = BP.Make<Label, TextTransform>(nameof(TextTransform), TextTransform.Default);
-        public static readonly BindableProperty TextTypeProperty = BP.Make<Label, TextType>(nameof(TextType));
         public static readonly BindableProperty PaddingProperty = BP.Make<Label, Thickness>(nameof(Padding));
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
@@ -74,7 +71,6 @@ namespace Microsoft.Maui.Controls
         public double CharacterSpacing { get => (double)GetValue(CharacterSpacingProperty); set => SetValue(CharacterSpacingProperty, value); }
         public TextDecorations TextDecorations { get => (TextDecorations)GetValue(TextDecorationsProperty); set => SetValue(TextDecorationsProperty, value); }
         public TextTransform TextTransform { get => (TextTransform)GetValue(TextTransformProperty); set => SetValue(TextTransformProperty, value); }
-        public TextType TextType { get => (TextType)GetValue(TextTypeProperty); set => SetValue(TextTypeProperty, value); }
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
 
         /// <summary>The text as shown: the spans' texts, else Text, transformed.</summary>
@@ -224,10 +220,7 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty MaxLengthProperty = BP.Make<InputView, int>(nameof(MaxLength), int.MaxValue);
         public static readonly BindableProperty IsReadOnlyProperty = BP.Make<InputView, bool>(nameof(IsReadOnly));
         public static readonly BindableProperty KeyboardProperty = BindableProperty.Create(nameof(Keyboard), typeof(Keyboard), typeof(InputView), Keyboard.Default);
-        public static readonly BindableProperty IsSpellCheckEnabledProperty = BP.Make<InputView, bool>(nameof(IsSpellCheckEnabled), true);
-        public static readonly BindableProperty IsTextPredictionEnabledProperty = BP.Make<InputView, bool>(nameof(IsTextPredictionEnabled), true);
         public static readonly BindableProperty TextTransformProperty = BP.Make<InputView, TextTransform>(nameof(TextTransform), TextTransform.Default);
-        public static readonly BindableProperty CursorPositionProperty = BP.Make<InputView, int>(nameof(CursorPosition));
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
@@ -240,10 +233,7 @@ namespace Microsoft.Maui.Controls
         public int MaxLength { get => (int)GetValue(MaxLengthProperty); set => SetValue(MaxLengthProperty, value); }
         public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
         public Keyboard Keyboard { get => (Keyboard)GetValue(KeyboardProperty); set => SetValue(KeyboardProperty, value); }
-        public bool IsSpellCheckEnabled { get => (bool)GetValue(IsSpellCheckEnabledProperty); set => SetValue(IsSpellCheckEnabledProperty, value); }
-        public bool IsTextPredictionEnabled { get => (bool)GetValue(IsTextPredictionEnabledProperty); set => SetValue(IsTextPredictionEnabledProperty, value); }
         public TextTransform TextTransform { get => (TextTransform)GetValue(TextTransformProperty); set => SetValue(TextTransformProperty, value); }
-        public int CursorPosition { get => (int)GetValue(CursorPositionProperty); set => SetValue(CursorPositionProperty, value); }
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
@@ -265,7 +255,6 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty ReturnCommandParameterProperty = BP.Make<Entry, object>(nameof(ReturnCommandParameter));
         public static readonly BindableProperty HorizontalTextAlignmentProperty = BP.Make<Entry, TextAlignment>(nameof(HorizontalTextAlignment));
         public static readonly BindableProperty VerticalTextAlignmentProperty = BP.Make<Entry, TextAlignment>(nameof(VerticalTextAlignment), TextAlignment.Center);
-        public static readonly BindableProperty ClearButtonVisibilityProperty = BP.Make<Entry, ClearButtonVisibility>(nameof(ClearButtonVisibility));
 
         public bool IsPassword { get => (bool)GetValue(IsPasswordProperty); set => SetValue(IsPasswordProperty, value); }
         public ReturnType ReturnType { get => (ReturnType)GetValue(ReturnTypeProperty); set => SetValue(ReturnTypeProperty, value); }
@@ -273,7 +262,6 @@ namespace Microsoft.Maui.Controls
         public object ReturnCommandParameter { get => GetValue(ReturnCommandParameterProperty); set => SetValue(ReturnCommandParameterProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
         public TextAlignment VerticalTextAlignment { get => (TextAlignment)GetValue(VerticalTextAlignmentProperty); set => SetValue(VerticalTextAlignmentProperty, value); }
-        public ClearButtonVisibility ClearButtonVisibility { get => (ClearButtonVisibility)GetValue(ClearButtonVisibilityProperty); set => SetValue(ClearButtonVisibilityProperty, value); }
 
         public event EventHandler Completed;
 
@@ -346,35 +334,12 @@ namespace Microsoft.Maui.Controls
         public event EventHandler<CheckedChangedEventArgs> CheckedChanged;
     }
 
-    public class ToggledEventArgs : EventArgs
-    {
-        public ToggledEventArgs(bool value) { Value = value; }
-        public bool Value { get; }
-    }
-
-    public partial class Switch : View
-    {
-        public static readonly BindableProperty IsToggledProperty = BP.Make<Switch, bool>(nameof(IsToggled), false, BindingMode.TwoWay,
-            (b, o, n) => ((Switch)b).Toggled?.Invoke(b, new ToggledEventArgs((bool)n)));
-        public static readonly BindableProperty OnColorProperty = BP.Make<Switch, Color>(nameof(OnColor));
-        public static readonly BindableProperty ThumbColorProperty = BP.Make<Switch, Color>(nameof(ThumbColor));
-        public bool IsToggled { get => (bool)GetValue(IsToggledProperty); set => SetValue(IsToggledProperty, value); }
-        public Color OnColor { get => (Color)GetValue(OnColorProperty); set => SetValue(OnColorProperty, value); }
-        public Color ThumbColor { get => (Color)GetValue(ThumbColorProperty); set => SetValue(ThumbColorProperty, value); }
-        public event EventHandler<ToggledEventArgs> Toggled;
-    }
-
     public partial class Image : View
     {
         public static readonly BindableProperty SourceProperty = BP.Make<Image, ImageSource>(nameof(Source), changed: ContentSlot.Changed);
         public static readonly BindableProperty AspectProperty = BP.Make<Image, Aspect>(nameof(Aspect));
-        public static readonly BindableProperty IsOpaqueProperty = BP.Make<Image, bool>(nameof(IsOpaque));
-        public static readonly BindableProperty IsAnimationPlayingProperty = BP.Make<Image, bool>(nameof(IsAnimationPlaying));
         public ImageSource Source { get => (ImageSource)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
         public Aspect Aspect { get => (Aspect)GetValue(AspectProperty); set => SetValue(AspectProperty, value); }
-        public bool IsOpaque { get => (bool)GetValue(IsOpaqueProperty); set => SetValue(IsOpaqueProperty, value); }
-        public bool IsAnimationPlaying { get => (bool)GetValue(IsAnimationPlayingProperty); set => SetValue(IsAnimationPlayingProperty, value); }
-        public bool IsLoading => false;
     }
 
     /// <summary>Where an image comes from; the console shows its file name or address.</summary>
@@ -424,27 +389,14 @@ namespace Microsoft.Maui.Controls
         public override string ToString() => Name ?? "stream";
     }
 
-    public partial class FontImageSource : ImageSource
-    {
-        public string Glyph { get; set; }
-        public string FontFamily { get; set; }
-        public Color Color { get; set; }
-        public double Size { get; set; } = 30;
-        public override bool IsEmpty => string.IsNullOrEmpty(Glyph);
-        public override string ToString() => Glyph;
-    }
-
     /// <summary>Screen-reader texts: kept, not spoken.</summary>
     public static class SemanticProperties
     {
         public static readonly BindableProperty DescriptionProperty = BP.Attached<Element, string>("Description");
         public static readonly BindableProperty HintProperty = BP.Attached<Element, string>("Hint");
-        public static readonly BindableProperty HeadingLevelProperty = BP.Attached<Element, int>("HeadingLevel");
         public static string GetDescription(BindableObject b) => (string)b.GetValue(DescriptionProperty);
         public static void SetDescription(BindableObject b, string value) => b.SetValue(DescriptionProperty, value);
         public static string GetHint(BindableObject b) => (string)b.GetValue(HintProperty);
         public static void SetHint(BindableObject b, string value) => b.SetValue(HintProperty, value);
-        public static int GetHeadingLevel(BindableObject b) => (int)b.GetValue(HeadingLevelProperty);
-        public static void SetHeadingLevel(BindableObject b, int value) => b.SetValue(HeadingLevelProperty, value);
     }
 }

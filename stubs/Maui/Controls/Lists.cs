@@ -39,23 +39,6 @@ namespace Microsoft.Maui.Controls
         }
     }
 
-    public partial class TextCell : Cell
-    {
-        public static readonly BindableProperty TextProperty = BP.Make<TextCell, string>(nameof(Text));
-        public static readonly BindableProperty DetailProperty = BP.Make<TextCell, string>(nameof(Detail));
-        public static readonly BindableProperty TextColorProperty = BP.Make<TextCell, Color>(nameof(TextColor));
-        public static readonly BindableProperty DetailColorProperty = BP.Make<TextCell, Color>(nameof(DetailColor));
-        public static readonly BindableProperty CommandProperty = BP.Make<TextCell, ICommand>(nameof(Command));
-        public static readonly BindableProperty CommandParameterProperty = BP.Make<TextCell, object>(nameof(CommandParameter));
-        public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public string Detail { get => (string)GetValue(DetailProperty); set => SetValue(DetailProperty, value); }
-        public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public Color DetailColor { get => (Color)GetValue(DetailColorProperty); set => SetValue(DetailColorProperty, value); }
-        public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-        protected internal override void OnTapped() { base.OnTapped(); BP.Execute(Command, CommandParameter); }
-    }
-
     /// <summary>Builds and keeps one cell or view per item, rebuilt when the items change.</summary>
     internal sealed class Realizer
     {
@@ -118,16 +101,8 @@ namespace Microsoft.Maui.Controls
         public int SelectedItemIndex { get; }
     }
 
-    public class ItemVisibilityEventArgs : EventArgs
-    {
-        public ItemVisibilityEventArgs(object item, int itemIndex) { Item = item; ItemIndex = itemIndex; }
-        public object Item { get; }
-        public int ItemIndex { get; }
-    }
-
     public enum ListViewSelectionMode { None, Single }
     public enum ListViewCachingStrategy { RetainElement, RecycleElement, RecycleElementAndDataTemplate }
-    public enum SeparatorVisibility { Default, None }
 
     /// <summary>Evaluates a binding against a source object (group display names).</summary>
     internal sealed class BindingProbe : BindableObject
@@ -158,11 +133,9 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty HasUnevenRowsProperty = BP.Make<ListView, bool>(nameof(HasUnevenRows));
         public static readonly BindableProperty RowHeightProperty = BP.Make<ListView, int>(nameof(RowHeight), -1);
         public static readonly BindableProperty SeparatorColorProperty = BP.Make<ListView, Color>(nameof(SeparatorColor));
-        public static readonly BindableProperty SeparatorVisibilityProperty = BP.Make<ListView, SeparatorVisibility>(nameof(SeparatorVisibility));
         public static readonly BindableProperty IsPullToRefreshEnabledProperty = BP.Make<ListView, bool>(nameof(IsPullToRefreshEnabled));
         public static readonly BindableProperty IsRefreshingProperty = BP.Make<ListView, bool>(nameof(IsRefreshing), false, BindingMode.TwoWay);
         public static readonly BindableProperty RefreshCommandProperty = BP.Make<ListView, ICommand>(nameof(RefreshCommand));
-        public static readonly BindableProperty RefreshControlColorProperty = BP.Make<ListView, Color>(nameof(RefreshControlColor));
         public static readonly BindableProperty HorizontalScrollBarVisibilityProperty = BP.Make<ListView, ScrollBarVisibility>(nameof(HorizontalScrollBarVisibility));
         public static readonly BindableProperty VerticalScrollBarVisibilityProperty = BP.Make<ListView, ScrollBarVisibility>(nameof(VerticalScrollBarVisibility));
 
@@ -173,8 +146,8 @@ namespace Microsoft.Maui.Controls
         public ListView(ListViewCachingStrategy strategy)
         {
             CachingStrategy = strategy;
-            realizer = new Realizer(this, i => ItemTemplate, i => new TextCell { Text = Realizer.Text(i) });
-            groupRealizer = new Realizer(this, g => GroupHeaderTemplate, g => new TextCell { Text = GroupDisplayBinding != null ? BindingProbe.Evaluate(GroupDisplayBinding, g)?.ToString() : Realizer.Text(g) });
+            realizer = new Realizer(this, i => ItemTemplate, i => new ViewCell { View = new Label { Text = Realizer.Text(i) } });
+            groupRealizer = new Realizer(this, g => GroupHeaderTemplate, g => new Label { Text = GroupDisplayBinding != null ? BindingProbe.Evaluate(GroupDisplayBinding, g)?.ToString() : Realizer.Text(g) });
             realizer.Changed = () => { realizer.Reset(); groupRealizer.Reset(); };
         }
 
@@ -194,17 +167,14 @@ namespace Microsoft.Maui.Controls
         public bool HasUnevenRows { get => (bool)GetValue(HasUnevenRowsProperty); set => SetValue(HasUnevenRowsProperty, value); }
         public int RowHeight { get => (int)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
         public Color SeparatorColor { get => (Color)GetValue(SeparatorColorProperty); set => SetValue(SeparatorColorProperty, value); }
-        public SeparatorVisibility SeparatorVisibility { get => (SeparatorVisibility)GetValue(SeparatorVisibilityProperty); set => SetValue(SeparatorVisibilityProperty, value); }
         public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsRefreshing { get => (bool)GetValue(IsRefreshingProperty); set => SetValue(IsRefreshingProperty, value); }
         public ICommand RefreshCommand { get => (ICommand)GetValue(RefreshCommandProperty); set => SetValue(RefreshCommandProperty, value); }
-        public Color RefreshControlColor { get => (Color)GetValue(RefreshControlColorProperty); set => SetValue(RefreshControlColorProperty, value); }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty); set => SetValue(HorizontalScrollBarVisibilityProperty, value); }
         public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
-        public event EventHandler<ItemVisibilityEventArgs> ItemAppearing, ItemDisappearing;
         public event EventHandler<ScrolledEventArgs> Scrolled;
         public event EventHandler Refreshing;
 
@@ -277,8 +247,6 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty EmptyViewProperty = BP.Make<ItemsView, object>(nameof(EmptyView), changed: ContentSlot.Changed);
         public static readonly BindableProperty HeaderProperty = BP.Make<ItemsView, object>(nameof(Header), changed: ContentSlot.Changed);
         public static readonly BindableProperty FooterProperty = BP.Make<ItemsView, object>(nameof(Footer), changed: ContentSlot.Changed);
-        public static readonly BindableProperty RemainingItemsThresholdProperty = BP.Make<ItemsView, int>(nameof(RemainingItemsThreshold), -1);
-        public static readonly BindableProperty RemainingItemsThresholdReachedCommandProperty = BP.Make<ItemsView, ICommand>(nameof(RemainingItemsThresholdReachedCommand));
 
         readonly Realizer realizer;
         public ItemsView()
@@ -292,9 +260,6 @@ namespace Microsoft.Maui.Controls
         public object EmptyView { get => GetValue(EmptyViewProperty); set => SetValue(EmptyViewProperty, value); }
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
         public object Footer { get => GetValue(FooterProperty); set => SetValue(FooterProperty, value); }
-        public int RemainingItemsThreshold { get => (int)GetValue(RemainingItemsThresholdProperty); set => SetValue(RemainingItemsThresholdProperty, value); }
-        public ICommand RemainingItemsThresholdReachedCommand { get => (ICommand)GetValue(RemainingItemsThresholdReachedCommandProperty); set => SetValue(RemainingItemsThresholdReachedCommandProperty, value); }
-        public event EventHandler RemainingItemsThresholdReached;
 
         public Element RealizeItem(object item)
         {
@@ -311,20 +276,15 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty SelectionModeProperty = BP.Make<SelectableItemsView, SelectionMode>(nameof(SelectionMode));
         public static readonly BindableProperty SelectedItemProperty = BP.Make<SelectableItemsView, object>(nameof(SelectedItem), null, BindingMode.TwoWay,
             (b, o, n) => ((SelectableItemsView)b).SelectionChangedCore(o, n));
-        public static readonly BindableProperty SelectionChangedCommandProperty = BP.Make<SelectableItemsView, ICommand>(nameof(SelectionChangedCommand));
-        public static readonly BindableProperty SelectionChangedCommandParameterProperty = BP.Make<SelectableItemsView, object>(nameof(SelectionChangedCommandParameter));
 
         public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-        public ICommand SelectionChangedCommand { get => (ICommand)GetValue(SelectionChangedCommandProperty); set => SetValue(SelectionChangedCommandProperty, value); }
-        public object SelectionChangedCommandParameter { get => GetValue(SelectionChangedCommandParameterProperty); set => SetValue(SelectionChangedCommandParameterProperty, value); }
         public IList<object> SelectedItems { get; set; } = new List<object>();
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
 
         void SelectionChangedCore(object old, object now)
         {
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(old == null ? Array.Empty<object>() : new[] { old }, now == null ? Array.Empty<object>() : new[] { now }));
-            BP.Execute(SelectionChangedCommand, SelectionChangedCommandParameter);
         }
 
         /// <summary>A tap on an item: selects it when selection is on.</summary>

@@ -23,13 +23,13 @@ namespace Microsoft.Maui.Controls
     }
 
     /// <summary>A stack of pages (NavigationPage, Shell tab) whose pages are logical children of the owner.</summary>
-    public sealed class PageStack
+    internal sealed class NavStack
     {
         readonly Element owner;
         readonly int root;
         internal readonly List<Page> Pages = new();
         /// <param name="root">How many pages stay when popping (a NavigationPage keeps its root; a Shell tab's content is not in its stack).</param>
-        public PageStack(Element owner, int root = 1) { this.owner = owner; this.root = root; }
+        public NavStack(Element owner, int root = 1) { this.owner = owner; this.root = root; }
         public Element Owner => owner;
         public IReadOnlyList<Page> Items => Pages.AsReadOnly();
         public Page Top => Pages.Count > 0 ? Pages[^1] : null;
@@ -75,7 +75,7 @@ namespace Microsoft.Maui.Controls
         readonly Element element;
         public PageNavigation(Element element) { this.element = element; }
 
-        PageStack Stack
+        NavStack Stack
         {
             get
             {
@@ -90,7 +90,7 @@ namespace Microsoft.Maui.Controls
             }
         }
 
-        PageStack Required => Stack ?? throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
+        NavStack Required => Stack ?? throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
         Window Window => Window.Of(element) ?? Application.Current?.Windows.FirstOrDefault();
 
         public IReadOnlyList<Page> NavigationStack => Stack?.Owner is ShellSection ss ? ss.NavigationStack : Stack?.Items ?? (element is Page p ? new[] { p } : Array.Empty<Page>());
@@ -135,7 +135,6 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty TitleProperty = BP.Make<Page, string>(nameof(Title));
         public static readonly BindableProperty IconImageSourceProperty = BP.Make<Page, ImageSource>(nameof(IconImageSource));
-        public static readonly BindableProperty BackgroundImageSourceProperty = BP.Make<Page, ImageSource>(nameof(BackgroundImageSource));
         public static readonly BindableProperty IsBusyProperty = BP.Make<Page, bool>(nameof(IsBusy));
         public static readonly BindableProperty PaddingProperty = BP.Make<Page, Thickness>(nameof(Padding));
 
@@ -146,7 +145,6 @@ namespace Microsoft.Maui.Controls
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
-        public ImageSource BackgroundImageSource { get => (ImageSource)GetValue(BackgroundImageSourceProperty); set => SetValue(BackgroundImageSourceProperty, value); }
         public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public IList<ToolbarItem> ToolbarItems { get; }
@@ -154,13 +152,11 @@ namespace Microsoft.Maui.Controls
         public Window Window => Window.Of(this);
         public bool HasAppeared => hasAppeared;
 
-        public event EventHandler Appearing, Disappearing, NavigatedTo, NavigatedFrom;
+        public event EventHandler Appearing, Disappearing;
 
         protected virtual void OnAppearing() { }
         protected virtual void OnDisappearing() { }
         protected virtual bool OnBackButtonPressed() => false;
-        protected virtual void OnNavigatedTo(EventArgs args) => NavigatedTo?.Invoke(this, args);
-        protected virtual void OnNavigatedFrom(EventArgs args) => NavigatedFrom?.Invoke(this, args);
 
         public void SendAppearing()
         {
@@ -168,7 +164,6 @@ namespace Microsoft.Maui.Controls
             hasAppeared = true;
             OnAppearing();
             Appearing?.Invoke(this, EventArgs.Empty);
-            OnNavigatedTo(EventArgs.Empty);
         }
 
         public void SendDisappearing()
@@ -177,7 +172,6 @@ namespace Microsoft.Maui.Controls
             hasAppeared = false;
             OnDisappearing();
             Disappearing?.Invoke(this, EventArgs.Empty);
-            OnNavigatedFrom(EventArgs.Empty);
         }
 
         public bool SendBackButtonPressed() => OnBackButtonPressed();
@@ -185,29 +179,20 @@ namespace Microsoft.Maui.Controls
         public Task DisplayAlert(string title, string message, string cancel) => Dialog.Show(new Dialog(DialogKind.Alert, title, message, null, cancel, null, null));
         public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
             => Dialog.Show(new Dialog(DialogKind.Alert, title, message, accept, cancel, null, null)).ContinueWith(t => t.Result == accept, TaskContinuationOptions.ExecuteSynchronously);
-        public Task DisplayAlertAsync(string title, string message, string cancel) => DisplayAlert(title, message, cancel);
-        public Task<bool> DisplayAlertAsync(string title, string message, string accept, string cancel) => DisplayAlert(title, message, accept, cancel);
         public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
             => Dialog.Show(new Dialog(DialogKind.ActionSheet, title, null, null, cancel, destruction, buttons));
-        public Task<string> DisplayActionSheetAsync(string title, string cancel, string destruction, params string[] buttons) => DisplayActionSheet(title, cancel, destruction, buttons);
         public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null,
             int maxLength = -1, Keyboard keyboard = null, string initialValue = "")
             => Dialog.Show(new Dialog(DialogKind.Prompt, title, message, accept, cancel, null, null) { Placeholder = placeholder, InitialValue = initialValue, MaxLength = maxLength });
     }
 
-    public partial class TemplatedPage : Page
-    {
-        public static readonly BindableProperty ControlTemplateProperty = BP.Make<TemplatedPage, ControlTemplate>(nameof(ControlTemplate));
-        public ControlTemplate ControlTemplate { get => (ControlTemplate)GetValue(ControlTemplateProperty); set => SetValue(ControlTemplateProperty, value); }
-    }
+    public partial class TemplatedPage : Page { }
 
     [ContentProperty(nameof(Content))]
     public partial class ContentPage : TemplatedPage
     {
         public static readonly BindableProperty ContentProperty = BP.Make<ContentPage, View>(nameof(Content), changed: ContentSlot.Changed);
-        public static readonly BindableProperty HideSoftInputOnTappedProperty = BP.Make<ContentPage, bool>(nameof(HideSoftInputOnTapped));
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
-        public bool HideSoftInputOnTapped { get => (bool)GetValue(HideSoftInputOnTappedProperty); set => SetValue(HideSoftInputOnTappedProperty, value); }
     }
 
     public class NavigationEventArgs : EventArgs
@@ -220,22 +205,15 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty HasNavigationBarProperty = BP.Attached<NavigationPage, bool>("HasNavigationBar", true);
         public static readonly BindableProperty HasBackButtonProperty = BP.Attached<NavigationPage, bool>("HasBackButton", true);
-        public static readonly BindableProperty BackButtonTitleProperty = BP.Attached<NavigationPage, string>("BackButtonTitle");
         public static readonly BindableProperty TitleViewProperty = BP.Attached<NavigationPage, View>("TitleView", changed: (b, o, n) => { if (n is Element e) e.Parent = (Element)b; });
-        public static readonly BindableProperty TitleIconImageSourceProperty = BP.Attached<NavigationPage, ImageSource>("TitleIconImageSource");
-        public static readonly BindableProperty IconColorProperty = BP.Attached<NavigationPage, Color>("IconColor");
         public static readonly BindableProperty BarBackgroundColorProperty = BP.Make<NavigationPage, Color>(nameof(BarBackgroundColor));
-        public static readonly BindableProperty BarBackgroundProperty = BP.Make<NavigationPage, Brush>(nameof(BarBackground));
-        public static readonly BindableProperty BarTextColorProperty = BP.Make<NavigationPage, Color>(nameof(BarTextColor));
 
-        internal PageStack Stack { get; }
+        internal NavStack Stack { get; }
 
-        public NavigationPage() { Stack = new PageStack(this); }
+        public NavigationPage() { Stack = new NavStack(this); }
         public NavigationPage(Page root) : this() { Stack.Push(root); }
 
         public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
-        public Brush BarBackground { get => (Brush)GetValue(BarBackgroundProperty); set => SetValue(BarBackgroundProperty, value); }
-        public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
         public Page CurrentPage => Stack.Top;
         public Page RootPage => Stack.Pages.FirstOrDefault();
 
@@ -254,14 +232,8 @@ namespace Microsoft.Maui.Controls
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
         public static bool GetHasBackButton(BindableObject page) => (bool)page.GetValue(HasBackButtonProperty);
         public static void SetHasBackButton(BindableObject page, bool value) => page.SetValue(HasBackButtonProperty, value);
-        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
-        public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
         public static View GetTitleView(BindableObject page) => (View)page.GetValue(TitleViewProperty);
         public static void SetTitleView(BindableObject page, View value) => page.SetValue(TitleViewProperty, value);
-        public static ImageSource GetTitleIconImageSource(BindableObject page) => (ImageSource)page.GetValue(TitleIconImageSourceProperty);
-        public static void SetTitleIconImageSource(BindableObject page, ImageSource value) => page.SetValue(TitleIconImageSourceProperty, value);
-        public static Color GetIconColor(BindableObject page) => (Color)page.GetValue(IconColorProperty);
-        public static void SetIconColor(BindableObject page, Color value) => page.SetValue(IconColorProperty, value);
 
         protected override bool OnBackButtonPressed()
         {

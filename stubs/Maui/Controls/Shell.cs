@@ -31,14 +31,12 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty TitleProperty = BP.Make<BaseShellItem, string>(nameof(Title));
         public static readonly BindableProperty IconProperty = BP.Make<BaseShellItem, ImageSource>(nameof(Icon));
-        public static readonly BindableProperty FlyoutIconProperty = BP.Make<BaseShellItem, ImageSource>(nameof(FlyoutIcon));
         public static readonly BindableProperty IsEnabledProperty = BP.Make<BaseShellItem, bool>(nameof(IsEnabled), true);
         public static readonly BindableProperty IsVisibleProperty = BP.Make<BaseShellItem, bool>(nameof(IsVisible), true);
         public static readonly BindableProperty FlyoutItemIsVisibleProperty = BP.Attached<BaseShellItem, bool>(nameof(FlyoutItemIsVisible), true);
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public ImageSource Icon { get => (ImageSource)GetValue(IconProperty); set => SetValue(IconProperty, value); }
-        public ImageSource FlyoutIcon { get => (ImageSource)GetValue(FlyoutIconProperty); set => SetValue(FlyoutIconProperty, value); }
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
         public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
         public bool FlyoutItemIsVisible { get => (bool)GetValue(FlyoutItemIsVisibleProperty); set => SetValue(FlyoutItemIsVisibleProperty, value); }
@@ -85,11 +83,11 @@ namespace Microsoft.Maui.Controls
         public ShellSection()
         {
             Items = new ShellElementCollection<ShellContent>(this);
-            Stack = new PageStack(this, 0);
+            Stack = new NavStack(this, 0);
         }
 
         public IList<ShellContent> Items { get; }
-        internal PageStack Stack { get; }
+        internal NavStack Stack { get; }
         public IReadOnlyList<Page> NavigationStack => new Page[] { CurrentItem?.Page }.Concat(Stack.Items).ToList();
         public ShellContent CurrentItem
         {
@@ -180,26 +178,17 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty TitleViewProperty = BP.Attached<Shell, View>("TitleView", changed: (b, o, n) => { if (n is Element e) e.Parent = (Element)b; });
         public static readonly BindableProperty NavBarIsVisibleProperty = BP.Attached<Shell, bool>("NavBarIsVisible", true);
         public static readonly BindableProperty TabBarIsVisibleProperty = BP.Attached<Shell, bool>("TabBarIsVisible", true);
-        public static readonly BindableProperty NavBarHasShadowProperty = BP.Attached<Shell, bool>("NavBarHasShadow", true);
-        public static readonly BindableProperty PresentationModeProperty = BP.Attached<Shell, int>("PresentationMode");
         public static new readonly BindableProperty BackgroundColorProperty = BP.Attached<Shell, Color>("BackgroundColor");
         public static readonly BindableProperty ForegroundColorProperty = BP.Attached<Shell, Color>("ForegroundColor");
         public static readonly BindableProperty TitleColorProperty = BP.Attached<Shell, Color>("TitleColor");
-        public static readonly BindableProperty DisabledColorProperty = BP.Attached<Shell, Color>("DisabledColor");
-        public static readonly BindableProperty UnselectedColorProperty = BP.Attached<Shell, Color>("UnselectedColor");
         public static readonly BindableProperty TabBarBackgroundColorProperty = BP.Attached<Shell, Color>("TabBarBackgroundColor");
-        public static readonly BindableProperty TabBarForegroundColorProperty = BP.Attached<Shell, Color>("TabBarForegroundColor");
         public static readonly BindableProperty TabBarTitleColorProperty = BP.Attached<Shell, Color>("TabBarTitleColor");
-        public static readonly BindableProperty TabBarUnselectedColorProperty = BP.Attached<Shell, Color>("TabBarUnselectedColor");
-        public static readonly BindableProperty TabBarDisabledColorProperty = BP.Attached<Shell, Color>("TabBarDisabledColor");
         public static readonly BindableProperty FlyoutBehaviorProperty = BP.Attached<Shell, FlyoutBehavior>("FlyoutBehavior", FlyoutBehavior.Flyout);
         public static readonly BindableProperty FlyoutHeaderProperty = BP.Make<Shell, object>(nameof(FlyoutHeader), changed: ContentSlot.Changed);
         public static readonly BindableProperty FlyoutHeaderTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(FlyoutHeaderTemplate));
-        public static readonly BindableProperty FlyoutFooterProperty = BP.Make<Shell, object>(nameof(FlyoutFooter), changed: ContentSlot.Changed);
         public static readonly BindableProperty ItemTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(ItemTemplate));
         public static readonly BindableProperty MenuItemTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(MenuItemTemplate));
         public static readonly BindableProperty FlyoutIsPresentedProperty = BP.Make<Shell, bool>(nameof(FlyoutIsPresented), false, BindingMode.TwoWay);
-        public static readonly BindableProperty FlyoutBackgroundColorProperty = BP.Make<Shell, Color>(nameof(FlyoutBackgroundColor));
 
         ShellItem current;
         ShellNavigationState state = new ShellNavigationState("//");
@@ -211,11 +200,9 @@ namespace Microsoft.Maui.Controls
         public IList<ShellItem> Items { get; }
         public object FlyoutHeader { get => GetValue(FlyoutHeaderProperty); set => SetValue(FlyoutHeaderProperty, value); }
         public DataTemplate FlyoutHeaderTemplate { get => (DataTemplate)GetValue(FlyoutHeaderTemplateProperty); set => SetValue(FlyoutHeaderTemplateProperty, value); }
-        public object FlyoutFooter { get => GetValue(FlyoutFooterProperty); set => SetValue(FlyoutFooterProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
         public DataTemplate MenuItemTemplate { get => (DataTemplate)GetValue(MenuItemTemplateProperty); set => SetValue(MenuItemTemplateProperty, value); }
         public bool FlyoutIsPresented { get => (bool)GetValue(FlyoutIsPresentedProperty); set => SetValue(FlyoutIsPresentedProperty, value); }
-        public Color FlyoutBackgroundColor { get => (Color)GetValue(FlyoutBackgroundColorProperty); set => SetValue(FlyoutBackgroundColorProperty, value); }
         public FlyoutBehavior FlyoutBehavior { get => (FlyoutBehavior)GetValue(FlyoutBehaviorProperty); set => SetValue(FlyoutBehaviorProperty, value); }
         public ShellNavigationState CurrentState => state;
 
@@ -247,18 +234,8 @@ namespace Microsoft.Maui.Controls
         public static bool GetNavBarIsVisible(BindableObject b) => (bool)b.GetValue(NavBarIsVisibleProperty);
         public static void SetNavBarIsVisible(BindableObject b, bool value) => b.SetValue(NavBarIsVisibleProperty, value);
         public static bool GetTabBarIsVisible(BindableObject b) => (bool)b.GetValue(TabBarIsVisibleProperty);
-        public static void SetTabBarIsVisible(BindableObject b, bool value) => b.SetValue(TabBarIsVisibleProperty, value);
         public static FlyoutBehavior GetFlyoutBehavior(BindableObject b) => (FlyoutBehavior)b.GetValue(FlyoutBehaviorProperty);
         public static void SetFlyoutBehavior(BindableObject b, FlyoutBehavior value) => b.SetValue(FlyoutBehaviorProperty, value);
-        public static Color GetBackgroundColor(BindableObject b) => (Color)b.GetValue(BackgroundColorProperty);
-        public static void SetBackgroundColor(BindableObject b, Color value) => b.SetValue(BackgroundColorProperty, value);
-        public static Color GetForegroundColor(BindableObject b) => (Color)b.GetValue(ForegroundColorProperty);
-        public static void SetForegroundColor(BindableObject b, Color value) => b.SetValue(ForegroundColorProperty, value);
-        public static Color GetTitleColor(BindableObject b) => (Color)b.GetValue(TitleColorProperty);
-        public static void SetTitleColor(BindableObject b, Color value) => b.SetValue(TitleColorProperty, value);
-        public static void SetTabBarBackgroundColor(BindableObject b, Color value) => b.SetValue(TabBarBackgroundColorProperty, value);
-        public static void SetTabBarTitleColor(BindableObject b, Color value) => b.SetValue(TabBarTitleColorProperty, value);
-        public static void SetTabBarUnselectedColor(BindableObject b, Color value) => b.SetValue(TabBarUnselectedColorProperty, value);
 
         public Task GoToAsync(ShellNavigationState state) => GoToAsync(state, true, null);
         public Task GoToAsync(ShellNavigationState state, bool animate) => GoToAsync(state, animate, null);

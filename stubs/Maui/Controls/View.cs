@@ -89,24 +89,17 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty PaddingProperty = BP.Make<Layout, Thickness>(nameof(Padding));
         public static readonly BindableProperty IsClippedToBoundsProperty = BP.Make<Layout, bool>(nameof(IsClippedToBounds));
-        public static readonly BindableProperty CascadeInputTransparentProperty = BP.Make<Layout, bool>(nameof(CascadeInputTransparent), true);
 
         protected Layout() { Children = new ElementCollection<IView>(this); }
 
         public IList<IView> Children { get; }
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public bool IsClippedToBounds { get => (bool)GetValue(IsClippedToBoundsProperty); set => SetValue(IsClippedToBoundsProperty, value); }
-        public bool CascadeInputTransparent { get => (bool)GetValue(CascadeInputTransparentProperty); set => SetValue(CascadeInputTransparentProperty, value); }
 
-        public int Count => Children.Count;
-        public IView this[int index] { get => Children[index]; set => Children[index] = value; }
         public void Add(IView child) => Children.Add(child);
         public void Insert(int index, IView child) => Children.Insert(index, child);
         public bool Remove(IView child) => Children.Remove(child);
-        public void RemoveAt(int index) => Children.RemoveAt(index);
         public void Clear() => Children.Clear();
-        public bool Contains(IView child) => Children.Contains(child);
-        public int IndexOf(IView child) => Children.IndexOf(child);
     }
 
     public enum StackOrientation { Vertical, Horizontal }
@@ -203,21 +196,12 @@ namespace Microsoft.Maui.Controls
         public static void SetLayoutFlags(BindableObject b, AbsoluteLayoutFlags value) => b.SetValue(LayoutFlagsProperty, value);
     }
 
-    public partial class ControlTemplate : ElementTemplate
-    {
-        public ControlTemplate() { }
-        public ControlTemplate(Type type) : base(type) { }
-        public ControlTemplate(Func<object> create) : base(create) { }
-    }
-
     public partial class TemplatedView : View
     {
         public static readonly BindableProperty PaddingProperty = BP.Make<TemplatedView, Thickness>(nameof(Padding));
         public static readonly BindableProperty IsClippedToBoundsProperty = BP.Make<TemplatedView, bool>(nameof(IsClippedToBounds));
-        public static readonly BindableProperty ControlTemplateProperty = BP.Make<TemplatedView, ControlTemplate>(nameof(ControlTemplate));
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public bool IsClippedToBounds { get => (bool)GetValue(IsClippedToBoundsProperty); set => SetValue(IsClippedToBoundsProperty, value); }
-        public ControlTemplate ControlTemplate { get => (ControlTemplate)GetValue(ControlTemplateProperty); set => SetValue(ControlTemplateProperty, value); }
     }
 
     /// <summary>Keeps a single content element as the logical child of its owner.</summary>
@@ -248,22 +232,11 @@ namespace Microsoft.Maui.Controls
         public double ScrollY { get; }
     }
 
-    public class ScrollToRequestedEventArgs : EventArgs
-    {
-        public ScrollToRequestedEventArgs(double x, double y, bool animated) { ScrollX = x; ScrollY = y; ShouldAnimate = animated; }
-        public double ScrollX { get; }
-        public double ScrollY { get; }
-        public bool ShouldAnimate { get; }
-        public Element Element { get; init; }
-        public ScrollToPosition Position { get; init; }
-    }
-
     [ContentProperty(nameof(Content))]
     public partial class ScrollView : View
     {
         public static readonly BindableProperty ContentProperty = BP.Make<ScrollView, View>(nameof(Content), changed: ContentSlot.Changed);
         public static readonly BindableProperty OrientationProperty = BP.Make<ScrollView, ScrollOrientation>(nameof(Orientation));
-        public static readonly BindableProperty PaddingProperty = BP.Make<ScrollView, Thickness>(nameof(Padding));
         public static readonly BindableProperty HorizontalScrollBarVisibilityProperty = BP.Make<ScrollView, ScrollBarVisibility>(nameof(HorizontalScrollBarVisibility));
         public static readonly BindableProperty VerticalScrollBarVisibilityProperty = BP.Make<ScrollView, ScrollBarVisibility>(nameof(VerticalScrollBarVisibility));
         static readonly BindablePropertyKey ScrollXPropertyKey = BindableProperty.CreateReadOnly(nameof(ScrollX), typeof(double), typeof(ScrollView), 0d);
@@ -273,7 +246,6 @@ namespace Microsoft.Maui.Controls
 
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public ScrollOrientation Orientation { get => (ScrollOrientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
-        public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty); set => SetValue(HorizontalScrollBarVisibilityProperty, value); }
         public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
         public double ScrollX => (double)GetValue(ScrollXProperty);
@@ -281,19 +253,16 @@ namespace Microsoft.Maui.Controls
         public Size ContentSize => Content == null ? Size.Zero : new Size(Math.Max(Content.Width, 0), Math.Max(Content.Height, 0));
 
         public event EventHandler<ScrolledEventArgs> Scrolled;
-        public event EventHandler<ScrollToRequestedEventArgs> ScrollToRequested;
 
         /// <summary>Scrolling only moves the offsets and raises Scrolled: the console shows the whole content.</summary>
         public Task ScrollToAsync(double x, double y, bool animated)
         {
-            ScrollToRequested?.Invoke(this, new ScrollToRequestedEventArgs(x, y, animated));
             SetScrolledPosition(x, y);
             return Task.CompletedTask;
         }
 
         public Task ScrollToAsync(Element element, ScrollToPosition position, bool animated)
         {
-            ScrollToRequested?.Invoke(this, new ScrollToRequestedEventArgs(ScrollX, ScrollY, animated) { Element = element, Position = position });
             var ve = element as VisualElement;
             SetScrolledPosition(ve?.X ?? ScrollX, ve?.Y ?? ScrollY);
             return Task.CompletedTask;
@@ -369,12 +338,10 @@ namespace Microsoft.Maui.Controls
         public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
     }
 
-    /// <summary>Fills a layout with one view per item of ItemsSource, built from ItemTemplate (or ItemTemplateSelector).</summary>
     public static class BindableLayout
     {
         public static readonly BindableProperty ItemsSourceProperty = BP.Attached<Layout, IEnumerable>("ItemsSource", changed: (b, o, n) => Rebuild(b, o as INotifyCollectionChanged));
         public static readonly BindableProperty ItemTemplateProperty = BP.Attached<Layout, DataTemplate>("ItemTemplate", changed: (b, o, n) => Rebuild(b, null));
-        public static readonly BindableProperty ItemTemplateSelectorProperty = BP.Attached<Layout, DataTemplateSelector>("ItemTemplateSelector", changed: (b, o, n) => Rebuild(b, null));
         public static readonly BindableProperty EmptyViewProperty = BP.Attached<Layout, object>("EmptyView", changed: (b, o, n) => Rebuild(b, null));
         static readonly BindableProperty HandlerProperty = BP.Attached<Layout, NotifyCollectionChangedEventHandler>("BindableLayoutHandler");
 
@@ -382,8 +349,6 @@ namespace Microsoft.Maui.Controls
         public static void SetItemsSource(BindableObject b, IEnumerable value) => b.SetValue(ItemsSourceProperty, value);
         public static DataTemplate GetItemTemplate(BindableObject b) => (DataTemplate)b.GetValue(ItemTemplateProperty);
         public static void SetItemTemplate(BindableObject b, DataTemplate value) => b.SetValue(ItemTemplateProperty, value);
-        public static DataTemplateSelector GetItemTemplateSelector(BindableObject b) => (DataTemplateSelector)b.GetValue(ItemTemplateSelectorProperty);
-        public static void SetItemTemplateSelector(BindableObject b, DataTemplateSelector value) => b.SetValue(ItemTemplateSelectorProperty, value);
         public static object GetEmptyView(BindableObject b) => b.GetValue(EmptyViewProperty);
         public static void SetEmptyView(BindableObject b, object value) => b.SetValue(EmptyViewProperty, value);
 
@@ -397,7 +362,7 @@ namespace Microsoft.Maui.Controls
             if (source is INotifyCollectionChanged ncc) { ncc.CollectionChanged -= handler; ncc.CollectionChanged += handler; }
             layout.Children.Clear();
             if (source == null) return;
-            var template = (DataTemplate)GetItemTemplateSelector(b) ?? GetItemTemplate(b);
+            var template = GetItemTemplate(b);
             var any = false;
             foreach (var item in source)
             {
@@ -433,6 +398,4 @@ namespace Microsoft.Maui.Controls.Shapes
         public CornerRadius CornerRadius { get => (CornerRadius)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
     }
 
-    public partial class Rectangle : Shape { }
-    public partial class Ellipse : Shape { }
 }

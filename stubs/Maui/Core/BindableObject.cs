@@ -79,11 +79,8 @@ namespace Microsoft.Maui.Controls
             if (origin == Origin.Style && s.IsSet && !s.FromStyle && !s.Inherited) return;
             if (origin == Origin.Inherited && s.IsSet && !s.Inherited) return;
             if (value == BindableProperty.UnsetValue) { ClearValue(p); return; }
-            if (!TypeConversion.TryConvert(value, p.ReturnType, out var v))
-            {
-                if (origin == Origin.Binding) return;
-                throw new ArgumentException($"Value {value} ({value?.GetType().Name}) is not valid for {p}");
-            }
+            // As MAUI, a value that cannot be converted to the property's type is not set.
+            if (!TypeConversion.TryConvert(value, p.ReturnType, out var v)) return;
             if (p.ValidateValue != null && !p.ValidateValue(this, v)) throw new ArgumentException($"Value {v} is not valid for {p}");
             if (p.CoerceValue != null) v = p.CoerceValue(this, v);
             Change(p, s, () => { s.Value = v; s.IsSet = true; s.FromStyle = origin == Origin.Style; s.Inherited = origin == Origin.Inherited; });
@@ -131,7 +128,7 @@ namespace Microsoft.Maui.Controls
         internal void ApplyTriggerValue(BindableProperty p, object key, object value)
         {
             var s = GetSlot(p, true);
-            TypeConversion.TryConvert(value, p.ReturnType, out value);
+            if (!TypeConversion.TryConvert(value, p.ReturnType, out value)) return;
             Change(p, s, () => { s.Triggers ??= new(); s.Triggers.RemoveAll(t => t.Key == key); s.Triggers.Add((key, value)); });
         }
 

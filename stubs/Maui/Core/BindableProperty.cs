@@ -40,10 +40,7 @@ namespace Microsoft.Maui.Controls
             DefaultBindingMode = mode == BindingMode.Default ? BindingMode.OneWay : mode;
             ValidateValue = validate; PropertyChanged = changed; PropertyChanging = changing; CoerceValue = coerce; DefaultValueCreator = creator;
             IsReadOnly = readOnly; IsAttached = attached;
-            Registry[(declaringType, name)] = this;
         }
-
-        internal static readonly Dictionary<(Type, string), BindableProperty> Registry = new();
 
         public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null, BindingMode defaultBindingMode = BindingMode.OneWay,
             ValidateValueDelegate validateValue = null, BindingPropertyChangedDelegate propertyChanged = null, BindingPropertyChangingDelegate propertyChanging = null,

@@ -80,8 +80,12 @@ namespace Microsoft.Maui.Controls
 
         protected virtual void OnParentSet()
         {
-            ResolveDynamicResources();
-            if (this is VisualElement ve) ve.ApplyImplicitStyle();
+            ResolveDynamicResourcesBelow(this);
+            if (this is not VisualElement ve) return;
+            ve.ApplyImplicitStyle();
+            var up = Parent;
+            while (up != null && up is not VisualElement) up = up.Parent;
+            if (up is VisualElement { IsLoaded: true } && !ve.IsLoaded) ve.SendLoaded(true);
         }
 
         protected override void OnBindingContextChanged()
@@ -98,8 +102,25 @@ namespace Microsoft.Maui.Controls
             return null;
         }
 
+        // Elements that use dynamic resources, looked up again when they (or an ancestor) join a tree or the application's resources change.
+        static readonly List<WeakReference<Element>> DynamicUsers = new();
+
+        internal static void ResolveDynamicResourcesBelow(Element top)
+        {
+            List<Element> users;
+            lock (DynamicUsers)
+            {
+                DynamicUsers.RemoveAll(w => !w.TryGetTarget(out _));
+                users = DynamicUsers.Select(w => w.TryGetTarget(out var e) ? e : null).ToList();
+            }
+            foreach (var e in users)
+                for (var up = e; up != null; up = up._parent)
+                    if (top == null || up == top) { e.ResolveDynamicResources(); break; }
+        }
+
         public void SetDynamicResource(BindableProperty property, string key)
         {
+            if (!DynamicKeys().Any()) lock (DynamicUsers) DynamicUsers.Add(new WeakReference<Element>(this));
             SetDynamicKey(property, key);
             if (TryFindResource(key, out var v)) SetValueCore(property, v, Origin.Binding);
         }
@@ -178,7 +199,7 @@ namespace Microsoft.Maui.Controls
         public ResourceDictionary Resources
         {
             get => _resources ??= new ResourceDictionary();
-            set { _resources = value; OnPropertyChanged(); foreach (var d in Descendants()) d.ResolveDynamicResources(); }
+            set { _resources = value; OnPropertyChanged(); ResolveDynamicResourcesBelow(null); }
         }
     }
 }

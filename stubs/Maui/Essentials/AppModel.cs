@@ -352,3 +352,54 @@ namespace Microsoft.Maui.Dispatching
         }
     }
 }
+
+namespace Microsoft.Maui.Devices
+{
+    public enum DisplayOrientation { Unknown, Portrait, Landscape }
+    public enum DisplayRotation { Unknown, Rotation0, Rotation90, Rotation180, Rotation270 }
+
+    public readonly struct DisplayInfo
+    {
+        public DisplayInfo(double width, double height, double density, DisplayOrientation orientation, DisplayRotation rotation, float rate = 60)
+        { Width = width; Height = height; Density = density; Orientation = orientation; Rotation = rotation; RefreshRate = rate; }
+        public double Width { get; }
+        public double Height { get; }
+        public double Density { get; }
+        public DisplayOrientation Orientation { get; }
+        public DisplayRotation Rotation { get; }
+        public float RefreshRate { get; }
+    }
+
+    public interface IDeviceDisplay
+    {
+        bool KeepScreenOn { get; set; }
+        DisplayInfo MainDisplayInfo { get; }
+        event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged;
+    }
+
+    public class DisplayInfoChangedEventArgs : EventArgs
+    {
+        public DisplayInfoChangedEventArgs(DisplayInfo info) { DisplayInfo = info; }
+        public DisplayInfo DisplayInfo { get; }
+    }
+
+    /// <summary>The stand-in phone's screen: 1080 x 2400 pixels at density 2.625 (about 411 x 914 units), portrait.</summary>
+    public class DeviceDisplayImplementation : IDeviceDisplay
+    {
+        public bool KeepScreenOn { get; set; }
+        public DisplayInfo MainDisplayInfo { get; } = new DisplayInfo(1080, 2400, 2.625, DisplayOrientation.Portrait, DisplayRotation.Rotation0);
+        public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged;
+    }
+
+    public static class DeviceDisplay
+    {
+        public static IDeviceDisplay Current { get; } = new DeviceDisplayImplementation();
+        public static DisplayInfo MainDisplayInfo => Current.MainDisplayInfo;
+        public static bool KeepScreenOn { get => Current.KeepScreenOn; set => Current.KeepScreenOn = value; }
+        public static event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged
+        {
+            add => Current.MainDisplayInfoChanged += value;
+            remove => Current.MainDisplayInfoChanged -= value;
+        }
+    }
+}
