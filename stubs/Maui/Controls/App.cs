@@ -2,7 +2,6 @@
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
-using Microsoft.Maui.Dispatching;
 using StandIn.Device;
 
 namespace Microsoft.Maui
@@ -239,11 +238,7 @@ namespace Microsoft.Maui.Controls
         public static Task InvokeOnMainThreadAsync(Action action) => MainThread.InvokeOnMainThreadAsync(action);
         public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func) => MainThread.InvokeOnMainThreadAsync(func);
         public static Task InvokeOnMainThreadAsync(Func<Task> func) => MainThread.InvokeOnMainThreadAsync(func);
-        public static void StartTimer(TimeSpan interval, Func<bool> callback) => Dispatching.Dispatcher.GetForCurrentThread().StartTimer(interval, callback);
-        public static double GetNamedSize(NamedSize size, Type targetElementType) => TypeConversion.NamedSizes.TryGetValue(size.ToString(), out var v) ? v : 14;
     }
-
-    public enum NamedSize { Default, Micro, Small, Medium, Large, Body, Header, Title, Subtitle, Caption }
 
     public interface IConfigPlatform { }
     public interface IPlatformElementConfiguration<out TPlatform, out TElement> where TPlatform : IConfigPlatform where TElement : Element

@@ -90,11 +90,8 @@ namespace Microsoft.Maui.Storage
         public static IPreferences Default { get; } = new PreferencesImplementation();
 
         public static bool ContainsKey(string key) => Default.ContainsKey(key);
-        public static bool ContainsKey(string key, string sharedName) => Default.ContainsKey(key, sharedName);
         public static void Remove(string key) => Default.Remove(key);
-        public static void Remove(string key, string sharedName) => Default.Remove(key, sharedName);
         public static void Clear() => Default.Clear();
-        public static void Clear(string sharedName) => Default.Clear(sharedName);
 
         public static string Get(string key, string defaultValue) => Default.Get(key, defaultValue);
         public static bool Get(string key, bool defaultValue) => Default.Get(key, defaultValue);
@@ -103,9 +100,6 @@ namespace Microsoft.Maui.Storage
         public static float Get(string key, float defaultValue) => Default.Get(key, defaultValue);
         public static long Get(string key, long defaultValue) => Default.Get(key, defaultValue);
         public static DateTime Get(string key, DateTime defaultValue) => Default.Get(key, defaultValue);
-        public static string Get(string key, string defaultValue, string sharedName) => Default.Get(key, defaultValue, sharedName);
-        public static bool Get(string key, bool defaultValue, string sharedName) => Default.Get(key, defaultValue, sharedName);
-        public static int Get(string key, int defaultValue, string sharedName) => Default.Get(key, defaultValue, sharedName);
 
         public static void Set(string key, string value) => Default.Set(key, value);
         public static void Set(string key, bool value) => Default.Set(key, value);
@@ -114,9 +108,6 @@ namespace Microsoft.Maui.Storage
         public static void Set(string key, float value) => Default.Set(key, value);
         public static void Set(string key, long value) => Default.Set(key, value);
         public static void Set(string key, DateTime value) => Default.Set(key, value);
-        public static void Set(string key, string value, string sharedName) => Default.Set(key, value, sharedName);
-        public static void Set(string key, bool value, string sharedName) => Default.Set(key, value, sharedName);
-        public static void Set(string key, int value, string sharedName) => Default.Set(key, value, sharedName);
     }
 
     public interface ISecureStorage
