@@ -59,17 +59,8 @@ namespace elvotor.Controls
             foreach (var item in ItemsSource)
             {
                 var content = ItemTemplate.CreateContent();
-                View view;
-                if (content is ViewCell cell)
-                {
-                    cell.BindingContext = item;
-                    view = cell.View;
-                }
-                else
-                {
-                    view = (View)content;
-                    view.BindingContext = item;
-                }
+                var view = content is ViewCell cell ? cell.View : (View)content;
+                view.BindingContext = item;
 
                 var tap = new TapGestureRecognizer();
                 tap.Tapped += (s, e) =>
