@@ -125,7 +125,7 @@ namespace Microsoft.Maui.Controls
         public static implicit operator ShellItem(ShellSection section) => new ShellItem { Items = { section } };
         public static implicit operator ShellItem(ShellContent content) => (ShellSection)content;
         public static implicit operator ShellItem(TemplatedPage page) => (ShellSection)(ShellContent)page;
-        public static implicit operator ShellItem(MenuItem item) => new MenuShellItem(item);
+        public static implicit operator ShellItem(MenuItem item) => item.Parent as MenuShellItem ?? new MenuShellItem(item);
     }
 
     public partial class FlyoutItem : ShellItem { }
