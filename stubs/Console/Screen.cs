@@ -13,6 +13,8 @@ namespace StandIn.Device
         public Action Send;
         public Action Swipe;
         public Action Refresh;
+        public Action DoubleTap;
+        public Action Hold;
     }
 
     /// <summary>A control that shows itself its own way on the console (e.g. a list that realizes its items).</summary>
@@ -113,7 +115,6 @@ namespace StandIn.Device
                 case ImageButton ib: Text("<" + ImageName(ib.Source) + ">", new ConsoleAction { Tap = ib.SendClicked }, ib); return;
                 case InputView iv: InputLine(iv); return;
                 case CheckBox cb: Text(cb.IsChecked ? "[x]" : "[ ]", gestures ?? new ConsoleAction { Tap = () => { if (cb.IsEnabled) cb.IsChecked = !cb.IsChecked; } }, cb); return;
-                case Switch sw: Text(sw.IsToggled ? "(on)" : "(off)", gestures ?? new ConsoleAction { Tap = () => { if (sw.IsEnabled) sw.IsToggled = !sw.IsToggled; } }, sw); return;
                 case Image img: if (img.Source != null && !img.Source.IsEmpty || gestures != null) Text(ImageName(img.Source), gestures, img); return;
                 case ActivityIndicator ai: if (ai.IsRunning) Text("(loading...)"); return;
                 case ListView lv: Block(gestures, lv, () => ListViewLines(lv), false); return;
@@ -136,7 +137,6 @@ namespace StandIn.Device
             ScrollView sv => new object[] { sv.Content },
             Border b => new object[] { b.Content },
             ViewCell vc => new object[] { vc.View },
-            TextCell tc => new object[] { tc.Text, tc.Detail },
             _ => e.LogicalChildren.Where(c => c is VisualElement),
         };
 
@@ -149,9 +149,11 @@ namespace StandIn.Device
             var swipes = recognizers.OfType<SwipeGestureRecognizer>().ToList();
             if (taps.Count == 0 && swipes.Count == 0) return null;
             var single = taps.Where(t => t.NumberOfTapsRequired <= 1).ToList();
+            var doubles = taps.Where(t => t.NumberOfTapsRequired == 2).ToList();
             return new ConsoleAction
             {
                 Tap = taps.Count == 0 ? null : () => { foreach (var t in single.Count > 0 ? single : taps) t.SendTapped(sender); },
+                DoubleTap = doubles.Count == 0 ? null : () => { foreach (var t in doubles) t.SendTapped(sender); },
                 Swipe = swipes.Count == 0 ? null : () => { foreach (var s in swipes) s.SendSwiped(sender, s.Direction); },
             };
         }
@@ -216,7 +218,7 @@ namespace StandIn.Device
             {
                 Text(section.Title);
                 foreach (var cell in section)
-                    Block(cell is TextCell tc && tc.Command != null ? new ConsoleAction { Tap = tc.OnTapped } : null, cell, () => View(cell));
+                    View(cell);
             }
         }
 

@@ -2,7 +2,6 @@
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
-using Microsoft.Maui.Dispatching;
 using StandIn.Device;
 
 namespace Microsoft.Maui
@@ -170,6 +169,8 @@ namespace Microsoft.Maui.Controls
             foreach (var p in Enumerable.Reverse(shown)) if (!now.Contains(p)) { p.SendDisappearing(); (Parent as Application)?.RaisePageDisappearing(p); }
             var before = shown;
             shown = now;
+            var d = DeviceDisplay.MainDisplayInfo;
+            foreach (var p in now) if (p.Width < 0) p.Layout(new Rect(0, 0, d.Width / d.Density, d.Height / d.Density));
             foreach (var p in now) if (!before.Contains(p)) { p.SendAppearing(); (Parent as Application)?.RaisePageAppearing(p); }
         }
     }
@@ -237,11 +238,7 @@ namespace Microsoft.Maui.Controls
         public static Task InvokeOnMainThreadAsync(Action action) => MainThread.InvokeOnMainThreadAsync(action);
         public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func) => MainThread.InvokeOnMainThreadAsync(func);
         public static Task InvokeOnMainThreadAsync(Func<Task> func) => MainThread.InvokeOnMainThreadAsync(func);
-        public static void StartTimer(TimeSpan interval, Func<bool> callback) => Dispatching.Dispatcher.GetForCurrentThread().StartTimer(interval, callback);
-        public static double GetNamedSize(NamedSize size, Type targetElementType) => TypeConversion.NamedSizes.TryGetValue(size.ToString(), out var v) ? v : 14;
     }
-
-    public enum NamedSize { Default, Micro, Small, Medium, Large, Body, Header, Title, Subtitle, Caption }
 
     public interface IConfigPlatform { }
     public interface IPlatformElementConfiguration<out TPlatform, out TElement> where TPlatform : IConfigPlatform where TElement : Element
