@@ -28,7 +28,7 @@ public partial class MyNotesPage : ContentPage
         await viewModel.RefreshCommand.ExecuteAsync(null);
     }
 
-    async void listView_ItemSelected(object sender, ItemTappedEventArgs itemTappedEventArgs)
+    async void listView_ItemSelected(object sender, Syncfusion.Maui.ListView.ItemTappedEventArgs itemTappedEventArgs)
     {
         await NavigationService.PushNavigation(new elvotor.MyNoteEdit(itemTappedEventArgs.DataItem as elvotor.StrainsModel, null));
         listView.SelectedItem = null;
