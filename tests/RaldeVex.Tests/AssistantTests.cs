@@ -1,0 +1,69 @@
+using System.Text.RegularExpressions;
+using Android.Runtime;
+using elvotor.AppConstants;
+using elvotor.Helpers;
+using elvotor.Views;
+using RaldeVex.Stubs;
+using RaldeVex.ViewModel.ElvoTorAssistant;
+using StandIn.Device;
+using Syncfusion.Maui.Chat;
+using Xunit;
+using Constants = RaldeVex.AppConstants.Constants;
+
+namespace RaldeVex.Tests;
+
+// The ElvoTor assistant (A33): its tab, its view model and ChatService against the recommendation stand-in on loopback.
+public class AssistantTests
+{
+    public AssistantTests()
+    {
+        Environment.SetEnvironmentVariable("RALDEVEX_DATA", Directory.CreateTempSubdirectory("raldevex-chat-").FullName);
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        Preferences.Set(Constants.AppOnBoardingScreenSeen, true);
+        Preferences.Set(Constants.AppOnBoardingChatSeen, true);
+        StorageHelper.SaveLocalVariable(Constants.PollQuestionOptionSelected, 0);
+        Plugin.Firebase.Auth.CrossFirebaseAuth.Current.CreateUserAsync("ann@example.com", "secret1").Wait();
+    }
+
+    static TextMessage Last(ElvoTorAssistantViewModel vm) => (TextMessage)vm.Messages.Last();
+
+    [Fact]
+    public void A33_AskTheAssistant_SuggestionsOpenTheStrain_NoMatchHasNone_ServiceDownStaysUsable()
+    {
+        var server = RecommendationServer.StartAt(FirebaseConstants.StrainRecommendationLink);
+        UiLoop.Main.Attach();
+        var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
+        var device = new ConsoleDevice(app).Start();
+        device.Tab("6");
+        var vm = (ElvoTorAssistantViewModel)Assert.IsType<ElvoTorAssistantPage>(device.CurrentPage).BindingContext;
+        Assert.Contains("personal cannabis assistant", Last(vm).Text);
+
+        var typing = new List<bool>();
+        vm.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(vm.ShowTypingIndicator)) typing.Add(vm.ShowTypingIndicator); };
+        device.Type("typingAreaView", "I need help sleeping");
+        device.Tap("sendMessageView");
+        Assert.Equal(new[] { true, false }, typing);
+        var answer = Last(vm);
+        Assert.Contains("I need help sleeping | [image useravatar.png]", device.Screen());
+        Assert.NotEmpty(answer.Suggestions.Items);
+        Assert.All(vm.Suggestions, s => Assert.Contains("sleep", (s.effects + s.symptoms + s.conditions).ToLowerInvariant().Replace("insomnia", "sleep")));
+
+        var pick = vm.Suggestions[0].name;
+        device.Tap(Regex.Match(device.Screen(), @"\[(\w+)\] " + pick + " ").Groups[1].Value);
+        Assert.Equal(pick, device.CurrentPage.Title);
+        device.Back();
+
+        device.Type("typingAreaView", "hello there");
+        device.Tap("sendMessageView");
+        Assert.Contains("couldn't find strains", Last(vm).Text);
+        Assert.Empty(Last(vm).Suggestions.Items);
+
+        server?.Dispose();
+        var count = vm.Messages.Count;
+        device.Type("typingAreaView", "pain relief");
+        device.Tap("sendMessageView");
+        Assert.IsType<ElvoTorAssistantPage>(device.CurrentPage);
+        Assert.Equal(count + 1, vm.Messages.Count);
+        Assert.Equal("pain relief", Last(vm).Text);
+    }
+}
