@@ -5,3 +5,4 @@ namespace RaldeVex.Services.Firebase.Cloud { }
 namespace CommunityToolkit.Maui.Alerts { }
 namespace RaldeVex.Views.Shared { }
 namespace RaldeVex.Models.StorageModel { }
+namespace RaldeVex.Services.Locale { }
