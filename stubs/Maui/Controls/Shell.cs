@@ -183,6 +183,7 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty TitleColorProperty = BP.Attached<Shell, Color>("TitleColor");
         public static readonly BindableProperty TabBarBackgroundColorProperty = BP.Attached<Shell, Color>("TabBarBackgroundColor");
         public static readonly BindableProperty TabBarTitleColorProperty = BP.Attached<Shell, Color>("TabBarTitleColor");
+        public static readonly BindableProperty TabBarUnselectedColorProperty = BP.Attached<Shell, Color>("TabBarUnselectedColor");
         public static readonly BindableProperty FlyoutBehaviorProperty = BP.Attached<Shell, FlyoutBehavior>("FlyoutBehavior", FlyoutBehavior.Flyout);
         public static readonly BindableProperty FlyoutHeaderProperty = BP.Make<Shell, object>(nameof(FlyoutHeader), changed: ContentSlot.Changed);
         public static readonly BindableProperty FlyoutHeaderTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(FlyoutHeaderTemplate));
