@@ -42,6 +42,9 @@ namespace Microsoft.Maui
     {
         public static Controls.Application Launch(MauiApplication application, MauiAppCompatActivity mainActivity)
         {
+            // A launch is a new process: what an earlier launch left waiting (alerts, async work) no longer holds the device.
+            Controls.Dialog.Forget();
+            StandIn.Device.UiLoop.Main.ForgetPending();
             application.OnCreate();
             mainActivity.Create(null);
             return (Controls.Application)application.Application;

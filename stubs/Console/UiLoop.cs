@@ -12,7 +12,7 @@ namespace StandIn.Device
 
         readonly Queue<(SendOrPostCallback callback, object state)> queue = new();
         readonly AutoResetEvent signal = new(false);
-        int pendingOperations;
+        int pendingOperations, forgotten;
 
         /// <summary>How long RunUntilIdle waits at most for started async work (async void handlers awaiting I/O or delays).</summary>
         public TimeSpan IdleCap { get; set; } = TimeSpan.FromSeconds(5);
@@ -51,6 +51,9 @@ namespace StandIn.Device
             signal.Set();
         }
 
+        /// <summary>Async work started so far no longer counts as pending (an earlier app's work that waits forever).</summary>
+        public void ForgetPending() => forgotten = PendingOperations;
+
         /// <summary>Makes the calling thread the UI thread and this loop its SynchronizationContext.</summary>
         public void Attach()
         {
@@ -81,7 +84,7 @@ namespace StandIn.Device
             while (true)
             {
                 while (RunOne()) { }
-                var settled = PendingOperations <= 0 || WaitingForUser();
+                var settled = PendingOperations <= forgotten || WaitingForUser();
                 var left = deadline - DateTime.UtcNow;
                 if (left <= TimeSpan.Zero) return;
                 if (settled)

@@ -276,6 +276,9 @@ namespace Microsoft.Maui.Controls
             ? Buttons.Concat(new[] { Destruction, Cancel }).Where(b => b != null)
             : new[] { Accept, Cancel }.Where(b => b != null);
 
+        /// <summary>Drops the open dialogs unanswered (their app is gone).</summary>
+        public static void Forget() { lock (open) open.Clear(); }
+
         internal static Task<string> Show(Dialog d)
         {
             lock (open) open.Add(d);
