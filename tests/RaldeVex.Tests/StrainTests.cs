@@ -1,8 +1,12 @@
+using System.Text.RegularExpressions;
 using Android.Runtime;
 using elvotor;
 using elvotor.Helpers;
 using Plugin.InAppBilling;
 using RaldeVex.AppConstants;
+using RaldeVex.Services;
+using RaldeVex.Services.Firebase.Database;
+using RaldeVex.Utility;
 using StandIn.Device;
 using Xunit;
 
@@ -18,6 +22,12 @@ public class StrainTests
     {
         Environment.SetEnvironmentVariable("RALDEVEX_DATA", folder);
         Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        // App opens its device databases once a process: each test starts without saved strains or notes.
+        Task.Run(async () =>
+        {
+            foreach (var s in await App.Database.GetItemsAsync()) await App.Database.DeleteItemAsync(s);
+            foreach (var s in await App.NotesDB.GetItemsAsync()) await App.NotesDB.DeleteItemAsync(s);
+        }).Wait();
         device = SkipToTabs();
     }
 
@@ -44,6 +54,20 @@ public class StrainTests
         return line.Substring(line.IndexOf('[') + 1, line.IndexOf(']') - line.IndexOf('[') - 1);
     }
 
+    string Screen => device.Screen();
+
+    // The texts of the numbered rows (list items) on the screen.
+    IEnumerable<string> Rows => Screen.Split('\n').Where(l => Regex.IsMatch(l, @"^\[\d+\] ")).Select(l => l[(l.IndexOf(']') + 2)..]);
+
+    static FirebasDataBaseService Data => ServiceCollectionUtility.Resolve<FirebasDataBaseService>();
+
+    // A strain's details, from its first place on the dashboard (a carousel or the strain of the day).
+    void OpenDetails(string name)
+    {
+        device.Tap(Handle("| " + name));
+        Assert.Contains($"=== < {name} ===", Screen);
+    }
+
     string Alert => Dialog.Open.LastOrDefault()?.ToString() ?? "";
 
     [Fact]
@@ -54,5 +78,154 @@ public class StrainTests
         Assert.Contains("The purchase was not completed.", Alert);
         device.Answer("Ok");
         Assert.False(Constants.InAppPurchased);
+    }
+
+    [Fact]
+    public void A13_DashboardCarouselsOfRecommendedStrains_ATapOpensTheStrain()
+    {
+        Assert.Contains("=== Home ===", Screen);
+        var first = Screen.Split('\n').First(l => l.StartsWith("[frame]"));
+        device.Tap("frame");
+        Assert.Contains($"=== < {first[(first.LastIndexOf('|') + 2)..]} ===", Screen);
+    }
+
+    [Fact]
+    public void A14_StrainOfTheDayIsKeptForTheDay_ATapOpensIt()
+    {
+        var today = StrainOfDayManagerService.GetStrainOfDay();
+        Assert.Equal(DateTime.Now.Date, today.DateCreated.Value.Date);
+        Assert.Contains(today.straininfo, Screen);
+        device.Tap("strainOfDay");
+        Assert.Contains($"=== < {today.Shortname} ===", Screen);
+    }
+
+    [Fact]
+    public void A15_AfterSignUpTheDeviceSavesNoteAndRatingArePostedToTheAccount()
+    {
+        OpenDetails("Jack Herer");
+        device.Tap("save");
+        device.Type("rating", "4");
+        device.Tap("editnote");
+        device.Type("notetext", "focus");
+        device.Tap(Handle("Save"));
+        device.Menu();
+        device.Tap(Handle("Log In"));
+        device.Tap(Handle("Sign Up"));
+        device.Type("Email", "jack@example.com");
+        device.Type("Password", "secret1");
+        device.Type("ReenterPassword", "secret1");
+        device.Tap("TermsCheckbox");
+        device.Tap(Handle("<Sign Up>"));
+        device.Answer("Accept");
+        Assert.Contains("=== Home ===", Screen);
+
+        var account = Task.Run(async () => (await Data.GetStrainsAsync(), await Data.GetStrainsNotesAsync(), await Data.GetStrainRatingStrains())).Result;
+        Assert.Equal("Jack Herer", Assert.Single(account.Item1).Shortname);
+        Assert.Equal("focus", Assert.Single(account.Item2).Notes);
+        Assert.Equal(4, account.Item3.Single(r => r.name2 == "jack herer").ratingscore);
+    }
+
+    [Fact]
+    public void A16_SearchAsYouTypeListsTheMatchingStrains_ATapOpensOne()
+    {
+        device.Tab("2");
+        device.Type("search", "blue");
+        Assert.Equal(new[] { "Blue Cheese", "Blue Dream", "Blueberry" }, Rows);
+        device.Tap(Handle("Blue Dream"));
+        Assert.Contains("=== < Blue Dream ===", Screen);
+    }
+
+    [Fact]
+    public void A17_FilterByAnEffectListsOnlyTheStrainsWithIt()
+    {
+        device.Tab("2");
+        device.Tap("filter");
+        device.Tap(Handle("Sleepy"));
+        Assert.Contains("<Apply (6 Results)>", Screen);
+        device.Tap("apply");
+        Assert.Equal(new[] { "Blue Cheese", "Blueberry", "Granddaddy Purple", "Northern Lights", "OG Kush", "Purple Kush" }, Rows);
+    }
+
+    [Fact]
+    public void A18_AToZListsAllStrainsByLetter_LoadMoreRepeatsNone()
+    {
+        device.Tab("2");
+        device.Tap("az");
+        Assert.Contains("=== < All Strains ===\nA\n", Screen);
+        Assert.Contains("\nW\n", Screen);
+        device.Tap(Handle("Load More Items"));
+        Assert.Single(Screen.Split('\n'), l => l.EndsWith("| Blue Dream"));
+        device.Tap(Handle("Blue Dream"));
+        Assert.Contains("=== < Blue Dream ===", Screen);
+    }
+
+    [Fact]
+    public void A19_StrainDetailsShowTheirSections()
+    {
+        OpenDetails("Blue Dream");
+        foreach (var section in new[] { "Strain Name", "Rate Strain", "Strain Details", "Helps with the following condition(s): Anxiety, Migraines, PTSD",
+            "Helps relief the following symptom(s): Depression, Pain, Stress, Nausea", "Potential Effects", "Flavors", "Description" })
+            Assert.Contains(section, Screen);
+    }
+
+    [Fact]
+    public void A20_TheSaveIconSavesAndUnsaves_MyStrainsHoldsTheSavedStrain()
+    {
+        OpenDetails("OG Kush");
+        device.Tap("save");
+        Assert.Contains("[save] [image saveicon_filled.png]", Screen);
+        device.Tab("3");
+        Assert.Contains("| OG Kush", Screen);
+        device.Tab("1");
+        device.Tap("save");
+        Assert.Contains("[save] [image saveicon.png]", Screen);
+        device.Tab("3");
+        Assert.DoesNotContain("OG Kush", Screen);
+    }
+
+    [Fact]
+    public void A12_PastTheFreeLimitTheUpgradeAlertShows_TheUnpaidPurchaseSavesNothing()
+    {
+        foreach (var name in new[] { "acdc", "blueberry", "sour diesel", "northern lights", "og kush" })
+            device.Invoke(async () => await Data.PostSavedStrainAsync(await ServiceCollectionUtility.Resolve<ParseManager>().GetCompleteSelectedStrainDataAsync(name)));
+        OpenDetails("Blue Dream");
+        device.Tap("save");
+        Assert.Contains("Limit Reached", Alert);
+        device.Answer("Upgrade");
+        Assert.Contains("The purchase was not completed.", Alert);
+        device.Answer("Ok");
+        Assert.Contains("[save] [image saveicon.png]", Screen);
+        Assert.Equal(5, Task.Run(Data.GetStrainsAsync).Result.Count);
+    }
+
+    [Fact]
+    public void A21_TheRatingIsKept()
+    {
+        OpenDetails("Granddaddy Purple");
+        device.Type("rating", "3.5");
+        Assert.Contains("Your Rating", Screen);
+        device.Back();
+        OpenDetails("Granddaddy Purple");
+        Assert.Contains("[rating] rating 3.5/5", Screen);
+    }
+
+    [Fact]
+    public void A22_ShareSendsTheStrainAndTheStoreLink()
+    {
+        OpenDetails("Durban Poison");
+        device.Tap("share");
+        Assert.Equal($"[share] Durban Poison: Check out the strain Durban Poison on ElvoTor! {PlatformHelper.AppStoreLink}", device.Reports.Last());
+    }
+
+    [Fact]
+    public void A23_ANoteWrittenFromTheDetailsIsInMyNotes()
+    {
+        OpenDetails("White Widow");
+        device.Tap("editnote");
+        device.Type("notetext", "for mornings");
+        device.Tap(Handle("Save"));
+        Assert.Contains("=== < White Widow ===", Screen);
+        device.Tab("4");
+        Assert.Contains("White Widow | for mornings", Screen);
     }
 }
