@@ -81,6 +81,21 @@ public class StrainTests
     }
 
     [Fact]
+    public void A12_PastTheFreeLimitTheUpgradeAlertShows_TheUnpaidPurchaseSavesNothing()
+    {
+        foreach (var name in new[] { "acdc", "blueberry", "sour diesel", "northern lights", "og kush" })
+            device.Invoke(async () => await Data.PostSavedStrainAsync(await ServiceCollectionUtility.Resolve<ParseManager>().GetCompleteSelectedStrainDataAsync(name)));
+        OpenDetails("Blue Dream");
+        device.Tap("save");
+        Assert.Contains("Limit Reached", Alert);
+        device.Answer("Upgrade");
+        Assert.Contains("The purchase was not completed.", Alert);
+        device.Answer("Ok");
+        Assert.Contains("[save] [image saveicon.png]", Screen);
+        Assert.Equal(5, Task.Run(Data.GetStrainsAsync).Result.Count);
+    }
+
+    [Fact]
     public void A13_DashboardCarouselsOfRecommendedStrains_ATapOpensTheStrain()
     {
         Assert.Contains("=== Home ===", Screen);
@@ -90,7 +105,7 @@ public class StrainTests
     }
 
     [Fact]
-    public void A14_StrainOfTheDayIsKeptForTheDay_ATapOpensIt()
+    public void A14_TheStrainOfTheDayIsShownAndKeptForToday_ATapOpensIt()
     {
         var today = StrainOfDayManagerService.GetStrainOfDay();
         Assert.Equal(DateTime.Now.Date, today.DateCreated.Value.Date);
@@ -147,14 +162,16 @@ public class StrainTests
     }
 
     [Fact]
-    public void A18_AToZListsAllStrainsByLetter_LoadMoreRepeatsNone()
+    public void A18_AToZListsAllStrainsByLetter_LoadMoreRepeatsNone_ATapOpensOne()
     {
         device.Tab("2");
         device.Tap("az");
         Assert.Contains("=== < All Strains ===\nA\n", Screen);
         Assert.Contains("\nW\n", Screen);
         device.Tap(Handle("Load More Items"));
-        Assert.Single(Screen.Split('\n'), l => l.EndsWith("| Blue Dream"));
+        var strains = Rows.Where(r => r.Contains(" | ")).ToList();
+        Assert.Equal(15, strains.Distinct().Count());
+        Assert.Equal(15, strains.Count);
         device.Tap(Handle("Blue Dream"));
         Assert.Contains("=== < Blue Dream ===", Screen);
     }
@@ -181,21 +198,6 @@ public class StrainTests
         Assert.Contains("[save] [image saveicon.png]", Screen);
         device.Tab("3");
         Assert.DoesNotContain("OG Kush", Screen);
-    }
-
-    [Fact]
-    public void A12_PastTheFreeLimitTheUpgradeAlertShows_TheUnpaidPurchaseSavesNothing()
-    {
-        foreach (var name in new[] { "acdc", "blueberry", "sour diesel", "northern lights", "og kush" })
-            device.Invoke(async () => await Data.PostSavedStrainAsync(await ServiceCollectionUtility.Resolve<ParseManager>().GetCompleteSelectedStrainDataAsync(name)));
-        OpenDetails("Blue Dream");
-        device.Tap("save");
-        Assert.Contains("Limit Reached", Alert);
-        device.Answer("Upgrade");
-        Assert.Contains("The purchase was not completed.", Alert);
-        device.Answer("Ok");
-        Assert.Contains("[save] [image saveicon.png]", Screen);
-        Assert.Equal(5, Task.Run(Data.GetStrainsAsync).Result.Count);
     }
 
     [Fact]
