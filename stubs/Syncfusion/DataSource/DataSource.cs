@@ -172,6 +172,7 @@ namespace Syncfusion.Maui.DataSource
                     ? sort.Comparer.Compare(x, y)
                     : Comparer<object>.Default.Compare(Property(x, sort.PropertyName), Property(y, sort.PropertyName)) * (sort.Direction == ListSortDirection.Descending ? -1 : 1));
 
+            var previous = Groups.ToList();
             Groups.Clear();
             next = new List<object>();
             var group = GroupDescriptors.FirstOrDefault();
@@ -187,7 +188,12 @@ namespace Syncfusion.Maui.DataSource
                 var key = group.KeySelector != null ? group.KeySelector(record) : Property(record, group.PropertyName);
                 var result = groups.FirstOrDefault(g => Equals(g.Key, key));
                 if (result == null)
-                    groups.Add(result = new GroupResult(key));
+                {
+                    // A group that stays keeps its object, so that the display items change by the records added or removed.
+                    result = previous.FirstOrDefault(g => Equals(g.Key, key)) ?? new GroupResult(key);
+                    result.Records.Clear();
+                    groups.Add(result);
+                }
                 result.Records.Add(record);
             }
 

@@ -1,0 +1,236 @@
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Resources;
+using System.Text.RegularExpressions;
+using StandIn.Device;
+using Syncfusion.Maui.Chat;
+using Syncfusion.Maui.Chat.Internals;
+using Syncfusion.Maui.Core.Localization;
+using Syncfusion.Maui.ListView;
+using Xunit;
+
+namespace RaldeVex.Tests;
+
+// The chat control (C1-C8, C13-C15): an SfChat on a page of its own application, used on the console device.
+public class ChatControlTests
+{
+    readonly Author me = new() { Name = "You" }, bot = new() { Name = "Nancy", Avatar = "nancy.png" };
+    readonly DateTime yesterday = DateTime.Now.Date.AddDays(-1).AddHours(18);
+    readonly ObservableCollection<object> messages;
+    readonly SfChat chat;
+    ConsoleDevice device;
+
+    public ChatControlTests()
+    {
+        messages = new()
+        {
+            new TextMessage { Author = bot, Text = "How was your day?", DateTime = yesterday },
+            new TextMessage { Author = me, Text = "Long, but good.", DateTime = yesterday.AddMinutes(2) },
+            new TextMessage { Author = bot, Text = "Good morning!", DateTime = DateTime.Now.AddSeconds(-5) },
+        };
+        chat = new SfChat { CurrentUser = me, Messages = messages, ShowTimeBreak = true, ShowOutgoingMessageAuthorName = true, AllowMultilineInput = false };
+    }
+
+    ConsoleDevice Show(Application app = null)
+    {
+        app ??= new Application();
+        app.MainPage = new ContentPage { Content = chat };
+        device = new ConsoleDevice(app).Start();
+        device.Screen();
+        return device;
+    }
+
+    string Screen => device.Screen();
+
+    // The handle of the message whose line holds the text, or of the button or suggestion that shows it.
+    string Line(string text) => Screen.Split('\n').First(l => l.Contains(text) && l.StartsWith('[')).Split(']')[0].TrimStart('[');
+    string Handle(string text) => Regex.Match(Screen, @"\[(\w+)\][^\[\n]*?" + Regex.Escape(text)).Groups[1].Value;
+
+    static IEnumerable<Element> Below(Element e) => e.LogicalChildren.SelectMany(c => Below(c).Prepend(c));
+
+    [Fact]
+    public void C1_TheConversationShowsAuthorsAvatarsTimestampsAndTexts()
+    {
+        Show();
+        Assert.Matches(@"\[image nancy.png\] \| Nancy \| [^|]+6:00 PM \| How was your day\?", Screen);
+        Assert.Matches(@"You \| [^|]+6:02 PM \| Long, but good\.", Screen);
+    }
+
+    [Fact]
+    public void C2_SendButtonAndKeyboardSendAddOutgoingMessages_BlankSendsNothing_HandledAddsNothing()
+    {
+        var sent = new List<string>();
+        chat.SendMessage += (_, e) => sent.Add(e.Message.Text);
+        Show();
+        device.Type(Handle("Editor:"), "Hello there");
+        device.Tap("sendMessageView");
+        device.Type(Handle("Editor:"), "And again");
+        device.Send(Handle("Editor:"));
+        Assert.Equal(new[] { "Hello there", "And again" }, sent);
+        Assert.Equal(new[] { "Hello there", "And again" }, messages.Skip(3).Cast<TextMessage>().Select(m => m.Text));
+        Assert.All(messages.Skip(3).Cast<TextMessage>(), m => Assert.Same(me, m.Author));
+        Assert.Contains("Editor: (Type Message...)", Screen);
+
+        device.Type(Handle("Editor:"), "   ");
+        device.Tap("sendMessageView");
+        device.Send(Handle("Editor:"));
+        Assert.Equal(2, sent.Count);
+
+        chat.SendMessageCommand = new Command<SendMessageEventArgs>(e => { sent.Add("command: " + e.Message.Text); e.Handled = true; });
+        device.Type(Handle("Editor:"), "Only for the command");
+        device.Tap("sendMessageView");
+        Assert.Equal("command: Only for the command", sent.Last());
+        Assert.Equal(5, messages.Count);
+    }
+
+    [Fact]
+    public void C3_SuggestionsAboveTheInputAndUnderAMessageAreSentWhenPicked()
+    {
+        ((TextMessage)messages[2]).Suggestions = new ChatSuggestions { Items = new List<ISuggestion> { new Suggestion { Text = "Morning!" } } };
+        chat.Suggestions = new ChatSuggestions { Items = new List<ISuggestion> { new Suggestion { Text = "Where shall we go?" } } };
+        var picked = new List<SuggestionType>();
+        chat.SuggestionItemSelected += (_, e) => picked.Add(e.SuggestionType);
+        Show();
+        device.Tap(Handle("Where shall we go?"));
+        device.Tap(Handle("Morning!"));
+        Assert.Equal(new[] { "Where shall we go?", "Morning!" }, messages.Skip(3).Cast<TextMessage>().Select(m => m.Text));
+        Assert.Equal(2, picked.Count);
+        Assert.Contains(SuggestionType.Inline, picked);
+    }
+
+    [Fact]
+    public void C4_TheTypingIndicatorShowsAndHides()
+    {
+        chat.TypingIndicator = new ChatTypingIndicator { Text = "Nancy is typing...", Authors = new List<Author> { bot } };
+        Show();
+        Assert.DoesNotContain("Nancy is typing...", Screen);
+        chat.ShowTypingIndicator = true;
+        Assert.Contains("Nancy is typing...", Screen);
+        chat.ShowTypingIndicator = false;
+        Assert.DoesNotContain("Nancy is typing...", Screen);
+    }
+
+    [Fact]
+    public void C5_MessagesAreGroupedByDayUnderATimeBreak()
+    {
+        Show();
+        device.Invoke(() => messages.Insert(0, new TextMessage { Author = bot, Text = "Older news", DateTime = yesterday.AddDays(-1) }));
+        var lines = Screen.Split('\n').Select(l => l.Trim()).ToList();
+        int Line(string text) => lines.FindIndex(l => l.Contains(text));
+        Assert.True(Line(yesterday.AddDays(-1).ToString("dd MMMM yyyy")) < Line("Older news"));
+        Assert.True(Line("Older news") < Line(yesterday.ToString("dd MMMM yyyy")));
+        Assert.True(Line("Long, but good.") < Line("Today") && Line("Today") < Line("Good morning!"));
+    }
+
+    [Fact]
+    public void C6_LoadMoreRunsItsCommandAndShowsTheOlderMessages()
+    {
+        chat.LoadMoreBehavior = LoadMoreOption.Auto;
+        chat.LoadMoreCommand = new Command(() => messages.Insert(0, new TextMessage { Author = bot, Text = "From last week", DateTime = yesterday.AddDays(-6) }));
+        Show();
+        device.Tap(Handle("Load More"));
+        Assert.Equal(4, messages.Count);
+        Assert.Contains("From last week", Screen);
+        chat.IsLazyLoading = true;
+        Assert.Contains("(loading...)", Screen);
+        Assert.DoesNotContain("Load More", Screen);
+    }
+
+    record Note(string Who, string Says, DateTime When);
+
+    class NoteConverter : IChatMessageConverter
+    {
+        public IMessage ConvertToChatMessage(object data, SfChat chat) => data is Note n
+            ? new TextMessage { Author = n.Who == chat.CurrentUser.Name ? chat.CurrentUser : new Author { Name = n.Who }, Text = n.Says, DateTime = n.When, Data = n } : null;
+
+        public object ConvertToData(object chatMessage, SfChat chat) =>
+            chatMessage is TextMessage m ? new Note(m.Author.Name, m.Text, m.DateTime) : null;
+    }
+
+    [Fact]
+    public void C7_OwnItemsShowThroughTheConverterAndSentMessagesReachThem()
+    {
+        var notes = new ObservableCollection<Note> { new("Nancy", "From my own list", yesterday) };
+        chat.ItemsSourceConverter = new NoteConverter();
+        chat.ItemsSource = notes;
+        Show();
+        Assert.Contains("Nancy | ", Screen);
+        Assert.Contains("From my own list", Screen);
+        notes.Add(new("Nancy", "One more", DateTime.Now));
+        Assert.Contains("One more", Screen);
+        device.Type(Handle("Editor:"), "Noted");
+        device.Tap("sendMessageView");
+        Assert.Equal(new Note("You", "Noted", notes.Last().When), notes.Last());
+    }
+
+    [Fact]
+    public void C8_TapDoubleTapLongPressSwipeScrollAndScrollToMessage()
+    {
+        var seen = new List<string>();
+        chat.MessageTapped += (_, e) => seen.Add("tap " + ((TextMessage)e.Message).Text);
+        chat.MessageDoubleTapped += (_, e) => seen.Add("double " + ((TextMessage)e.Message).Text);
+        chat.MessageLongPressed += (_, e) => seen.Add("hold " + ((TextMessage)e.Message).Text);
+        chat.SwipeEnded += (_, e) => seen.Add("swipe " + ((TextMessage)e.Message).Text);
+        chat.AllowSwiping = true;
+        chat.EndSwipeTemplate = new DataTemplate(() => new Label { Text = "Reply" });
+        Show();
+        device.Tap(Line("How was your day?"));
+        device.DoubleTap(Line("Long, but good."));
+        device.Hold(Line("Good morning!"));
+        device.Swipe(Line("Good morning!"));
+        Assert.Contains("Good morning! | Reply", Screen);
+        chat.Scrolled += (_, e) => seen.Add("scrolled");
+        device.Invoke(() => chat.ScrollToMessage(messages[0]));
+        Assert.Equal(new[] { "tap How was your day?", "double Long, but good.", "hold Good morning!", "swipe Good morning!", "scrolled" }, seen);
+    }
+
+    [Fact]
+    public void C13_TheAttachmentButtonRaisesItsCommandElseItsEvent()
+    {
+        var seen = new List<object>();
+        chat.ShowAttachmentButton = true;
+        chat.AttachmentButtonClicked += (_, _) => seen.Add("clicked");
+        Show();
+        device.Tap("AttachmentIconView");
+        chat.AttachmentButtonCommandParameter = "photo";
+        chat.AttachmentButtonCommand = new Command<string>(p => seen.Add(p));
+        device.Tap("AttachmentIconView");
+        Assert.Equal(new object[] { "clicked", "photo" }, seen);
+    }
+
+    [Fact]
+    public void C14_ThemeKeysRestyleTheChat()
+    {
+        var app = new Application();
+        app.Resources["SfChatIncomingMessageTextColor"] = Colors.DarkGreen;
+        app.Resources["SfChatEditorTextColor"] = Colors.Purple;
+        Show(app);
+        var incoming = Below(chat).OfType<IncomingMessageTextView>().First();
+        Assert.Equal(Colors.DarkGreen, Below(incoming).OfType<Label>().First().TextColor);
+        Assert.Equal(Colors.Purple, chat.Editor.TextColor);
+    }
+
+    class Texts : ResourceManager
+    {
+        public override string GetString(string name, CultureInfo culture) => name == "Today" ? "Heute" : null;
+    }
+
+    [Fact]
+    public void C15_DefaultTextsComeFromTheResourcesAndTheAppsManagerOverridesThem()
+    {
+        chat.LoadMoreBehavior = LoadMoreOption.Auto;
+        Show();
+        Assert.Contains("(Type Message...)", Screen);
+        Assert.Contains("Today", Screen);
+        Assert.Contains("Load More", Screen);
+        LocalizationResourceAccessor.ResourceManager = new Texts();
+        try
+        {
+            var other = new SfChat { Messages = new ObservableCollection<object> { new TextMessage { Text = "Hallo", Author = bot } }, ShowTimeBreak = true };
+            device.Invoke(() => ((ContentPage)device.CurrentPage).Content = other);
+            Assert.Contains("Heute", Screen);
+            Assert.Contains("(Type Message...)", Screen);
+        }
+        finally { LocalizationResourceAccessor.ResourceManager = null; }
+    }
+}
