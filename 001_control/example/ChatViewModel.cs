@@ -19,7 +19,7 @@ namespace ChatExample
         public ChatViewModel()
         {
             this.CurrentUser = new Author { Name = "You" };
-            this.Bot = new Author { Name = "Nancy" };
+            this.Bot = new Author { Name = "Nancy", Avatar = "nancy.png" };
             var yesterday = DateTime.Now.Date.AddDays(-1).AddHours(18);
             var today = DateTime.Now.AddMinutes(-10);
             this.Messages = new ObservableCollection<object>
@@ -28,6 +28,14 @@ namespace ChatExample
                 new TextMessage { Author = this.CurrentUser, Text = "Long, but good.", DateTime = yesterday.AddMinutes(2) },
                 new TextMessage { Author = this.Bot, Text = "Good morning! Shall we plan the trip?", DateTime = today },
                 new TextMessage { Author = this.CurrentUser, Text = "Yes, let's.", DateTime = today.AddMinutes(1) },
+                new CardMessage
+                {
+                    Author = this.Bot, Text = "Where to?", DateTime = today.AddMinutes(2), Cards = new List<Card>
+                    {
+                        new Card { Title = "Lisbon", Subtitle = "3 days", Description = "Trams, hills and the sea.", Image = "lisbon.png", Buttons = new List<CardButton> { new CardButton { Title = "Choose", Value = "Lisbon" } } },
+                        new Card { Title = "Vienna", Description = "Coffee houses and music.", Buttons = new List<CardButton> { new CardButton { Title = "Choose", Value = "Vienna" } } },
+                    },
+                },
             };
             this.Suggestions = new ChatSuggestions
             {

@@ -233,4 +233,26 @@ public class ChatControlTests
         }
         finally { LocalizationResourceAccessor.ResourceManager = null; }
     }
+
+    [Fact]
+    public void C9_ACardButtonRaisesCardTappedAndSendsItsValue()
+    {
+        var tapped = new List<string>();
+        chat.CardTapped += (_, e) => tapped.Add(e.Card.Title + ": " + e.Action.Title);
+        Show();
+        device.Invoke(() => messages.Add(new CardMessage
+        {
+            Author = bot, Text = "Where to?", Cards = new List<Card>
+            {
+                new() { Title = "Amsterdam", Subtitle = "3 days", Description = "Canals and museums", Image = "amsterdam.png", Buttons = new List<CardButton> { new() { Title = "Choose", Value = "Amsterdam, please" } } },
+                new() { Title = "Lisbon", Description = "Sea and sun", Buttons = new List<CardButton> { new() { Title = "Choose", Value = "Lisbon, please" } } },
+            },
+        }));
+        Assert.Contains("[image amsterdam.png] | Amsterdam | 3 days | Canals and museums", Screen);
+        Assert.Contains("Lisbon | Sea and sun", Screen);
+        device.Tap(Handle("Choose"));
+        Assert.Equal(new[] { "Amsterdam: Choose" }, tapped);
+        Assert.Equal("Amsterdam, please", ((TextMessage)messages.Last()).Text);
+        Assert.DoesNotContain("Lisbon", Screen);
+    }
 }
