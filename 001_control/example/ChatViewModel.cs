@@ -36,6 +36,7 @@ namespace ChatExample
                         new Card { Title = "Vienna", Description = "Coffee houses and music.", Buttons = new List<CardButton> { new CardButton { Title = "Choose", Value = "Vienna" } } },
                     },
                 },
+                new HyperlinkMessage { Author = this.Bot, Text = "The city guide:", Url = "https://en.wikipedia.org/wiki/Lisbon", DateTime = today.AddMinutes(3) },
             };
             this.Suggestions = new ChatSuggestions
             {

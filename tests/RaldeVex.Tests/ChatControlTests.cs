@@ -255,4 +255,36 @@ public class ChatControlTests
         Assert.Equal("Amsterdam, please", ((TextMessage)messages.Last()).Text);
         Assert.DoesNotContain("Lisbon", Screen);
     }
+
+    [Fact]
+    public void C10_AHyperlinkShowsThePagesPreviewAndOpensWhenTapped()
+    {
+        var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        port.Start();
+        var url = $"http://127.0.0.1:{((System.Net.IPEndPoint)port.LocalEndpoint).Port}/trip/";
+        port.Stop();
+        using var server = new System.Net.HttpListener { Prefixes = { url } };
+        server.Start();
+        _ = Task.Run(async () =>
+        {
+            while (server.IsListening)
+            {
+                var context = await server.GetContextAsync();
+                var page = System.Text.Encoding.UTF8.GetBytes($"<html><head><title>Trip notes</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
+                context.Response.OutputStream.Write(page);
+                context.Response.Close();
+            }
+        });
+        Show();
+        device.Invoke(() =>
+        {
+            messages.Add(new HyperlinkMessage { Author = bot, Text = "Have a look", Url = url });
+            messages.Add(new HyperlinkMessage { Author = me, Url = url });
+        });
+        Assert.Contains($"[image {url}map.png]", Screen);
+        Assert.Contains("Where to go next", Screen);
+        Assert.Equal(2, Regex.Matches(Screen, "Trip notes").Count);
+        device.Tap(Handle(url));
+        Assert.Contains("[launcher] " + url, device.Reports);
+    }
 }
