@@ -36,6 +36,7 @@ namespace ChatExample
             this.Chat.MessageDoubleTapped += (s, e) => this.Title = $"Double-tapped: {(e.Message as ITextMessage)?.Text}";
             this.Chat.SwipeEnded += (s, e) => this.Title = $"Swiped: {(e.Message as ITextMessage)?.Text}";
             this.Chat.AttachmentButtonClicked += (s, e) => this.Title = "Attachment button clicked";
+            this.Chat.ImageTapped += (s, e) => this.Title = $"Image tapped: {e.Message.Text}";
             this.Content = this.Chat;
         }
 

@@ -37,6 +37,7 @@ namespace ChatExample
                     },
                 },
                 new HyperlinkMessage { Author = this.Bot, Text = "The city guide:", Url = "https://en.wikipedia.org/wiki/Lisbon", DateTime = today.AddMinutes(3) },
+                new ImageMessage { Author = this.Bot, Text = "Our hotel", Source = "hotel.png", DateTime = today.AddMinutes(4) },
             };
             this.Suggestions = new ChatSuggestions
             {

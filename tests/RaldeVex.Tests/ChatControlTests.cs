@@ -287,4 +287,18 @@ public class ChatControlTests
         device.Tap(Handle(url));
         Assert.Contains("[launcher] " + url, device.Reports);
     }
+
+    [Fact]
+    public void C11_ImagesShowAndRaiseImageTappedOrItsCommand()
+    {
+        var tapped = new List<string>();
+        chat.ImageTapped += (_, e) => tapped.Add("event " + e.Message.Text);
+        Show();
+        device.Invoke(() => messages.Add(new ImageMessage { Author = bot, Source = "hotel.png", Text = "Our hotel" }));
+        device.Tap(Handle("[image hotel.png]"));
+        chat.ImageTappedCommand = new Command<ImageTappedEventArgs>(e => tapped.Add("command " + e.Message.Text));
+        device.Invoke(() => messages.Add(new ImageMessage { Author = me, Source = "beach.png", Text = "The beach" }));
+        device.Tap(Handle("[image beach.png]"));
+        Assert.Equal(new[] { "event Our hotel", "command The beach" }, tapped);
+    }
 }
