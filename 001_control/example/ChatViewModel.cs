@@ -38,6 +38,9 @@ namespace ChatExample
                 },
                 new HyperlinkMessage { Author = this.Bot, Text = "The city guide:", Url = "https://en.wikipedia.org/wiki/Lisbon", DateTime = today.AddMinutes(3) },
                 new ImageMessage { Author = this.Bot, Text = "Our hotel", Source = "hotel.png", DateTime = today.AddMinutes(4) },
+                new DatePickerMessage { Author = this.Bot, Text = "When do we leave?", DateTime = today.AddMinutes(5) },
+                new TimePickerMessage { Author = this.Bot, Text = "At what time?", DateTime = today.AddMinutes(6) },
+                new CalendarMessage { Author = this.Bot, Text = "And when do we come back?", DateTime = today.AddMinutes(7) },
             };
             this.Suggestions = new ChatSuggestions
             {

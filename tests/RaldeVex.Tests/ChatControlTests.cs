@@ -301,4 +301,34 @@ public class ChatControlTests
         device.Tap(Handle("[image beach.png]"));
         Assert.Equal(new[] { "event Our hotel", "command The beach" }, tapped);
     }
+
+    [Fact]
+    public void C12_DateTimeAndCalendarPicksAreSentAsReplies_CancelSendsNothing()
+    {
+        Show();
+        device.Invoke(() =>
+        {
+            messages.Add(new DatePickerMessage { Author = bot, Text = "Leaving when?" });
+            messages.Add(new TimePickerMessage { Author = bot, Text = "At what time?" });
+            messages.Add(new CalendarMessage { Author = bot, Text = "Back when?" });
+        });
+        device.Tap(Handle("Choose Time"));
+        device.Type(Handle("Entry:"), "9:30");
+        device.Tap(Handle("<Cancel>"));
+        Assert.Equal(6, messages.Count);
+
+        device.Tap(Handle("Choose Date"));
+        device.Type(Handle("Entry:"), "2027-01-05");
+        device.Tap(Handle("<OK>"));
+        device.Tap(Handle("Choose Time"));
+        device.Type(Handle("Entry:"), "9:30");
+        device.Tap(Handle("<OK>"));
+        var calendar = Handle("Entry: (yyyy-MM-dd)");
+        device.Type(calendar, "2027-02-01");
+        device.Send(calendar);
+        var replies = messages.OfType<TextMessage>().Where(m => m.Author == me).Skip(1).ToList();
+        Assert.Equal(new[] { "05 January 2027", "9:30 AM", new DateTime(2027, 2, 1).ToString().Split(' ')[0] }, replies.Select(m => m.Text));
+        Assert.True(replies[0] is DatePickerMessage && replies[1] is TimePickerMessage && replies[2] is CalendarMessage);
+        Assert.Contains("05 January 2027", Screen);
+    }
 }
