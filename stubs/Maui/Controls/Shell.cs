@@ -175,7 +175,7 @@ namespace Microsoft.Maui.Controls
     [ContentProperty(nameof(Items))]
     public partial class Shell : Page
     {
-        public static readonly BindableProperty TitleViewProperty = BP.Attached<Shell, View>("TitleView", changed: (b, o, n) => { if (n is Element e) e.Parent = (Element)b; });
+        public static readonly BindableProperty TitleViewProperty = BP.Attached<Shell, View>("TitleView", changed: (b, o, n) => { ((Element)b).RemoveLogicalChild(o as Element); ((Element)b).AddLogicalChild(n as Element); });
         public static readonly BindableProperty NavBarIsVisibleProperty = BP.Attached<Shell, bool>("NavBarIsVisible", true);
         public static readonly BindableProperty TabBarIsVisibleProperty = BP.Attached<Shell, bool>("TabBarIsVisible", true);
         public static new readonly BindableProperty BackgroundColorProperty = BP.Attached<Shell, Color>("BackgroundColor");
