@@ -89,8 +89,6 @@ public class NotesHealthTests
         SaveStrains(device, "blueberry", "og kush");
         device.Refresh("RefreshView");
 
-        Tap(device, "OG Kush");
-        device.Back();
         device.Swipe(Regex.Match(Line(device, "OG Kush"), @"\[(\w+)\]").Groups[1].Value);
         Tap(device, "Delete");
         Assert.Null(Line(device, "OG Kush"));
