@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RaldeVex.Tests;
 
-// The chat control (C1-C8, C13-C15): an SfChat on a page of its own application, used on the console device.
+// The chat control (C1-C15): an SfChat on a page of its own application, used on the console device.
 public class ChatControlTests
 {
     readonly Author me = new() { Name = "You" }, bot = new() { Name = "Nancy", Avatar = "nancy.png" };
@@ -31,13 +31,13 @@ public class ChatControlTests
         chat = new SfChat { CurrentUser = me, Messages = messages, ShowTimeBreak = true, ShowOutgoingMessageAuthorName = true, AllowMultilineInput = false };
     }
 
-    ConsoleDevice Show(Application app = null)
+    // Opens the page and shows it once, as the console does at start.
+    void Show(Application app = null)
     {
         app ??= new Application();
         app.MainPage = new ContentPage { Content = chat };
         device = new ConsoleDevice(app).Start();
         device.Screen();
-        return device;
     }
 
     string Screen => device.Screen();
@@ -52,8 +52,8 @@ public class ChatControlTests
     public void C1_TheConversationShowsAuthorsAvatarsTimestampsAndTexts()
     {
         Show();
-        Assert.Matches(@"\[image nancy.png\] \| Nancy \| [^|]+6:00 PM \| How was your day\?", Screen);
-        Assert.Matches(@"You \| [^|]+6:02 PM \| Long, but good\.", Screen);
+        Assert.Contains($"[image nancy.png] | Nancy | {yesterday.ToString(chat.IncomingMessageTimestampFormat)} | How was your day?", Screen);
+        Assert.Contains($"You | {yesterday.AddMinutes(2).ToString(chat.OutgoingMessageTimestampFormat)} | Long, but good.", Screen);
     }
 
     [Fact]
