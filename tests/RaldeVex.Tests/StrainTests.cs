@@ -151,6 +151,19 @@ public class StrainTests
     }
 
     [Fact]
+    public void A16_OfflineTheStrainListOffersAReload_OnlineTheReloadShowsTheSearch()
+    {
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
+        device.Tab("2");
+        Assert.Contains("No Internet Connection", Screen);
+        Assert.DoesNotContain("[search]", Screen);
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        device.Tap("reload");
+        Assert.DoesNotContain("No Internet Connection", Screen);
+        Assert.Contains("[search] Search: (Search strains)", Screen);
+    }
+
+    [Fact]
     public void A17_FilterByAnEffectListsOnlyTheStrainsWithIt()
     {
         device.Tab("2");
