@@ -6,6 +6,7 @@ using Plugin.InAppBilling;
 using RaldeVex.AppConstants;
 using RaldeVex.Services;
 using RaldeVex.Services.Firebase.Database;
+using RaldeVex.Services.Pages;
 using RaldeVex.Utility;
 using StandIn.Device;
 using Xunit;
@@ -112,6 +113,18 @@ public class StrainTests
         Assert.Contains(today.straininfo, Screen);
         device.Tap("strainOfDay");
         Assert.Contains($"=== < {today.Shortname} ===", Screen);
+    }
+
+    [Fact]
+    public void A14_AStrainOfTheDayFromAnEarlierDayIsReplaced_TodaysIsKept()
+    {
+        var service = ServiceCollectionUtility.Resolve<DashboardService>();
+        var earlier = StrainOfDayManagerService.GetStrainOfDay();
+        earlier.DateCreated = DateTime.Now.AddDays(-1);
+        StrainOfDayManagerService.SaveStrainOfDay(earlier);
+        var today = Task.Run(service.SetStrainOfDay).Result;
+        Assert.Equal(DateTime.Now.Date, today.DateCreated.Value.Date);
+        Assert.Equal(today.DateCreated, Task.Run(service.SetStrainOfDay).Result.DateCreated);
     }
 
     [Fact]
