@@ -47,7 +47,8 @@ namespace StandIn.Device
 
         public override void OperationCompleted()
         {
-            Interlocked.Decrement(ref pendingOperations);
+            // A forgotten operation that ends lowers the count of forgotten ones.
+            if (Interlocked.Decrement(ref pendingOperations) < forgotten) forgotten = PendingOperations;
             signal.Set();
         }
 
