@@ -72,13 +72,16 @@ public class StrainTests
     string Alert => Dialog.Open.LastOrDefault()?.ToString() ?? "";
 
     [Fact]
-    public void A12_GetFullAccessFromTheMenu_TheStoreAnswersUnpaid()
+    public void A12_GetFullAccessAndRestoreFromTheMenu_TheStoreAnswersUnpaid()
     {
         device.Menu();
         device.Tap(Handle("Get full access"));
         Assert.Contains("The purchase was not completed.", Alert);
         device.Answer("Ok");
         Assert.False(Constants.InAppPurchased);
+        device.Menu();
+        device.Tap(Handle("Restore existing purchases"));
+        Assert.Contains("No previous purchases were found.", Alert);
     }
 
     [Fact]
