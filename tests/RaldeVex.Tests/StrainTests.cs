@@ -209,7 +209,7 @@ public class StrainTests
     public void A19_StrainDetailsShowTheirSections()
     {
         OpenDetails("Blue Dream");
-        foreach (var section in new[] { "Strain Name", "Rate Strain", "Strain Details", "Helps with the following condition(s): Anxiety, Migraines, PTSD",
+        foreach (var section in new[] { "Strain Name", "[rating] rating", "Strain Details", "Helps with the following condition(s): Anxiety, Migraines, PTSD",
             "Helps relief the following symptom(s): Depression, Pain, Stress, Nausea", "Potential Effects", "Flavors", "Description" })
             Assert.Contains(section, Screen);
     }
