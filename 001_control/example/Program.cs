@@ -15,6 +15,7 @@ namespace ChatExample
 
         public static void Main()
         {
+            UiLoop.Main.Attach();
             new ConsoleDevice(new App()).Run(Console.In, Console.Out);
         }
     }

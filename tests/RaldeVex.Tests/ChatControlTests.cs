@@ -257,7 +257,7 @@ public class ChatControlTests
     }
 
     [Fact]
-    public void C10_AHyperlinkShowsThePagesPreviewAndOpensWhenTapped()
+    public void C10_AHyperlinkShowsThePagesPreviewAndOpensWhenTapped_APageWithoutOneIsFetchedOnce()
     {
         var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         port.Start();
@@ -265,12 +265,14 @@ public class ChatControlTests
         port.Stop();
         using var server = new System.Net.HttpListener { Prefixes = { url } };
         server.Start();
+        int bareFetches = 0;
         _ = Task.Run(async () =>
         {
             while (server.IsListening)
             {
                 var context = await server.GetContextAsync();
-                var page = System.Text.Encoding.UTF8.GetBytes($"<html><head><title>Trip notes</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
+                var bare = context.Request.Url.AbsolutePath.EndsWith("/bare") && Interlocked.Increment(ref bareFetches) > 0;
+                var page = System.Text.Encoding.UTF8.GetBytes(bare ? "<html></html>" : $"<html><head><title>Trip notes</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
                 context.Response.OutputStream.Write(page);
                 context.Response.Close();
             }
@@ -286,6 +288,9 @@ public class ChatControlTests
         Assert.Equal(2, Regex.Matches(Screen, "Trip notes").Count);
         device.Tap(Handle(url));
         Assert.Contains("[launcher] " + url, device.Reports);
+        device.Invoke(() => messages.Add(new HyperlinkMessage { Author = bot, Url = url + "bare" }));
+        Assert.Equal(1, bareFetches);
+        Assert.Equal(2, Regex.Matches(Screen, "Trip notes").Count);
     }
 
     [Fact]

@@ -242,7 +242,7 @@ namespace Syncfusion.Maui.ListView
         public Color RippleColor { get => (Color)GetValue(RippleColorProperty); set => SetValue(RippleColorProperty, value); }
         public ItemsLayoutOrientation Orientation { get => (ItemsLayoutOrientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
 
-        /// <summary>Realizes the display items at <paramref name="startIndex"/>..<paramref name="endIndex"/> again.</summary>
+        /// <summary>Realizes the display items at <paramref name="startIndex"/>..<paramref name="endIndex"/> again; without <paramref name="canReload"/> the items keep their templates.</summary>
         public void RefreshItem(int startIndex = -1, int endIndex = -1, bool canReload = false)
         {
             if (startIndex < 0 || endIndex < startIndex)
@@ -250,6 +250,9 @@ namespace Syncfusion.Maui.ListView
                 Rebuild();
                 return;
             }
+
+            if (!canReload)
+                return;
 
             for (int i = startIndex; i <= endIndex && i < DataSource.DisplayItems.Count; i++)
             {
