@@ -135,6 +135,8 @@ namespace RaldeVex.ViewModel.Strains
                 }
                 else
                 {
+                    if (results.Count == 0)
+                        Strains = new ObservableCollection<StrainsModel>(await GetRecommendedStrainList());
                     StrainNoIndexVisible = false;
                     StrainVisible = true;
                 }

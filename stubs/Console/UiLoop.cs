@@ -12,7 +12,7 @@ namespace StandIn.Device
 
         readonly Queue<(SendOrPostCallback callback, object state)> queue = new();
         readonly AutoResetEvent signal = new(false);
-        int pendingOperations, forgotten;
+        int pendingOperations, forgotten, pushedAt = -1;
 
         /// <summary>How long RunUntilIdle waits at most for started async work (async void handlers awaiting I/O or delays).</summary>
         public TimeSpan IdleCap { get; set; } = TimeSpan.FromSeconds(5);
@@ -55,6 +55,9 @@ namespace StandIn.Device
         /// <summary>Async work started so far no longer counts as pending (an earlier app's work that waits forever).</summary>
         public void ForgetPending() => forgotten = PendingOperations;
 
+        /// <summary>A page was pushed: the async work that the running callback goes on to leave after the push waits for the user on that page (as on an alert) and does not hold RunUntilIdle.</summary>
+        public void PagePushed() => pushedAt = PendingOperations;
+
         /// <summary>Makes the calling thread the UI thread and this loop its SynchronizationContext.</summary>
         public void Attach()
         {
@@ -74,6 +77,7 @@ namespace StandIn.Device
             Attach();
             try { item.callback(item.state); }
             catch (Exception e) { DeviceLog.Error(e); }
+            if (pushedAt >= 0) { forgotten += Math.Max(0, PendingOperations - pushedAt); pushedAt = -1; }
             return true;
         }
 

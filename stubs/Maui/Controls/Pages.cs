@@ -103,6 +103,7 @@ namespace Microsoft.Maui.Controls
             var stack = Required;
             stack.Push(page);
             (stack.Owner as NavigationPage)?.RaisePushed(page);
+            UiLoop.Main.PagePushed();
             return Task.CompletedTask;
         }
         public Task<Page> PopAsync() => PopAsync(true);

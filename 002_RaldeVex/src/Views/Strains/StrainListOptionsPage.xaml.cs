@@ -20,6 +20,16 @@ public partial class StrainListOptionsPage : ContentPage
         viewModel.OnDisappearing();
     }
 
+    // Reset unticks every ticked option; the view model recounts once the last filter is gone.
+    void Reset_Clicked(object sender, EventArgs e)
+    {
+        var ticked = options.Children.OfType<Layout>().SelectMany(l => l.Children).OfType<Layout>().Select(l => l.Children[0]).OfType<CheckBox>().Where(c => c.IsChecked).ToList();
+        viewModel.Resetting = ticked.Count > 0;
+        viewModel.ResetCommand.Execute(null);
+        foreach (var box in ticked)
+            box.IsChecked = false;
+    }
+
     void Option_CheckedChanged(object sender, CheckedChangedEventArgs e)
     {
         if (((BindableObject)sender).BindingContext is StrainListOption option)

@@ -52,6 +52,7 @@ namespace RaldeVex.ViewModel.Home
 
         public async Task UpdateFirebaseDatabasesAsync()
         {
+            _firebaseDataBaseService.ReinitializeConnection();
             if (_firebase.IsSignedIn())
             {
                 if (Preferences.ContainsKey(Constants.AppSignUpFirstRun) || !Preferences.Default.Get("SyncFinished", false))
@@ -72,7 +73,6 @@ namespace RaldeVex.ViewModel.Home
 
         async Task<bool> SyncFinished()
         {
-            _firebaseDataBaseService.ReinitializeConnection();
             var result = await InitializeStrainsFirebaseDatabaseAsync();
 
             if (result)
@@ -96,7 +96,7 @@ namespace RaldeVex.ViewModel.Home
                 var dbStoreLocalStrainsRecords = await App.Database.GetItemsAsync();
                 if (dbStoreLocalStrainsRecords?.Count < 1)
                 {
-                    return false;
+                    return true;
                 }
 
                 var localData = dbStoreLocalStrainsRecords.Where(s => !savedStrains.Any(ss => ss.name2 == s.name2));
@@ -126,7 +126,7 @@ namespace RaldeVex.ViewModel.Home
                 var strainNotes = await App.NotesDB.GetItemsAsync();
                 if (strainNotes?.Count < 1)
                 {
-                    return false;
+                    return true;
                 }
 
                 var localData = strainNotes.Where(s => !savedStrains.Any(ss => ss.Shortname == s.Shortname)).ToList();
@@ -152,7 +152,7 @@ namespace RaldeVex.ViewModel.Home
                 var ratings = await App.StrainRateDB.GetRatingsAsync();
                 if (ratings == null || ratings.Count() < 1)
                 {
-                    return false;
+                    return true;
                 }
 
                 var localData = ratings.Where(s => !savedStrains.Any(ss => ss.name2 == s.name2)).ToList();

@@ -117,8 +117,8 @@ namespace RaldeVex.ViewModel.Strains
         {
             try
             {
-                var strainlist = await _firebaseService.GetStrainsAsync();
-                var saved = strainlist.Find(x => x.Shortname == Strain.Shortname);
+                var notes = await _firebaseService.GetStrainsNotesAsync();
+                var saved = notes.Find(x => x.Shortname == Strain.Shortname);
                 await NavigationService.PushNavigation(new MyNoteEdit(saved ?? Strain));
             }
             catch

@@ -26,7 +26,13 @@ public partial class DashboardPage : ContentPage
         if (loaded)
             return;
         loaded = true;
-        await viewModel.LoadDashboard(CancellationToken.None);
+        try
+        {
+            await viewModel.LoadDashboard(CancellationToken.None);
+        }
+        catch (Exception)
+        {
+        }
     }
 
     void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -96,6 +96,10 @@ namespace RaldeVex
             {
                 StorageHelper.SaveLocalVariable(Constants.AppOpenedCount, 1);
             }
+            else
+            {
+                StorageHelper.SaveLocalVariable(Constants.AppOpenedCount, StorageHelper.ReadLocalVariableInt(Constants.AppOpenedCount) + 1);
+            }
 
             if (!StorageHelper.ExistLocalVariable(Constants.AppOnBoardingScreenSeen))
             {
