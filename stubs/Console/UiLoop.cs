@@ -12,7 +12,7 @@ namespace StandIn.Device
 
         readonly Queue<(SendOrPostCallback callback, object state)> queue = new();
         readonly AutoResetEvent signal = new(false);
-        int pendingOperations, forgotten, pushedAt = -1;
+        int pendingOperations, forgotten, waitingOnPage, pushedAt = -1;
 
         /// <summary>How long RunUntilIdle waits at most for started async work (async void handlers awaiting I/O or delays).</summary>
         public TimeSpan IdleCap { get; set; } = TimeSpan.FromSeconds(5);
@@ -49,14 +49,18 @@ namespace StandIn.Device
         {
             // A forgotten operation that ends lowers the count of forgotten ones.
             if (Interlocked.Decrement(ref pendingOperations) < forgotten) forgotten = PendingOperations;
+            if (PendingOperations < forgotten + waitingOnPage) waitingOnPage = PendingOperations - forgotten;
             signal.Set();
         }
 
         /// <summary>Async work started so far no longer counts as pending (an earlier app's work that waits forever).</summary>
-        public void ForgetPending() => forgotten = PendingOperations;
+        public void ForgetPending() { forgotten = PendingOperations; waitingOnPage = 0; }
 
         /// <summary>A page was pushed: the async work that the running callback goes on to leave after the push waits for the user on that page (as on an alert) and does not hold RunUntilIdle.</summary>
         public void PagePushed() => pushedAt = PendingOperations;
+
+        /// <summary>A page was popped: work that waited on a pushed page holds RunUntilIdle again.</summary>
+        public void PagePopped() => waitingOnPage = 0;
 
         /// <summary>Makes the calling thread the UI thread and this loop its SynchronizationContext.</summary>
         public void Attach()
@@ -77,7 +81,7 @@ namespace StandIn.Device
             Attach();
             try { item.callback(item.state); }
             catch (Exception e) { DeviceLog.Error(e); }
-            if (pushedAt >= 0) { forgotten += Math.Max(0, PendingOperations - pushedAt); pushedAt = -1; }
+            if (pushedAt >= 0) { waitingOnPage += Math.Max(0, PendingOperations - pushedAt); pushedAt = -1; }
             return true;
         }
 
@@ -89,7 +93,7 @@ namespace StandIn.Device
             while (true)
             {
                 while (RunOne()) { }
-                var settled = PendingOperations <= forgotten || WaitingForUser();
+                var settled = PendingOperations <= forgotten + waitingOnPage || WaitingForUser();
                 var left = deadline - DateTime.UtcNow;
                 if (left <= TimeSpan.Zero) return;
                 if (settled)

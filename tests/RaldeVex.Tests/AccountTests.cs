@@ -1,7 +1,5 @@
 using System.Text.RegularExpressions;
-using Android.Runtime;
-using elvotor.Helpers;
-using elvotor.Services;
+using Newtonsoft.Json.Linq;
 using Plugin.Firebase.Auth;
 using RaldeVex.AppConstants;
 using StandIn.Device;
@@ -12,25 +10,16 @@ namespace RaldeVex.Tests;
 // Accounts (A4-A11): the welcome page, log in, Google, Apple, sign up, terms, password reset and the menu's log out/log in, on the console device.
 public class AccountTests : IDisposable
 {
+    readonly string folder = AppStart.NewPhone("acct");
     ConsoleDevice device;
 
-    public AccountTests()
-    {
-        Environment.SetEnvironmentVariable("RALDEVEX_DATA", Directory.CreateTempSubdirectory("raldevex-acct-").FullName);
-        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
-        // Onboarding seen and the poll answered: the app opens on the welcome page, or on the tabs when signed in.
-        Preferences.Set(Constants.AppOnBoardingScreenSeen, true);
-        Preferences.Set(Constants.AppOnBoardingChatSeen, true);
-        StorageHelper.SaveLocalVariable(Constants.PollQuestionOptionSelected, 0);
-    }
+    public AccountTests() => AppStart.PastOnboarding();
 
     public void Dispose() => Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
 
     string Start()
     {
-        UiLoop.Main.Attach();
-        var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
-        device = new ConsoleDevice(app).Start();
+        device = AppStart.Start();
         return device.Screen();
     }
 
@@ -106,11 +95,14 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void A7_AppleSignIn_NotOfferedOnAndroid()
+    public void A7_OnAndroidTheStartSkipsAppleSignIn_ASignedInUserWithAnAppleIdStaysSignedIn()
     {
-        Start();
-        Assert.DoesNotContain("APPLE", Tap("<Log In>"));
-        Assert.False(DependencyService.Get<IAppleSignInService>().IsAvailable);
+        Account("ann@example.com", "secret1");
+        CrossFirebaseAuth.Current.SignInWithEmailAndPasswordAsync("ann@example.com", "secret1").Wait();
+        SecureStorage.SetAsync(App.AppleUserIdKey, "apple-ann").Wait();
+        Assert.True(OnTabs(Start()));
+        Assert.Equal("apple-ann", SecureStorage.GetAsync(App.AppleUserIdKey).Result);
+        Assert.NotNull(CrossFirebaseAuth.Current.CurrentUser);
     }
 
     [Fact]
@@ -184,5 +176,35 @@ public class AccountTests : IDisposable
         Answer("Accept"); Answer("Accept"); Answer("Ok");
         device.Menu();
         Assert.Contains("Not a member?", Tap("Log In"));
+    }
+
+    [Fact]
+    public void A11_AnotherAccountInTheSameRun_SeesAndSavesItsOwnStrains()
+    {
+        Account("ann@example.com", "secret1");
+        Account("bob@example.com", "secret2");
+        CrossFirebaseAuth.Current.SignInWithEmailAndPasswordAsync("ann@example.com", "secret1").Wait();
+        Start();
+        SaveFromHome("Blue Dream");
+        device.Menu();
+        Tap("Log out");
+        device.Type("EmailEntry", "bob@example.com");
+        device.Type("PasswordEntry", "secret2");
+        Assert.True(OnTabs(Tap("<Log In>")));
+        device.Tab("3");
+        Assert.DoesNotContain("Blue Dream", device.Screen());
+
+        device.Tab("1");
+        SaveFromHome("Sour Diesel");
+        var saved = JObject.Parse(File.ReadAllText(Path.Combine(folder, "firebase-database.json")))["SavedStrains"];
+        Assert.Equal("Sour Diesel", Assert.Single(saved[CrossFirebaseAuth.Current.CurrentUser.Uid].Values()).Value<string>("Shortname"));
+    }
+
+    // Saves a strain from its details, opened on the dashboard.
+    void SaveFromHome(string name)
+    {
+        Tap("| " + name);
+        device.Tap("save");
+        device.Back();
     }
 }

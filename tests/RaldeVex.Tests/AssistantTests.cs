@@ -1,14 +1,10 @@
 using System.Text.RegularExpressions;
-using Android.Runtime;
 using elvotor.AppConstants;
-using elvotor.Helpers;
 using elvotor.Views;
 using RaldeVex.Stubs;
 using RaldeVex.ViewModel.ElvoTorAssistant;
-using StandIn.Device;
 using Syncfusion.Maui.Chat;
 using Xunit;
-using Constants = RaldeVex.AppConstants.Constants;
 
 namespace RaldeVex.Tests;
 
@@ -17,11 +13,8 @@ public class AssistantTests
 {
     public AssistantTests()
     {
-        Environment.SetEnvironmentVariable("RALDEVEX_DATA", Directory.CreateTempSubdirectory("raldevex-chat-").FullName);
-        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
-        Preferences.Set(Constants.AppOnBoardingScreenSeen, true);
-        Preferences.Set(Constants.AppOnBoardingChatSeen, true);
-        StorageHelper.SaveLocalVariable(Constants.PollQuestionOptionSelected, 0);
+        AppStart.NewPhone("chat");
+        AppStart.PastOnboarding();
         Plugin.Firebase.Auth.CrossFirebaseAuth.Current.CreateUserAsync("ann@example.com", "secret1").Wait();
     }
 
@@ -31,9 +24,7 @@ public class AssistantTests
     public void A33_AskTheAssistant_SuggestionsOpenTheStrain_NoMatchHasNone_ServiceDownStaysUsable()
     {
         var server = RecommendationServer.StartAt(FirebaseConstants.StrainRecommendationLink);
-        UiLoop.Main.Attach();
-        var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
-        var device = new ConsoleDevice(app).Start();
+        var device = AppStart.Start();
         device.Tab("6");
         var vm = (ElvoTorAssistantViewModel)Assert.IsType<ElvoTorAssistantPage>(device.CurrentPage).BindingContext;
         Assert.Contains("personal cannabis assistant", Last(vm).Text);

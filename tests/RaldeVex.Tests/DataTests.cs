@@ -6,7 +6,7 @@ using Xunit;
 
 namespace RaldeVex.Tests;
 
-// The account's and the device's strains, notes and ratings (FirebasDataBaseService), and the strain data (ParseManager).
+// The account's and the device's strains, notes and ratings (FirebasDataBaseService): the rules the jobs' tests do not reach.
 public class DataTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("raldevex-data-").FullName;
@@ -28,19 +28,6 @@ public class DataTests : IDisposable
     {
         await CrossFirebaseAuth.Current.CreateUserAsync(email, "secret123");
         return Service();
-    }
-
-    [Fact]
-    public async Task SignedOut_StrainIsSavedListedAndDeletedOnTheDevice()
-    {
-        var service = Service();
-        var strain = await parse.GetCompleteSelectedStrainDataAsync("northern lights");
-
-        Assert.True(await service.PostSavedStrainAsync(strain));
-        Assert.Contains(await service.GetStrainsAsync(), s => s.name2 == "northern lights" && s.Shortname == "Northern Lights");
-
-        await service.DeleteStrainAsync(strain);
-        Assert.DoesNotContain(await service.GetStrainsAsync(), s => s.name2 == "northern lights");
     }
 
     [Fact]
@@ -101,54 +88,5 @@ public class DataTests : IDisposable
 
         await Check(Service());
         await Check(await SignedInService("rater@example.com"));
-    }
-
-    [Fact]
-    public async Task Search_FindsStrainsByName_AndDetailsCarryTheirSections()
-    {
-        var found = await parse.GetCompleteSingleOilAsync("Blue");
-        Assert.Equal(new[] { "Blue Cheese", "Blue Dream", "Blueberry" }, found.Select(s => s.Shortname));
-
-        var details = await parse.GetCompleteSelectedStrainDataAsync(found[1].name2);
-        Assert.Equal("Hybrid", details.StrainType);
-        Assert.StartsWith("Helps with the following condition(s): ", details.conditions);
-        Assert.Equal("true", details.effectsisvisible);
-    }
-
-    [Fact]
-    public async Task AtoZ_PagesFollowOnInNameOrder()
-    {
-        var first = await parse.GetCompleteIndexStrainListDataAsync(0, 4);
-        var next = await parse.GetCompleteIndexStrainListDataAsync(4, 4);
-        var names = first.Concat(next).Select(s => s.Shortname).ToList();
-
-        Assert.Equal(8, names.Distinct().Count());
-        Assert.Equal(names.OrderBy(n => n, StringComparer.Ordinal), names);
-        Assert.Equal("B", first[1].Group);
-    }
-
-    [Fact]
-    public async Task Filters_AndHealthIndex_ComeFromTheIndexClasses()
-    {
-        Assert.Contains(await parse.GetsymptomStrainAsync("Insomnia"), s => s.Shortname == "Northern Lights");
-        Assert.Contains(await parse.GetConditionStrainAsync("Crohns_disease"), s => s.Shortname == "Purple Kush");
-        Assert.Contains(await parse.GetEffectsAsync("Sleepy"), s => s.Shortname == "Granddaddy Purple");
-        foreach (var sativa in await parse.GetStrainTypeAsync("Sativa"))
-            Assert.Equal("Sativa", (await parse.GetCompleteSelectedStrainDataAsync(sativa.name2)).StrainType);
-
-        var conditions = await parse.GetIndexConditionsDataAsync();
-        Assert.All(conditions, g => Assert.All(g, c => Assert.StartsWith((string)g.Key, c.Shortname)));
-        Assert.Contains(await parse.GetSearchSymptomsAsync("pain"), s => s.Shortname == "Pain");
-    }
-
-    [Fact]
-    public async Task Dashboard_AndStrainOfTheDay()
-    {
-        Assert.All(await parse.GetDashboardSymptomDataASync("Pain"), s => Assert.Contains("Pain", s.symptoms));
-        Assert.NotEmpty(await parse.GetDashboardStrainTypeListAsync("Indica"));
-
-        var today = await parse.GetStrainOfDayAsync();
-        Assert.False(string.IsNullOrEmpty(today.Shortname));
-        Assert.Equal(DateTime.Now.Date, today.DateCreated?.Date);
     }
 }

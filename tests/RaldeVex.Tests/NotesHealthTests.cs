@@ -1,7 +1,5 @@
 using System.Text.RegularExpressions;
-using Android.Runtime;
 using elvotor;
-using RaldeVex.AppConstants;
 using RaldeVex.Services.Firebase.Database;
 using RaldeVex.Utility;
 using StandIn.Device;
@@ -9,34 +7,17 @@ using Xunit;
 
 namespace RaldeVex.Tests;
 
-// My Strains (A24-A26), My Notes (A27-A30) and Health (A31-A32), signed out, through App as MauiProgram builds it on the console device.
-public class NotesHealthTests
+// Home offline (A13), My Strains (A24-A26), My Notes (A27-A30) and Health (A31-A32), signed out, through App as MauiProgram builds it on the console device.
+public class NotesHealthTests : IDisposable
 {
-    public NotesHealthTests()
-    {
-        Environment.SetEnvironmentVariable("RALDEVEX_DATA", Directory.CreateTempSubdirectory("raldevex-notes-").FullName);
-        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
-        // App opens its device databases once a process: each test starts from empty ones.
-        Task.Run(async () =>
-        {
-            foreach (var s in await App.Database.GetItemsAsync()) await App.Database.DeleteItemAsync(s);
-            foreach (var s in await App.NotesDB.GetItemsAsync()) await App.NotesDB.DeleteItemAsync(s);
-        }).Wait();
-    }
+    public NotesHealthTests() => AppStart.NewPhone("notes");
+
+    public void Dispose() => Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
 
     // Past the welcome page by "Skip for now" (age and terms accepted), then the tab: 3 My Strains, 4 My Notes, 5 Health.
     static ConsoleDevice OpenTab(string tab)
     {
-        Preferences.Set(Constants.AppOnBoardingScreenSeen, true);
-        Preferences.Set(Constants.AppOnBoardingChatSeen, true);
-        Preferences.Set(Constants.PollQuestionOptionSelected, 0);
-        UiLoop.Main.Attach();
-        var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
-        var device = new ConsoleDevice(app).Start();
-        device.Tap("SkipForNowLabel");
-        device.Answer("Accept");
-        device.Answer("Accept");
-        device.Answer("Ok");
+        var device = AppStart.SkipToTabs();
         device.Tab(tab);
         return device;
     }
@@ -62,6 +43,16 @@ public class NotesHealthTests
         device.Invoke(async () => await Data.PostStrainNoteAsync(new StrainsModel { Shortname = name, Notes = note }));
 
     static List<StrainsModel> Saved(Func<FirebasDataBaseService, Task<List<StrainsModel>>> get) => Task.Run(() => get(Data)).Result;
+
+    [Fact]
+    public void A13_OfflineHomeRaisesNoError_AndTheTabsStayUsable()
+    {
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
+        var reported = DeviceLog.Lines.Count;
+        var device = OpenTab("3");
+        Assert.Contains("My Strains", device.Screen());
+        Assert.DoesNotContain(device.Reports.Skip(reported), r => r.StartsWith("[error]"));
+    }
 
     [Fact]
     public void A24_MyStrainsListsTheSavedStrainsWithTheirRatingStars_AfterPullToRefresh()
@@ -114,6 +105,18 @@ public class NotesHealthTests
         Tap(device, "Blueberry");
         Assert.Contains("Strain already saved", device.Screen());
         Assert.Single(Saved(d => d.GetStrainsAsync()));
+    }
+
+    [Fact]
+    public void A26_FromTheThirdStartOnASaveAsksForAReview()
+    {
+        AppStart.Start();
+        AppStart.Start();
+        var device = OpenTab("3");
+        Tap(device, "plusicon");
+        device.Type("MainSearchBar", "blue");
+        Tap(device, "Blueberry");
+        Assert.Contains("Enjoying ElvoTor?", device.Screen());
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using Android.Runtime;
 using elvotor.Helpers;
 using RaldeVex.AppConstants;
 using StandIn.Device;
@@ -12,21 +11,9 @@ namespace RaldeVex.Tests;
 // The start (A1), the onboarding carousel (A2) and the poll question (A3), through App as MauiProgram builds it on the console device.
 public class StartTests
 {
-    readonly string folder = Directory.CreateTempSubdirectory("raldevex-start-").FullName;
+    public StartTests() => AppStart.NewPhone("start");
 
-    public StartTests()
-    {
-        Environment.SetEnvironmentVariable("RALDEVEX_DATA", folder);
-        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
-    }
-
-    // As Program does: Android launches MainApplication and MainActivity, then the device shows the App's page.
-    static ConsoleDevice Start()
-    {
-        UiLoop.Main.Attach();
-        var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
-        return new ConsoleDevice(app).Start();
-    }
+    static ConsoleDevice Start() => AppStart.Start();
 
     static void NextThroughOnboarding(ConsoleDevice device, int slides)
     {
@@ -35,19 +22,13 @@ public class StartTests
     }
 
     [Fact]
-    public void A1_FirstRunShowsOnboarding_LaterRunsGoToThePollQuestionThenTheWelcomePage()
+    public void A1_FirstRunShowsOnboarding_TheNextGoesToThePollQuestion()
     {
         var device = Start();
         Assert.Contains("(slide 1 of 4)", device.Screen());
         Assert.Contains("Find vetted & lab tested cannabis strains nearby!", device.Screen());
 
         Assert.Contains("How do you use cannabis?", Start().Screen());
-
-        StorageHelper.SaveLocalVariable(Constants.PollQuestionOptionSelected, 0);
-        var screen = Start().Screen();
-        Assert.Contains("<Log In>", screen);
-        Assert.Contains("<Sign Up>", screen);
-        Assert.Contains("SKIP FOR NOW", screen);
     }
 
     [Fact]

@@ -1,9 +1,9 @@
+using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Android.Runtime;
 using elvotor;
 using elvotor.Helpers;
-using Plugin.InAppBilling;
 using RaldeVex.AppConstants;
+using RaldeVex.Helpers;
 using RaldeVex.Services;
 using RaldeVex.Services.Firebase.Database;
 using RaldeVex.Services.Pages;
@@ -16,36 +16,15 @@ namespace RaldeVex.Tests;
 // The tabs (A12-A23): skip for now opens AppShell; dashboard, strain list, filters, A-Z and strain details, through App as MauiProgram builds it on the console device.
 public class StrainTests
 {
-    readonly string folder = Directory.CreateTempSubdirectory("raldevex-tabs-").FullName;
-    readonly ConsoleDevice device;
+    ConsoleDevice device;
 
     public StrainTests()
     {
-        Environment.SetEnvironmentVariable("RALDEVEX_DATA", folder);
-        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
-        // App opens its device databases once a process: each test starts without saved strains or notes.
-        Task.Run(async () =>
-        {
-            foreach (var s in await App.Database.GetItemsAsync()) await App.Database.DeleteItemAsync(s);
-            foreach (var s in await App.NotesDB.GetItemsAsync()) await App.NotesDB.DeleteItemAsync(s);
-        }).Wait();
-        device = SkipToTabs();
-    }
-
-    // Onboarding seen and the poll answered: the welcome page's "Skip for now" (age, terms) opens the tabs.
-    static ConsoleDevice SkipToTabs()
-    {
-        StorageHelper.SaveLocalVariable(Constants.AppOnBoardingScreenSeen, true);
-        StorageHelper.SaveLocalVariable(Constants.AppOnBoardingChatSeen, true);
-        StorageHelper.SaveLocalVariable(Constants.PollQuestionOptionSelected, 2);
-        UiLoop.Main.Attach();
-        var app = AndroidLauncher.Launch(new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer), new MainActivity());
-        var device = new ConsoleDevice(app).Start();
-        device.Tap("SkipForNowLabel");
-        device.Answer("Accept");
-        device.Answer("Accept");
-        device.Answer("Ok");
-        return device;
+        AppStart.NewPhone("tabs");
+        device = AppStart.SkipToTabs();
+        // The app has one service provider a process, and DashboardRecommendation keeps the first one's DashboardService:
+        // as in the app, this start's strain list gets the dashboard's recommendations.
+        device.Invoke(async () => ServiceCollectionUtility.Resolve<DashboardService>().CurrentRecommendedStrains = await DashboardRecommendation.CalculateSuggestedStrains());
     }
 
     // The handle of the first screen line that holds the text.
@@ -139,21 +118,45 @@ public class StrainTests
         device.Tap("editnote");
         device.Type("notetext", "focus");
         device.Tap(Handle("Save"));
+        SignUp("jack@example.com");
+
+        var account = Task.Run(async () => (await Data.GetStrainsAsync(), await Data.GetStrainsNotesAsync(), await Data.GetStrainRatingStrains())).Result;
+        Assert.Equal("Jack Herer", Assert.Single(account.Item1).Shortname);
+        Assert.Equal("focus", Assert.Single(account.Item2).Notes);
+        Assert.Equal(4, account.Item3.Single(r => r.name2 == "jack herer").ratingscore);
+    }
+
+    [Fact]
+    public void A15_RatingsPostWithoutNotes_TheSyncIsDoneOnce_AStrainUnsavedAfterItStaysUnsaved()
+    {
+        OpenDetails("Jack Herer");
+        device.Tap("save");
+        device.Back();
+        OpenDetails("Girl Scout Cookies");
+        device.Type("rating", "4");
+        SignUp("rita@example.com");
+        Assert.Equal(4, Task.Run(Data.GetStrainRatingStrains).Result.Single(r => r.name2 == "girl scout cookies").ratingscore);
+
+        OpenDetails("Jack Herer");
+        device.Tap("save");
+        device = AppStart.Start();
+        device.Tab("3");
+        Assert.DoesNotContain("Jack Herer", Screen);
+    }
+
+    // From the menu's Log In, the sign-up page; the tabs open on Home.
+    void SignUp(string email)
+    {
         device.Menu();
         device.Tap(Handle("Log In"));
         device.Tap(Handle("Sign Up"));
-        device.Type("Email", "jack@example.com");
+        device.Type("Email", email);
         device.Type("Password", "secret1");
         device.Type("ReenterPassword", "secret1");
         device.Tap("TermsCheckbox");
         device.Tap(Handle("<Sign Up>"));
         device.Answer("Accept");
         Assert.Contains("=== Home ===", Screen);
-
-        var account = Task.Run(async () => (await Data.GetStrainsAsync(), await Data.GetStrainsNotesAsync(), await Data.GetStrainRatingStrains())).Result;
-        Assert.Equal("Jack Herer", Assert.Single(account.Item1).Shortname);
-        Assert.Equal("focus", Assert.Single(account.Item2).Notes);
-        Assert.Equal(4, account.Item3.Single(r => r.name2 == "jack herer").ratingscore);
     }
 
     [Fact]
@@ -180,14 +183,24 @@ public class StrainTests
     }
 
     [Fact]
-    public void A17_FilterByAnEffectListsOnlyTheStrainsWithIt()
+    public void A17_FilterByAnEffectListsOnlyTheStrainsWithIt_ResetUnticksAll_TheFilterPageWaitsForTheUserOnly()
     {
         device.Tab("2");
+        var watch = Stopwatch.StartNew();
         device.Tap("filter");
         device.Tap(Handle("Sleepy"));
         Assert.Contains("<Apply (6 Results)>", Screen);
         device.Tap("apply");
+        Assert.True(watch.Elapsed < UiLoop.Main.IdleCap, watch.Elapsed.ToString());
         Assert.Equal(new[] { "Blue Cheese", "Blueberry", "Granddaddy Purple", "Northern Lights", "OG Kush", "Purple Kush" }, Rows);
+
+        device.Tap("filter");
+        device.Tap(Handle("Indica"));
+        device.Tap("reset");
+        Assert.DoesNotContain("[x]", Screen);
+        device.Tap("apply");
+        Assert.Contains(Rows, r => r.StartsWith("Blue Dream |"));
+        Assert.Contains(Rows, r => r.StartsWith("Sour Diesel |"));
     }
 
     [Fact]
@@ -249,14 +262,19 @@ public class StrainTests
     }
 
     [Fact]
-    public void A23_ANoteWrittenFromTheDetailsIsInMyNotes()
+    public void A23_ANoteWrittenFromTheDetailsIsInMyNotes_AndOpensThereAgain()
     {
         OpenDetails("White Widow");
         device.Tap("editnote");
         device.Type("notetext", "for mornings");
         device.Tap(Handle("Save"));
         Assert.Contains("=== < White Widow ===", Screen);
+        device.Tap("editnote");
+        Assert.Contains("[notetext] Editor: for mornings", Screen);
+        device.Type("notetext", "for evenings");
+        device.Tap(Handle("Save"));
         device.Tab("4");
-        Assert.Contains("White Widow | for mornings", Screen);
+        Assert.Single(Regex.Matches(Screen, "White Widow \\|"));
+        Assert.Contains("White Widow | for evenings", Screen);
     }
 }

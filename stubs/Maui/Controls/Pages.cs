@@ -50,6 +50,7 @@ namespace Microsoft.Maui.Controls
             Pages.RemoveAt(Pages.Count - 1);
             owner.RemoveLogicalChild(page);
             Window.UpdateVisible(owner);
+            UiLoop.Main.PagePopped();
             return page;
         }
 
