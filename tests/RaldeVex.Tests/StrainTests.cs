@@ -264,11 +264,15 @@ public class StrainTests
     [Fact]
     public void A23_ANoteWrittenFromTheDetailsIsInMyNotes_AndOpensThereAgain()
     {
-        OpenDetails("White Widow");
+        device.Tab("2");
+        device.Type("search", "white widow");
+        device.Tap(Handle("White Widow"));
         device.Tap("editnote");
         device.Type("notetext", "for mornings");
         device.Tap(Handle("Save"));
         Assert.Contains("=== < White Widow ===", Screen);
+        device.Back();
+        device.Tap(Handle("White Widow"));
         device.Tap("editnote");
         Assert.Contains("[notetext] Editor: for mornings", Screen);
         device.Type("notetext", "for evenings");
