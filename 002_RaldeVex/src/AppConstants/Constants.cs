@@ -19,7 +19,6 @@ namespace RaldeVex.AppConstants
         public const string Key = "elvotor-parse-key";
         public const string TermsURL = "https://elvotor.com/terms-of-use";
         public const string PrivacyPolicyURL = "https://elvotor.com/privacy-policy";
-        public static string FirebaseURL = elvotor.AppConstants.FirebaseConstants.FirebaseDatabaseLink;
 
         public const int FreeUsesLimit = 5;
         public static bool InAppPurchased => StorageHelper.InAppPurchased;

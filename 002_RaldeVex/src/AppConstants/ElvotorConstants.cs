@@ -21,11 +21,4 @@ namespace elvotor.AppConstants
         public const string StrainRatingsKey = "StrainRatings";
         public const string StrainNotesKey = "StrainNotes";
     }
-
-    // The Dialogflow service account; no key ships with the app.
-    public class DialogFlowKeyConstant
-    {
-        public string Client_email { get; set; } = "";
-        public string Private_key { get; set; } = "";
-    }
 }
