@@ -28,8 +28,6 @@ namespace Microsoft.Maui.Controls
 
         public IReadOnlyList<Window> Windows => windows.AsReadOnly();
         public AppTheme UserAppTheme { get; set; }
-        public AppTheme RequestedTheme => UserAppTheme != AppTheme.Unspecified ? UserAppTheme : AppInfo.RequestedTheme;
-        public event EventHandler<AppThemeChangedEventArgs> RequestedThemeChanged;
         public event EventHandler<Page> PageAppearing, PageDisappearing;
 
         /// <summary>The page of the first window (or the page the first window will show).</summary>
@@ -62,28 +60,14 @@ namespace Microsoft.Maui.Controls
             return w;
         }
 
-        public void CloseWindow(Window window)
-        {
-            window.Destroyed();
-            windows.Remove(window);
-        }
-
         protected virtual void OnStart() { }
         protected virtual void OnSleep() { }
         protected virtual void OnResume() { }
-        public void SendSleep() => OnSleep();
-        public void SendResume() => OnResume();
 
         internal void RaisePageAppearing(Page p) => PageAppearing?.Invoke(this, p);
         internal void RaisePageDisappearing(Page p) => PageDisappearing?.Invoke(this, p);
 
         public IPlatformElementConfiguration<T, Application> On<T>() where T : IConfigPlatform => new PlatformElementConfiguration<T, Application>(this);
-    }
-
-    public class AppThemeChangedEventArgs : EventArgs
-    {
-        public AppThemeChangedEventArgs(AppTheme appTheme) { RequestedTheme = appTheme; }
-        public AppTheme RequestedTheme { get; }
     }
 
     /// <summary>A window: its page, the modal pages over it, and the Appearing/Disappearing of the pages that come into and out of view.</summary>
@@ -110,12 +94,10 @@ namespace Microsoft.Maui.Controls
         public INavigation Navigation => navigation ??= new PageNavigation(this);
         public bool IsCreated { get; private set; }
 
-        public event EventHandler Activated, Deactivated, Stopped, Resumed, Destroying;
         public event EventHandler<ModalPushedEventArgs> ModalPushed;
         public event EventHandler<ModalPoppedEventArgs> ModalPopped;
 
-        internal void Created() { IsCreated = true; UpdateVisible(); Activated?.Invoke(this, EventArgs.Empty); }
-        internal void Destroyed() { Destroying?.Invoke(this, EventArgs.Empty); foreach (var p in Enumerable.Reverse(shown)) p.SendDisappearing(); shown.Clear(); IsCreated = false; }
+        internal void Created() { IsCreated = true; UpdateVisible(); }
 
         internal void PushModal(Page page)
         {
@@ -194,10 +176,7 @@ namespace Microsoft.Maui.Controls
         static readonly Dictionary<Type, object> instances = new();
         static bool scanned;
 
-        public static void Register<T>() where T : class => Register<T, T>();
         public static void Register<T, TImpl>() where T : class where TImpl : class, T { lock (types) { types[typeof(T)] = typeof(TImpl); instances.Remove(typeof(T)); } }
-        public static void RegisterSingleton<T>(T instance) where T : class { lock (types) { types[typeof(T)] = instance.GetType(); instances[typeof(T)] = instance; } }
-        public static T Resolve<T>(DependencyFetchTarget fallback = DependencyFetchTarget.GlobalInstance) where T : class => Get<T>(fallback);
 
         public static T Get<T>(DependencyFetchTarget fetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
         {
@@ -222,8 +201,6 @@ namespace Microsoft.Maui.Controls
         }
     }
 
-    public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop, TV, Watch }
-
     public static class Device
     {
         public const string Android = "Android";
@@ -232,12 +209,7 @@ namespace Microsoft.Maui.Controls
         public const string macOS = "macOS";
         public const string MacCatalyst = "MacCatalyst";
         public const string Tizen = "Tizen";
-        public static string RuntimePlatform => DeviceInfo.Platform.ToString();
-        public static TargetIdiom Idiom => TargetIdiom.Phone;
         public static void BeginInvokeOnMainThread(Action action) => MainThread.BeginInvokeOnMainThread(action);
-        public static Task InvokeOnMainThreadAsync(Action action) => MainThread.InvokeOnMainThreadAsync(action);
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func) => MainThread.InvokeOnMainThreadAsync(func);
-        public static Task InvokeOnMainThreadAsync(Func<Task> func) => MainThread.InvokeOnMainThreadAsync(func);
     }
 
     public interface IConfigPlatform { }
@@ -257,7 +229,6 @@ namespace Microsoft.Maui.Controls.PlatformConfiguration
 {
     public sealed class Android : IConfigPlatform { }
     public sealed class iOS : IConfigPlatform { }
-    public sealed class Windows : IConfigPlatform { }
 }
 
 namespace Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific
@@ -296,15 +267,10 @@ namespace Microsoft.Maui.Handlers
     {
         readonly Dictionary<string, Action<THandler, TView>> map = new();
         public void AppendToMapping(string key, Action<THandler, TView> method) => map[key] = method;
-        public void PrependToMapping(string key, Action<THandler, TView> method) => map[key] = method;
-        public void ModifyMapping(string key, Action<THandler, TView, Action<THandler, TView>> method) { }
     }
 
     public class ViewHandler : IViewHandler { public object PlatformView => null; }
     public class EntryHandler : ViewHandler { public static PropertyMapper<Entry, EntryHandler> Mapper { get; } = new(); }
-    public class EditorHandler : ViewHandler { public static PropertyMapper<Editor, EditorHandler> Mapper { get; } = new(); }
-    public class LabelHandler : ViewHandler { public static PropertyMapper<Label, LabelHandler> Mapper { get; } = new(); }
-    public class SearchBarHandler : ViewHandler { public static PropertyMapper<SearchBar, SearchBarHandler> Mapper { get; } = new(); }
 }
 
 // Namespaces the files import.

@@ -219,7 +219,6 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty CharacterSpacingProperty = BP.Make<InputView, double>(nameof(CharacterSpacing));
         public static readonly BindableProperty MaxLengthProperty = BP.Make<InputView, int>(nameof(MaxLength), int.MaxValue);
         public static readonly BindableProperty IsReadOnlyProperty = BP.Make<InputView, bool>(nameof(IsReadOnly));
-        public static readonly BindableProperty KeyboardProperty = BindableProperty.Create(nameof(Keyboard), typeof(Keyboard), typeof(InputView), Keyboard.Default);
         public static readonly BindableProperty TextTransformProperty = BP.Make<InputView, TextTransform>(nameof(TextTransform), TextTransform.Default);
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
@@ -232,7 +231,6 @@ namespace Microsoft.Maui.Controls
         public double CharacterSpacing { get => (double)GetValue(CharacterSpacingProperty); set => SetValue(CharacterSpacingProperty, value); }
         public int MaxLength { get => (int)GetValue(MaxLengthProperty); set => SetValue(MaxLengthProperty, value); }
         public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
-        public Keyboard Keyboard { get => (Keyboard)GetValue(KeyboardProperty); set => SetValue(KeyboardProperty, value); }
         public TextTransform TextTransform { get => (TextTransform)GetValue(TextTransformProperty); set => SetValue(TextTransformProperty, value); }
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -250,14 +248,12 @@ namespace Microsoft.Maui.Controls
     public partial class Entry : InputView
     {
         public static readonly BindableProperty IsPasswordProperty = BP.Make<Entry, bool>(nameof(IsPassword));
-        public static readonly BindableProperty ReturnTypeProperty = BP.Make<Entry, ReturnType>(nameof(ReturnType));
         public static readonly BindableProperty ReturnCommandProperty = BP.Make<Entry, ICommand>(nameof(ReturnCommand));
         public static readonly BindableProperty ReturnCommandParameterProperty = BP.Make<Entry, object>(nameof(ReturnCommandParameter));
         public static readonly BindableProperty HorizontalTextAlignmentProperty = BP.Make<Entry, TextAlignment>(nameof(HorizontalTextAlignment));
         public static readonly BindableProperty VerticalTextAlignmentProperty = BP.Make<Entry, TextAlignment>(nameof(VerticalTextAlignment), TextAlignment.Center);
 
         public bool IsPassword { get => (bool)GetValue(IsPasswordProperty); set => SetValue(IsPasswordProperty, value); }
-        public ReturnType ReturnType { get => (ReturnType)GetValue(ReturnTypeProperty); set => SetValue(ReturnTypeProperty, value); }
         public ICommand ReturnCommand { get => (ICommand)GetValue(ReturnCommandProperty); set => SetValue(ReturnCommandProperty, value); }
         public object ReturnCommandParameter { get => GetValue(ReturnCommandParameterProperty); set => SetValue(ReturnCommandParameterProperty, value); }
         public TextAlignment HorizontalTextAlignment { get => (TextAlignment)GetValue(HorizontalTextAlignmentProperty); set => SetValue(HorizontalTextAlignmentProperty, value); }
@@ -348,8 +344,6 @@ namespace Microsoft.Maui.Controls
         public virtual bool IsEmpty => false;
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
         public static ImageSource FromUri(Uri uri) => uri == null ? null : new UriImageSource { Uri = uri };
-        public static ImageSource FromStream(Func<Stream> stream) => new StreamImageSource { Stream = _ => Task.FromResult(stream()) };
-        public static ImageSource FromStream(Func<CancellationToken, Task<Stream>> stream) => new StreamImageSource { Stream = stream };
         public static ImageSource FromResource(string resource, Assembly sourceAssembly = null)
             => new StreamImageSource { Stream = _ => Task.FromResult((sourceAssembly ?? Assembly.GetCallingAssembly()).GetManifestResourceStream(resource)), Name = resource };
         public static ImageSource FromResource(string resource, Type resolvingType) => FromResource(resource, resolvingType.Assembly);
@@ -375,8 +369,6 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty UriProperty = BP.Make<UriImageSource, Uri>(nameof(Uri));
         public Uri Uri { get => (Uri)GetValue(UriProperty); set => SetValue(UriProperty, value); }
-        public bool CachingEnabled { get; set; } = true;
-        public TimeSpan CacheValidity { get; set; } = TimeSpan.FromDays(1);
         public override bool IsEmpty => Uri == null;
         public override string ToString() => Uri?.ToString();
     }
@@ -394,9 +386,7 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty DescriptionProperty = BP.Attached<Element, string>("Description");
         public static readonly BindableProperty HintProperty = BP.Attached<Element, string>("Hint");
-        public static string GetDescription(BindableObject b) => (string)b.GetValue(DescriptionProperty);
         public static void SetDescription(BindableObject b, string value) => b.SetValue(DescriptionProperty, value);
-        public static string GetHint(BindableObject b) => (string)b.GetValue(HintProperty);
         public static void SetHint(BindableObject b, string value) => b.SetValue(HintProperty, value);
     }
 }

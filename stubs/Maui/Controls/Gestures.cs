@@ -11,22 +11,16 @@ namespace Microsoft.Maui.Controls
     {
         public TappedEventArgs(object parameter) { Parameter = parameter; }
         public object Parameter { get; }
-        public ButtonsMask Buttons { get; init; } = ButtonsMask.Primary;
-        public Point? GetPosition(Element relativeTo) => null;
     }
-
-    [Flags] public enum ButtonsMask { Primary = 1, Secondary = 2 }
 
     public sealed partial class TapGestureRecognizer : GestureRecognizer
     {
         public static readonly BindableProperty CommandProperty = BP.Make<TapGestureRecognizer, ICommand>(nameof(Command));
         public static readonly BindableProperty CommandParameterProperty = BP.Make<TapGestureRecognizer, object>(nameof(CommandParameter));
         public static readonly BindableProperty NumberOfTapsRequiredProperty = BP.Make<TapGestureRecognizer, int>(nameof(NumberOfTapsRequired), 1);
-        public static readonly BindableProperty ButtonsProperty = BP.Make<TapGestureRecognizer, ButtonsMask>(nameof(Buttons), ButtonsMask.Primary);
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
         public int NumberOfTapsRequired { get => (int)GetValue(NumberOfTapsRequiredProperty); set => SetValue(NumberOfTapsRequiredProperty, value); }
-        public ButtonsMask Buttons { get => (ButtonsMask)GetValue(ButtonsProperty); set => SetValue(ButtonsProperty, value); }
 
         public event EventHandler<TappedEventArgs> Tapped;
 
@@ -50,11 +44,9 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty CommandProperty = BP.Make<SwipeGestureRecognizer, ICommand>(nameof(Command));
         public static readonly BindableProperty CommandParameterProperty = BP.Make<SwipeGestureRecognizer, object>(nameof(CommandParameter));
         public static readonly BindableProperty DirectionProperty = BP.Make<SwipeGestureRecognizer, SwipeDirection>(nameof(Direction), SwipeDirection.Left);
-        public static readonly BindableProperty ThresholdProperty = BP.Make<SwipeGestureRecognizer, uint>(nameof(Threshold), 100u);
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
         public SwipeDirection Direction { get => (SwipeDirection)GetValue(DirectionProperty); set => SetValue(DirectionProperty, value); }
-        public uint Threshold { get => (uint)GetValue(ThresholdProperty); set => SetValue(ThresholdProperty, value); }
 
         public event EventHandler<SwipedEventArgs> Swiped;
 
@@ -82,7 +74,6 @@ namespace Microsoft.Maui.Controls
         public event EventHandler CanExecuteChanged;
         public bool CanExecute(object parameter) => canExecute?.Invoke(parameter) ?? true;
         public void Execute(object parameter) => execute(parameter);
-        public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public sealed class Command<T> : Command
@@ -101,14 +92,12 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty CommandProperty = BP.Make<MenuItem, ICommand>(nameof(Command));
         public static readonly BindableProperty CommandParameterProperty = BP.Make<MenuItem, object>(nameof(CommandParameter));
         public static readonly BindableProperty IconImageSourceProperty = BP.Make<MenuItem, ImageSource>(nameof(IconImageSource));
-        public static readonly BindableProperty IsDestructiveProperty = BP.Make<MenuItem, bool>(nameof(IsDestructive));
         public static readonly BindableProperty IsEnabledProperty = BP.Make<MenuItem, bool>(nameof(IsEnabled), true);
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
         public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
-        public bool IsDestructive { get => (bool)GetValue(IsDestructiveProperty); set => SetValue(IsDestructiveProperty, value); }
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
 
         public event EventHandler Clicked;

@@ -1,30 +1,13 @@
-// Stand-in for MAUI's app host (MauiApp, MauiAppBuilder, UseMauiApp, ConfigureFonts): the services the app registers, built into a provider.
+// Stand-in for MAUI's app host (MauiApp, MauiAppBuilder, UseMauiApp): the services the app registers, built into a provider.
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
 namespace Microsoft.Maui.Hosting
 {
-    public interface IFontCollection
-    {
-        IFontCollection AddFont(string filename, string alias = null);
-    }
-
-    internal sealed class FontCollection : List<(string File, string Alias)>, IFontCollection
-    {
-        public IFontCollection AddFont(string filename, string alias = null) { Add((filename, alias)); return this; }
-    }
-
     public sealed class MauiAppBuilder
     {
         internal MauiAppBuilder() { }
         public IServiceCollection Services { get; } = new ServiceCollection();
-        internal readonly FontCollection Fonts = new();
-
-        public MauiAppBuilder ConfigureFonts(Action<IFontCollection> configureDelegate)
-        {
-            configureDelegate?.Invoke(Fonts);
-            return this;
-        }
 
         public MauiApp Build() => new MauiApp(Services.BuildServiceProvider());
     }
@@ -49,12 +32,6 @@ namespace Microsoft.Maui.Controls.Hosting
         public static MauiAppBuilder UseMauiApp<TApp>(this MauiAppBuilder builder) where TApp : class, IApplication
         {
             builder.Services.TryAddSingleton<IApplication, TApp>();
-            return builder;
-        }
-
-        public static MauiAppBuilder UseMauiApp<TApp>(this MauiAppBuilder builder, Func<IServiceProvider, TApp> implementationFactory) where TApp : class, IApplication
-        {
-            builder.Services.TryAddSingleton<IApplication>(implementationFactory);
             return builder;
         }
     }

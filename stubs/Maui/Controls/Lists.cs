@@ -14,11 +14,8 @@ namespace Microsoft.Maui.Controls
         IList<MenuItem> contextActions;
         public bool HasContextActions => contextActions?.Count > 0;
 
-        public event EventHandler Tapped, Appearing, Disappearing;
+        public event EventHandler Tapped;
         protected internal virtual void OnTapped() => Tapped?.Invoke(this, EventArgs.Empty);
-        protected virtual void OnAppearing() => Appearing?.Invoke(this, EventArgs.Empty);
-        protected virtual void OnDisappearing() => Disappearing?.Invoke(this, EventArgs.Empty);
-        internal void SendAppearing() => OnAppearing();
     }
 
     [ContentProperty(nameof(View))]
@@ -131,7 +128,6 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty IsGroupingEnabledProperty = BP.Make<ListView, bool>(nameof(IsGroupingEnabled));
         public static readonly BindableProperty GroupHeaderTemplateProperty = BP.Make<ListView, DataTemplate>(nameof(GroupHeaderTemplate), changed: (b, o, n) => ((ListView)b).groupRealizer.Reset());
         public static readonly BindableProperty HasUnevenRowsProperty = BP.Make<ListView, bool>(nameof(HasUnevenRows));
-        public static readonly BindableProperty RowHeightProperty = BP.Make<ListView, int>(nameof(RowHeight), -1);
         public static readonly BindableProperty SeparatorColorProperty = BP.Make<ListView, Color>(nameof(SeparatorColor));
         public static readonly BindableProperty IsPullToRefreshEnabledProperty = BP.Make<ListView, bool>(nameof(IsPullToRefreshEnabled));
         public static readonly BindableProperty IsRefreshingProperty = BP.Make<ListView, bool>(nameof(IsRefreshing), false, BindingMode.TwoWay);
@@ -163,9 +159,7 @@ namespace Microsoft.Maui.Controls
         public bool IsGroupingEnabled { get => (bool)GetValue(IsGroupingEnabledProperty); set => SetValue(IsGroupingEnabledProperty, value); }
         public DataTemplate GroupHeaderTemplate { get => (DataTemplate)GetValue(GroupHeaderTemplateProperty); set => SetValue(GroupHeaderTemplateProperty, value); }
         public BindingBase GroupDisplayBinding { get => groupDisplayBinding; set { groupDisplayBinding = value; groupRealizer.Reset(); } }
-        public BindingBase GroupShortNameBinding { get; set; }
         public bool HasUnevenRows { get => (bool)GetValue(HasUnevenRowsProperty); set => SetValue(HasUnevenRowsProperty, value); }
-        public int RowHeight { get => (int)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
         public Color SeparatorColor { get => (Color)GetValue(SeparatorColorProperty); set => SetValue(SeparatorColorProperty, value); }
         public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsRefreshing { get => (bool)GetValue(IsRefreshingProperty); set => SetValue(IsRefreshingProperty, value); }
@@ -175,7 +169,6 @@ namespace Microsoft.Maui.Controls
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
-        public event EventHandler<ScrolledEventArgs> Scrolled;
         public event EventHandler Refreshing;
 
         /// <summary>The header as shown: a view, the header template's content, or its text.</summary>
@@ -225,10 +218,6 @@ namespace Microsoft.Maui.Controls
             Refreshing?.Invoke(this, EventArgs.Empty);
             BP.Execute(RefreshCommand, null);
         }
-
-        public void EndRefresh() => IsRefreshing = false;
-        public void ScrollTo(object item, ScrollToPosition position, bool animated) => Scrolled?.Invoke(this, new ScrolledEventArgs(0, Math.Max(IndexOf(item), 0)));
-        public void ScrollTo(object item, object group, ScrollToPosition position, bool animated) => ScrollTo(item, position, animated);
     }
 
     public enum SelectionMode { None, Single, Multiple }
@@ -266,9 +255,6 @@ namespace Microsoft.Maui.Controls
             var e = realizer.Realize(item);
             return e is ViewCell vc ? vc.View : e;
         }
-
-        public void ScrollTo(object item, object group = null, ScrollToPosition position = ScrollToPosition.MakeVisible, bool animate = true) { }
-        public void ScrollTo(int index, int groupIndex = -1, ScrollToPosition position = ScrollToPosition.MakeVisible, bool animate = true) { }
     }
 
     public partial class SelectableItemsView : ItemsView
@@ -298,15 +284,10 @@ namespace Microsoft.Maui.Controls
 
     public partial class StructuredItemsView : SelectableItemsView
     {
-        public static readonly BindableProperty HeaderTemplateProperty = BP.Make<StructuredItemsView, DataTemplate>(nameof(HeaderTemplate));
-        public static readonly BindableProperty FooterTemplateProperty = BP.Make<StructuredItemsView, DataTemplate>(nameof(FooterTemplate));
-        public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
-        public DataTemplate FooterTemplate { get => (DataTemplate)GetValue(FooterTemplateProperty); set => SetValue(FooterTemplateProperty, value); }
     }
 
     public partial class CollectionView : StructuredItemsView
     {
-        public bool IsGrouped { get; set; }
     }
 
     public enum TableIntent { Menu, Settings, Form, Data }
@@ -342,30 +323,25 @@ namespace Microsoft.Maui.Controls
     public sealed partial class TableSection : TableSectionBase<Cell>
     {
         public TableSection() { }
-        public TableSection(string title) { Title = title; }
     }
 
     public sealed partial class TableRoot : TableSectionBase<TableSection>
     {
         public TableRoot() { }
-        public TableRoot(string title) { Title = title; }
     }
 
     [ContentProperty(nameof(Root))]
     public partial class TableView : View
     {
         TableRoot root;
-        public static readonly BindableProperty RowHeightProperty = BP.Make<TableView, int>(nameof(RowHeight), -1);
         public static readonly BindableProperty HasUnevenRowsProperty = BP.Make<TableView, bool>(nameof(HasUnevenRows));
         public TableView() { Root = new TableRoot(); }
-        public TableView(TableRoot root) { Root = root; }
         public TableRoot Root
         {
             get => root;
             set { root = value; if (root != null) SetInheritedBindingContext(root, BindingContext); Hook(); OnPropertyChanged(); }
         }
         public TableIntent Intent { get; set; }
-        public int RowHeight { get => (int)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
         public bool HasUnevenRows { get => (bool)GetValue(HasUnevenRowsProperty); set => SetValue(HasUnevenRowsProperty, value); }
 
         // Cells get the table as parent, so that their names, resources and binding context come from the page.

@@ -1,4 +1,4 @@
-// Stand-in for MAUI's pages and navigation (Page, ContentPage, NavigationPage, INavigation) and the alerts, action sheets and prompts a user answers on the console.
+// Stand-in for MAUI's pages and navigation (Page, ContentPage, NavigationPage, INavigation) and the alerts and prompts a user answers on the console.
 using System.Collections.ObjectModel;
 using StandIn.Device;
 
@@ -6,16 +6,11 @@ namespace Microsoft.Maui.Controls
 {
     public interface INavigation
     {
-        IReadOnlyList<Page> NavigationStack { get; }
         IReadOnlyList<Page> ModalStack { get; }
-        void InsertPageBefore(Page page, Page before);
-        void RemovePage(Page page);
         Task PushAsync(Page page);
         Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
-        Task PopToRootAsync();
-        Task PopToRootAsync(bool animated);
         Task PushModalAsync(Page page);
         Task PushModalAsync(Page page, bool animated);
         Task<Page> PopModalAsync();
@@ -52,21 +47,6 @@ namespace Microsoft.Maui.Controls
             Window.UpdateVisible(owner);
             return page;
         }
-
-        public void Insert(Page page, Page before)
-        {
-            var i = Pages.IndexOf(before);
-            if (i < 0) throw new ArgumentException("before must be in the navigation stack");
-            Pages.Insert(i, page);
-            owner.AddLogicalChild(page);
-        }
-
-        public void Remove(Page page)
-        {
-            if (!Pages.Remove(page)) return;
-            owner.RemoveLogicalChild(page);
-            Window.UpdateVisible(owner);
-        }
     }
 
     /// <summary>A page's Navigation: the stack of the NavigationPage or Shell tab it is in; modal pages go to its window.</summary>
@@ -93,10 +73,7 @@ namespace Microsoft.Maui.Controls
         NavStack Required => Stack ?? throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
         Window Window => Window.Of(element) ?? Application.Current?.Windows.FirstOrDefault();
 
-        public IReadOnlyList<Page> NavigationStack => Stack?.Owner is ShellSection ss ? ss.NavigationStack : Stack?.Items ?? (element is Page p ? new[] { p } : Array.Empty<Page>());
         public IReadOnlyList<Page> ModalStack => Window?.ModalPages.AsReadOnly() ?? (IReadOnlyList<Page>)Array.Empty<Page>();
-        public void InsertPageBefore(Page page, Page before) => Required.Insert(page, before);
-        public void RemovePage(Page page) => Required.Remove(page);
         public Task PushAsync(Page page) => PushAsync(page, true);
         public Task PushAsync(Page page, bool animated)
         {
@@ -112,13 +89,6 @@ namespace Microsoft.Maui.Controls
             var page = stack.Pop();
             if (page != null) (stack.Owner as NavigationPage)?.RaisePopped(page);
             return Task.FromResult(page);
-        }
-        public Task PopToRootAsync() => PopToRootAsync(true);
-        public Task PopToRootAsync(bool animated)
-        {
-            var stack = Required;
-            for (Page page; (page = stack.Pop()) != null;) { (stack.Owner as NavigationPage)?.RaisePopped(page); }
-            return Task.CompletedTask;
         }
         public Task PushModalAsync(Page page) => PushModalAsync(page, true);
         public Task PushModalAsync(Page page, bool animated)
@@ -149,8 +119,6 @@ namespace Microsoft.Maui.Controls
         public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public IList<ToolbarItem> ToolbarItems { get; }
         public INavigation Navigation => navigation ??= new PageNavigation(this);
-        public Window Window => Window.Of(this);
-        public bool HasAppeared => hasAppeared;
 
         public event EventHandler Appearing, Disappearing;
 
@@ -179,8 +147,6 @@ namespace Microsoft.Maui.Controls
         public Task DisplayAlert(string title, string message, string cancel) => Dialog.Show(new Dialog(DialogKind.Alert, title, message, null, cancel, null, null));
         public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
             => Dialog.Show(new Dialog(DialogKind.Alert, title, message, accept, cancel, null, null)).ContinueWith(t => t.Result == accept, TaskContinuationOptions.ExecuteSynchronously);
-        public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
-            => Dialog.Show(new Dialog(DialogKind.ActionSheet, title, null, null, cancel, destruction, buttons));
         public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null,
             int maxLength = -1, Keyboard keyboard = null, string initialValue = "")
             => Dialog.Show(new Dialog(DialogKind.Prompt, title, message, accept, cancel, null, null) { Placeholder = placeholder, InitialValue = initialValue, MaxLength = maxLength });
@@ -204,34 +170,24 @@ namespace Microsoft.Maui.Controls
     public partial class NavigationPage : Page
     {
         public static readonly BindableProperty HasNavigationBarProperty = BP.Attached<NavigationPage, bool>("HasNavigationBar", true);
-        public static readonly BindableProperty HasBackButtonProperty = BP.Attached<NavigationPage, bool>("HasBackButton", true);
         public static readonly BindableProperty TitleViewProperty = BP.Attached<NavigationPage, View>("TitleView", changed: (b, o, n) => { if (n is Element e) e.Parent = (Element)b; });
-        public static readonly BindableProperty BarBackgroundColorProperty = BP.Make<NavigationPage, Color>(nameof(BarBackgroundColor));
 
         internal NavStack Stack { get; }
 
         public NavigationPage() { Stack = new NavStack(this); }
         public NavigationPage(Page root) : this() { Stack.Push(root); }
 
-        public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
         public Page CurrentPage => Stack.Top;
-        public Page RootPage => Stack.Pages.FirstOrDefault();
 
-        public event EventHandler<NavigationEventArgs> Pushed, Popped, PoppedToRoot;
+        public event EventHandler<NavigationEventArgs> Pushed, Popped;
         internal void RaisePushed(Page p) => Pushed?.Invoke(this, new NavigationEventArgs(p));
         internal void RaisePopped(Page p) => Popped?.Invoke(this, new NavigationEventArgs(p));
 
         public Task PushAsync(Page page) => Navigation.PushAsync(page);
         public Task PushAsync(Page page, bool animated) => Navigation.PushAsync(page, animated);
-        public Task<Page> PopAsync() => Navigation.PopAsync();
-        public Task<Page> PopAsync(bool animated) => Navigation.PopAsync(animated);
-        public Task PopToRootAsync() => Navigation.PopToRootAsync();
-        public Task PopToRootAsync(bool animated) => Navigation.PopToRootAsync(animated);
 
         public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
-        public static bool GetHasBackButton(BindableObject page) => (bool)page.GetValue(HasBackButtonProperty);
-        public static void SetHasBackButton(BindableObject page, bool value) => page.SetValue(HasBackButtonProperty, value);
         public static View GetTitleView(BindableObject page) => (View)page.GetValue(TitleViewProperty);
         public static void SetTitleView(BindableObject page, View value) => page.SetValue(TitleViewProperty, value);
 

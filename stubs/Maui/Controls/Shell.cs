@@ -1,11 +1,9 @@
-// Stand-in for MAUI Shell: items, tabs and contents (pages made from ContentTemplate), each tab's navigation stack, the flyout and its menu items, routes.
+// Stand-in for MAUI Shell: items, tabs and contents (pages made from ContentTemplate), each tab's navigation stack, the flyout and its menu items.
 using System.Collections;
 using System.Reflection;
 
 namespace Microsoft.Maui.Controls
 {
-    public enum FlyoutBehavior { Disabled, Flyout, Locked }
-    public enum FlyoutDisplayOptions { AsSingleItem, AsMultipleItems }
 
     /// <summary>A list of shell elements that also takes what MAUI converts implicitly (a MenuItem, a ShellContent, a page).</summary>
     public class ShellElementCollection<T> : ElementCollection<T>, IList where T : Element
@@ -88,7 +86,6 @@ namespace Microsoft.Maui.Controls
 
         public IList<ShellContent> Items { get; }
         internal NavStack Stack { get; }
-        public IReadOnlyList<Page> NavigationStack => new Page[] { CurrentItem?.Page }.Concat(Stack.Items).ToList();
         public ShellContent CurrentItem
         {
             get => current ?? Items.FirstOrDefault();
@@ -113,7 +110,6 @@ namespace Microsoft.Maui.Controls
         public ShellItem() { Items = new ShellElementCollection<ShellSection>(this); }
 
         public IList<ShellSection> Items { get; }
-        public FlyoutDisplayOptions FlyoutDisplayOptions { get; set; }
         public ShellSection CurrentItem
         {
             get => current ?? Items.FirstOrDefault(i => i.IsVisible);
@@ -127,7 +123,6 @@ namespace Microsoft.Maui.Controls
     }
 
     public partial class FlyoutItem : ShellItem { }
-    public partial class TabBar : ShellItem { }
 
     /// <summary>A MenuItem placed among the Shell's items: shown in the flyout, tapped like the item.</summary>
     public sealed partial class MenuShellItem : ShellItem
@@ -159,19 +154,6 @@ namespace Microsoft.Maui.Controls
         public ShellNavigationState Current { get; }
     }
 
-    public interface IQueryAttributable
-    {
-        void ApplyQueryAttributes(IDictionary<string, object> query);
-    }
-
-    public static class Routing
-    {
-        static readonly Dictionary<string, Func<Element>> routes = new();
-        public static void RegisterRoute(string route, Type type) => routes[route] = () => (Element)Activator.CreateInstance(type);
-        public static void UnRegisterRoute(string route) => routes.Remove(route);
-        internal static Element Create(string route) => routes.TryGetValue(route, out var f) ? f() : null;
-    }
-
     [ContentProperty(nameof(Items))]
     public partial class Shell : Page
     {
@@ -184,8 +166,6 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty TabBarBackgroundColorProperty = BP.Attached<Shell, Color>("TabBarBackgroundColor");
         public static readonly BindableProperty TabBarTitleColorProperty = BP.Attached<Shell, Color>("TabBarTitleColor");
         public static readonly BindableProperty TabBarUnselectedColorProperty = BP.Attached<Shell, Color>("TabBarUnselectedColor");
-        public static readonly BindableProperty FlyoutBehaviorProperty = BP.Attached<Shell, FlyoutBehavior>("FlyoutBehavior", FlyoutBehavior.Flyout);
-        public static readonly BindableProperty FlyoutHeaderProperty = BP.Make<Shell, object>(nameof(FlyoutHeader), changed: ContentSlot.Changed);
         public static readonly BindableProperty FlyoutHeaderTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(FlyoutHeaderTemplate));
         public static readonly BindableProperty ItemTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(ItemTemplate));
         public static readonly BindableProperty MenuItemTemplateProperty = BP.Make<Shell, DataTemplate>(nameof(MenuItemTemplate));
@@ -196,15 +176,11 @@ namespace Microsoft.Maui.Controls
 
         public Shell() { Items = new ShellElementCollection<ShellItem>(this); }
 
-        public static Shell Current => Application.Current?.Windows.FirstOrDefault()?.Page as Shell ?? Application.Current?.MainPage as Shell;
-
         public IList<ShellItem> Items { get; }
-        public object FlyoutHeader { get => GetValue(FlyoutHeaderProperty); set => SetValue(FlyoutHeaderProperty, value); }
         public DataTemplate FlyoutHeaderTemplate { get => (DataTemplate)GetValue(FlyoutHeaderTemplateProperty); set => SetValue(FlyoutHeaderTemplateProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
         public DataTemplate MenuItemTemplate { get => (DataTemplate)GetValue(MenuItemTemplateProperty); set => SetValue(MenuItemTemplateProperty, value); }
         public bool FlyoutIsPresented { get => (bool)GetValue(FlyoutIsPresentedProperty); set => SetValue(FlyoutIsPresentedProperty, value); }
-        public FlyoutBehavior FlyoutBehavior { get => (FlyoutBehavior)GetValue(FlyoutBehaviorProperty); set => SetValue(FlyoutBehaviorProperty, value); }
         public ShellNavigationState CurrentState => state;
 
         public ShellItem CurrentItem
@@ -233,63 +209,7 @@ namespace Microsoft.Maui.Controls
         public static View GetTitleView(BindableObject b) => (View)b.GetValue(TitleViewProperty);
         public static void SetTitleView(BindableObject b, View value) => b.SetValue(TitleViewProperty, value);
         public static bool GetNavBarIsVisible(BindableObject b) => (bool)b.GetValue(NavBarIsVisibleProperty);
-        public static void SetNavBarIsVisible(BindableObject b, bool value) => b.SetValue(NavBarIsVisibleProperty, value);
         public static bool GetTabBarIsVisible(BindableObject b) => (bool)b.GetValue(TabBarIsVisibleProperty);
-        public static FlyoutBehavior GetFlyoutBehavior(BindableObject b) => (FlyoutBehavior)b.GetValue(FlyoutBehaviorProperty);
-        public static void SetFlyoutBehavior(BindableObject b, FlyoutBehavior value) => b.SetValue(FlyoutBehaviorProperty, value);
-
-        public Task GoToAsync(ShellNavigationState state) => GoToAsync(state, true, null);
-        public Task GoToAsync(ShellNavigationState state, bool animate) => GoToAsync(state, animate, null);
-        public Task GoToAsync(ShellNavigationState state, IDictionary<string, object> parameters) => GoToAsync(state, true, parameters);
-
-        /// <summary>Routes: "//route" selects the item, tab or content with that route; ".." goes back; a registered route is pushed; "?a=b" is handed to IQueryAttributable.</summary>
-        public async Task GoToAsync(ShellNavigationState state, bool animate, IDictionary<string, object> parameters)
-        {
-            var text = state.ToString();
-            var query = new Dictionary<string, object>(parameters ?? new Dictionary<string, object>());
-            var q = text.IndexOf('?');
-            if (q >= 0)
-            {
-                foreach (var pair in text[(q + 1)..].Split('&', StringSplitOptions.RemoveEmptyEntries))
-                {
-                    var kv = pair.Split('=', 2);
-                    query[Uri.UnescapeDataString(kv[0])] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1]) : "";
-                }
-                text = text[..q];
-            }
-            var absolute = text.StartsWith("//");
-            var parts = text.Split('/', StringSplitOptions.RemoveEmptyEntries);
-            Page last = null;
-            foreach (var part in parts)
-            {
-                if (part == "..") { await Navigation.PopAsync(); continue; }
-                if (absolute && SelectRoute(part)) continue;
-                var made = Routing.Create(part) ?? throw new ArgumentException($"unable to figure out route for: {part}");
-                last = made as Page ?? new ContentPage { Content = made as View };
-                await Navigation.PushAsync(last);
-            }
-            var target = last ?? CurrentPage;
-            if (query.Count > 0)
-            {
-                if (target is IQueryAttributable qa) qa.ApplyQueryAttributes(query);
-                if (target?.BindingContext is IQueryAttributable vm) vm.ApplyQueryAttributes(query);
-            }
-        }
-
-        bool SelectRoute(string route)
-        {
-            foreach (var item in Items)
-            {
-                if (item.Route == route) { CurrentItem = item; return true; }
-                foreach (var section in item.Items)
-                {
-                    if (section.Route == route) { CurrentItem = item; item.CurrentItem = section; return true; }
-                    foreach (var content in section.Items)
-                        if (content.Route == route) { CurrentItem = item; item.CurrentItem = section; section.CurrentItem = content; return true; }
-                }
-            }
-            return false;
-        }
 
         protected override bool OnBackButtonPressed()
         {

@@ -97,9 +97,6 @@ namespace Microsoft.Maui.Controls
         public bool IsClippedToBounds { get => (bool)GetValue(IsClippedToBoundsProperty); set => SetValue(IsClippedToBoundsProperty, value); }
 
         public void Add(IView child) => Children.Add(child);
-        public void Insert(int index, IView child) => Children.Insert(index, child);
-        public bool Remove(IView child) => Children.Remove(child);
-        public void Clear() => Children.Clear();
     }
 
     public enum StackOrientation { Vertical, Horizontal }
@@ -138,13 +135,11 @@ namespace Microsoft.Maui.Controls
     public sealed class RowDefinitionCollection : ObservableCollection<RowDefinition>
     {
         public RowDefinitionCollection() { }
-        public RowDefinitionCollection(params RowDefinition[] items) : base(items) { }
     }
 
     public sealed class ColumnDefinitionCollection : ObservableCollection<ColumnDefinition>
     {
         public ColumnDefinitionCollection() { }
-        public ColumnDefinitionCollection(params ColumnDefinition[] items) : base(items) { }
     }
 
     public partial class Grid : Layout
@@ -169,7 +164,6 @@ namespace Microsoft.Maui.Controls
         public static void SetRow(BindableObject b, int value) => b.SetValue(RowProperty, value);
         public static int GetColumn(BindableObject b) => (int)b.GetValue(ColumnProperty);
         public static void SetColumn(BindableObject b, int value) => b.SetValue(ColumnProperty, value);
-        public static int GetRowSpan(BindableObject b) => (int)b.GetValue(RowSpanProperty);
         public static void SetRowSpan(BindableObject b, int value) => b.SetValue(RowSpanProperty, value);
         public static int GetColumnSpan(BindableObject b) => (int)b.GetValue(ColumnSpanProperty);
         public static void SetColumnSpan(BindableObject b, int value) => b.SetValue(ColumnSpanProperty, value);
@@ -182,7 +176,6 @@ namespace Microsoft.Maui.Controls
 
         public void SetRow(IView view, int row) => SetRow((BindableObject)view, row);
         public void SetColumn(IView view, int column) => SetColumn((BindableObject)view, column);
-        public void SetRowSpan(IView view, int span) => SetRowSpan((BindableObject)view, span);
         public void SetColumnSpan(IView view, int span) => SetColumnSpan((BindableObject)view, span);
     }
 
@@ -190,10 +183,6 @@ namespace Microsoft.Maui.Controls
     {
         public static readonly BindableProperty LayoutBoundsProperty = BP.Attached<AbsoluteLayout, Rect>("LayoutBounds");
         public static readonly BindableProperty LayoutFlagsProperty = BP.Attached<AbsoluteLayout, AbsoluteLayoutFlags>("LayoutFlags");
-        public static Rect GetLayoutBounds(BindableObject b) => (Rect)b.GetValue(LayoutBoundsProperty);
-        public static void SetLayoutBounds(BindableObject b, Rect value) => b.SetValue(LayoutBoundsProperty, value);
-        public static AbsoluteLayoutFlags GetLayoutFlags(BindableObject b) => (AbsoluteLayoutFlags)b.GetValue(LayoutFlagsProperty);
-        public static void SetLayoutFlags(BindableObject b, AbsoluteLayoutFlags value) => b.SetValue(LayoutFlagsProperty, value);
     }
 
     public partial class TemplatedView : View
@@ -239,41 +228,11 @@ namespace Microsoft.Maui.Controls
         public static readonly BindableProperty OrientationProperty = BP.Make<ScrollView, ScrollOrientation>(nameof(Orientation));
         public static readonly BindableProperty HorizontalScrollBarVisibilityProperty = BP.Make<ScrollView, ScrollBarVisibility>(nameof(HorizontalScrollBarVisibility));
         public static readonly BindableProperty VerticalScrollBarVisibilityProperty = BP.Make<ScrollView, ScrollBarVisibility>(nameof(VerticalScrollBarVisibility));
-        static readonly BindablePropertyKey ScrollXPropertyKey = BindableProperty.CreateReadOnly(nameof(ScrollX), typeof(double), typeof(ScrollView), 0d);
-        static readonly BindablePropertyKey ScrollYPropertyKey = BindableProperty.CreateReadOnly(nameof(ScrollY), typeof(double), typeof(ScrollView), 0d);
-        public static readonly BindableProperty ScrollXProperty = ScrollXPropertyKey.BindableProperty;
-        public static readonly BindableProperty ScrollYProperty = ScrollYPropertyKey.BindableProperty;
 
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public ScrollOrientation Orientation { get => (ScrollOrientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty); set => SetValue(HorizontalScrollBarVisibilityProperty, value); }
         public ScrollBarVisibility VerticalScrollBarVisibility { get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty); set => SetValue(VerticalScrollBarVisibilityProperty, value); }
-        public double ScrollX => (double)GetValue(ScrollXProperty);
-        public double ScrollY => (double)GetValue(ScrollYProperty);
-        public Size ContentSize => Content == null ? Size.Zero : new Size(Math.Max(Content.Width, 0), Math.Max(Content.Height, 0));
-
-        public event EventHandler<ScrolledEventArgs> Scrolled;
-
-        /// <summary>Scrolling only moves the offsets and raises Scrolled: the console shows the whole content.</summary>
-        public Task ScrollToAsync(double x, double y, bool animated)
-        {
-            SetScrolledPosition(x, y);
-            return Task.CompletedTask;
-        }
-
-        public Task ScrollToAsync(Element element, ScrollToPosition position, bool animated)
-        {
-            var ve = element as VisualElement;
-            SetScrolledPosition(ve?.X ?? ScrollX, ve?.Y ?? ScrollY);
-            return Task.CompletedTask;
-        }
-
-        public void SetScrolledPosition(double x, double y)
-        {
-            SetValue(ScrollXPropertyKey, x);
-            SetValue(ScrollYPropertyKey, y);
-            Scrolled?.Invoke(this, new ScrolledEventArgs(x, y));
-        }
     }
 
     [ContentProperty(nameof(Content))]
@@ -346,11 +305,9 @@ namespace Microsoft.Maui.Controls
         static readonly BindableProperty HandlerProperty = BP.Attached<Layout, NotifyCollectionChangedEventHandler>("BindableLayoutHandler");
 
         public static IEnumerable GetItemsSource(BindableObject b) => (IEnumerable)b.GetValue(ItemsSourceProperty);
-        public static void SetItemsSource(BindableObject b, IEnumerable value) => b.SetValue(ItemsSourceProperty, value);
         public static DataTemplate GetItemTemplate(BindableObject b) => (DataTemplate)b.GetValue(ItemTemplateProperty);
         public static void SetItemTemplate(BindableObject b, DataTemplate value) => b.SetValue(ItemTemplateProperty, value);
         public static object GetEmptyView(BindableObject b) => b.GetValue(EmptyViewProperty);
-        public static void SetEmptyView(BindableObject b, object value) => b.SetValue(EmptyViewProperty, value);
 
         static void Rebuild(BindableObject b, INotifyCollectionChanged oldSource)
         {

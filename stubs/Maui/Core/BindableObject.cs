@@ -113,8 +113,6 @@ namespace Microsoft.Maui.Controls
             ClearValueCore(property, false);
         }
 
-        public void ClearValue(BindablePropertyKey propertyKey) => ClearValueCore(propertyKey.BindableProperty, false);
-
         internal void ClearValueCore(BindableProperty p, bool styleOnly)
         {
             var s = GetSlot(p, false);
@@ -157,8 +155,6 @@ namespace Microsoft.Maui.Controls
             s.Binding = null;
         }
 
-        internal BindingBase GetBinding(BindableProperty p) => GetSlot(p, false)?.Binding?.Binding;
-
         internal void SetDynamicKey(BindableProperty p, string key)
         {
             RemoveBinding(p);
@@ -186,8 +182,6 @@ namespace Microsoft.Maui.Controls
             OnBindingContextChanged();
         }
 
-        protected void ApplyBindings() => BindingContextChangedCore();
-
         protected virtual void OnBindingContextChanged() => BindingContextChanged?.Invoke(this, EventArgs.Empty);
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
@@ -195,10 +189,5 @@ namespace Microsoft.Maui.Controls
 
         protected virtual void OnPropertyChanging([CallerMemberName] string propertyName = null)
             => PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(propertyName));
-
-        public void UnapplyBindings()
-        {
-            foreach (var s in _slots.Values) s.Binding?.Unapply();
-        }
     }
 }

@@ -23,7 +23,6 @@ namespace Microsoft.Maui.Controls
 
     public sealed partial class Binding : BindingBase
     {
-        public const string SelfPath = ".";
         public Binding() { }
         public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null, string stringFormat = null, object source = null)
         {

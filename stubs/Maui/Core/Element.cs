@@ -17,12 +17,9 @@ namespace Microsoft.Maui.Controls
         internal NameScope NameScope;
 
         public static readonly BindableProperty AutomationIdProperty = BindableProperty.Create(nameof(AutomationId), typeof(string), typeof(Element), null);
-        public static readonly BindableProperty ClassIdProperty = BindableProperty.Create(nameof(ClassId), typeof(string), typeof(Element), null);
 
         public string AutomationId { get => (string)GetValue(AutomationIdProperty); set => SetValue(AutomationIdProperty, value); }
-        public string ClassId { get => (string)GetValue(ClassIdProperty); set => SetValue(ClassIdProperty, value); }
         public string StyleId { get; set; }
-        public Guid Id { get; } = Guid.NewGuid();
 
         public event EventHandler<ElementEventArgs> ChildAdded;
         public event EventHandler<ElementEventArgs> ChildRemoved;
@@ -59,11 +56,6 @@ namespace Microsoft.Maui.Controls
             if (element == null || !_logicalChildren.Remove(element)) return false;
             OnChildRemoved(element, 0);
             return true;
-        }
-
-        public void ClearLogicalChildren()
-        {
-            foreach (var c in _logicalChildren.ToList()) RemoveLogicalChild(c);
         }
 
         protected virtual void OnChildAdded(Element child)
@@ -161,7 +153,6 @@ namespace Microsoft.Maui.Controls
     {
         object FindByName(string name);
         void RegisterName(string name, object scopedElement);
-        void UnregisterName(string name);
     }
 }
 
@@ -176,9 +167,6 @@ namespace Microsoft.Maui.Controls.Internals
             if (_names.ContainsKey(name)) throw new ArgumentException($"An element with the name \"{name}\" already exists in this NameScope");
             _names[name] = scopedElement;
         }
-        public void UnregisterName(string name) => _names.Remove(name);
-        public static INameScope GetNameScope(BindableObject bindable) => (bindable as Element)?.NameScope;
-        public static void SetNameScope(BindableObject bindable, INameScope value) { if (bindable is Element e) e.NameScope = (NameScope)value; }
     }
 }
 

@@ -84,7 +84,6 @@ namespace Microsoft.Maui.Controls
     [ContentProperty(nameof(Setters))]
     public sealed partial class Style
     {
-        readonly List<WeakReference<BindableObject>> _targets = new();
         public Style() { }
         public Style(Type targetType) => TargetType = targetType;
         public Type TargetType { get; set; }
@@ -94,7 +93,6 @@ namespace Microsoft.Maui.Controls
         public Style BasedOn { get; set; }
         public string BaseResourceKey { get; set; }
         public bool ApplyToDerivedTypes { get; set; }
-        public bool CanCascade { get; set; }
         public string Class { get; set; }
 
         internal void Apply(BindableObject target)
@@ -122,7 +120,6 @@ namespace Microsoft.Maui.Controls
         public IList<Setter> Setters { get; } = new List<Setter>();
         public IList<TriggerAction> EnterActions { get; } = new List<TriggerAction>();
         public IList<TriggerAction> ExitActions { get; } = new List<TriggerAction>();
-        public bool IsSealed { get; set; }
 
         /// <summary>Starts watching the condition on target; calls back with true/false as it changes.</summary>
         protected abstract Action Watch(BindableObject target, Action<bool> changed);
@@ -244,24 +241,6 @@ namespace Microsoft.Maui.Controls
 
         public static readonly BindableProperty VisualStateGroupsProperty = BindableProperty.CreateAttached("VisualStateGroups", typeof(VisualStateGroupList), typeof(VisualElement), null,
             defaultValueCreator: b => new VisualStateGroupList());
-
-        public static IList<VisualStateGroup> GetVisualStateGroups(VisualElement visualElement) => (IList<VisualStateGroup>)visualElement.GetValue(VisualStateGroupsProperty);
-        public static void SetVisualStateGroups(VisualElement visualElement, VisualStateGroupList value) => visualElement.SetValue(VisualStateGroupsProperty, value);
-
-        public static bool GoToState(VisualElement visualElement, string name)
-        {
-            var found = false;
-            foreach (var g in GetVisualStateGroups(visualElement))
-            {
-                var state = g.States.FirstOrDefault(s => s.Name == name);
-                if (state == null) continue;
-                found = true;
-                if (g.CurrentState != null) foreach (var s in g.CurrentState.Setters) s.Unapply(visualElement, g);
-                g.CurrentState = state;
-                foreach (var s in state.Setters) s.Apply(visualElement, false, g);
-            }
-            return found;
-        }
     }
 
     public class VisualStateGroupList : List<VisualStateGroup> { }
@@ -271,7 +250,6 @@ namespace Microsoft.Maui.Controls
     {
         public string Name { get; set; }
         public IList<VisualState> States { get; } = new List<VisualState>();
-        public VisualState CurrentState { get; internal set; }
     }
 
     [ContentProperty(nameof(Setters))]

@@ -10,18 +10,12 @@ namespace Microsoft.Maui
         public double Top { get; set; }
         public double Right { get; set; }
         public double Bottom { get; set; }
-        public double HorizontalThickness => Left + Right;
-        public double VerticalThickness => Top + Bottom;
-        public bool IsEmpty => Left == 0 && Top == 0 && Right == 0 && Bottom == 0;
-        public bool IsNaN => double.IsNaN(Left) && double.IsNaN(Top) && double.IsNaN(Right) && double.IsNaN(Bottom);
-        public static Thickness Zero => new Thickness(0);
         public static implicit operator Thickness(double uniformSize) => new Thickness(uniformSize);
         public static bool operator ==(Thickness a, Thickness b) => a.Equals(b);
         public static bool operator !=(Thickness a, Thickness b) => !a.Equals(b);
         public bool Equals(Thickness o) => Left == o.Left && Top == o.Top && Right == o.Right && Bottom == o.Bottom;
         public override bool Equals(object obj) => obj is Thickness t && Equals(t);
         public override int GetHashCode() => HashCode.Combine(Left, Top, Right, Bottom);
-        public void Deconstruct(out double left, out double top, out double right, out double bottom) { left = Left; top = Top; right = Right; bottom = Bottom; }
         public override string ToString() => $"{Left},{Top},{Right},{Bottom}";
     }
 
@@ -51,7 +45,6 @@ namespace Microsoft.Maui
         public GridLength(double value, GridUnitType type) { Value = value; GridUnitType = type; }
         public double Value { get; }
         public GridUnitType GridUnitType { get; }
-        public bool IsAbsolute => GridUnitType == GridUnitType.Absolute;
         public bool IsAuto => GridUnitType == GridUnitType.Auto;
         public bool IsStar => GridUnitType == GridUnitType.Star;
         public static implicit operator GridLength(double absoluteValue) => new GridLength(absoluteValue);

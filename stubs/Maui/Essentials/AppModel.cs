@@ -15,8 +15,6 @@ namespace Microsoft.Maui.ApplicationModel
         string Name { get; }
         string VersionString { get; }
         Version Version { get; }
-        string BuildString { get; }
-        AppTheme RequestedTheme { get; }
     }
 
     public class AppInfoImplementation : IAppInfo
@@ -26,19 +24,13 @@ namespace Microsoft.Maui.ApplicationModel
         public string Name => "ElvoTor";
         public Version Version => App.Version ?? new Version(1, 0);
         public string VersionString => Version.ToString(2);
-        public string BuildString => Math.Max(Version.Build, 1).ToString();
-        public AppTheme RequestedTheme => AppTheme.Light;
     }
 
     public static class AppInfo
     {
         public static IAppInfo Current { get; } = new AppInfoImplementation();
-        public static string PackageName => Current.PackageName;
         public static string Name => Current.Name;
-        public static string VersionString => Current.VersionString;
         public static Version Version => Current.Version;
-        public static string BuildString => Current.BuildString;
-        public static AppTheme RequestedTheme => Current.RequestedTheme;
     }
 
     /// <summary>Runs work on the device's UI loop.</summary>
@@ -51,37 +43,14 @@ namespace Microsoft.Maui.ApplicationModel
             if (IsMainThread) action();
             else UiLoop.Main.Post(_ => action(), null);
         }
-
-        public static Task InvokeOnMainThreadAsync(Action action) =>
-            InvokeOnMainThreadAsync(() => { action(); return true; });
-
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
-        {
-            if (IsMainThread) { try { return Task.FromResult(func()); } catch (Exception e) { return Task.FromException<T>(e); } }
-            var tcs = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
-            UiLoop.Main.Post(_ => { try { tcs.SetResult(func()); } catch (Exception e) { tcs.SetException(e); } }, null);
-            return tcs.Task;
-        }
-
-        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => InvokeOnMainThreadAsync<Task>(funcTask).Unwrap();
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<Task<T>> funcTask) => InvokeOnMainThreadAsync<Task<T>>(funcTask).Unwrap();
-
     }
 
     public enum BrowserLaunchMode { SystemPreferred, External }
 
-    public class BrowserLaunchOptions
-    {
-        public BrowserLaunchMode LaunchMode { get; set; }
-    }
-
     /// <summary>Opening a page is reported on the console as "[browser] URL".</summary>
     public static class Browser
     {
-        public static Task<bool> OpenAsync(string uri) => OpenAsync(new Uri(uri));
-        public static Task<bool> OpenAsync(string uri, BrowserLaunchMode launchMode) => OpenAsync(new Uri(uri));
         public static Task<bool> OpenAsync(Uri uri, BrowserLaunchMode launchMode) => OpenAsync(uri);
-        public static Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options) => OpenAsync(uri);
         public static Task<bool> OpenAsync(Uri uri)
         {
             DeviceLog.Report("[browser] " + uri);
@@ -91,9 +60,6 @@ namespace Microsoft.Maui.ApplicationModel
 
     public static class Launcher
     {
-        public static Task<bool> CanOpenAsync(string uri) => Task.FromResult(true);
-        public static Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
-        public static Task<bool> OpenAsync(string uri) => OpenAsync(new Uri(uri));
         public static Task<bool> OpenAsync(Uri uri)
         {
             DeviceLog.Report("[launcher] " + uri);
@@ -107,10 +73,7 @@ namespace Microsoft.Maui.ApplicationModel.DataTransfer
     public class ShareTextRequest
     {
         public ShareTextRequest() { }
-        public ShareTextRequest(string text) { Text = text; }
-        public ShareTextRequest(string text, string title) { Text = text; Title = title; }
         public string Title { get; set; }
-        public string Subject { get; set; }
         public string Text { get; set; }
         public string Uri { get; set; }
     }
@@ -118,8 +81,6 @@ namespace Microsoft.Maui.ApplicationModel.DataTransfer
     /// <summary>Sharing is reported on the console as "[share] title: text uri".</summary>
     public static class Share
     {
-        public static Task RequestAsync(string text) => RequestAsync(new ShareTextRequest(text));
-        public static Task RequestAsync(string text, string title) => RequestAsync(new ShareTextRequest(text, title));
         public static Task RequestAsync(ShareTextRequest request)
         {
             DeviceLog.Report(("[share] " + (string.IsNullOrEmpty(request.Title) ? "" : request.Title + ": ") + request.Text + " " + request.Uri).TrimEnd());
@@ -148,32 +109,21 @@ namespace Microsoft.Maui.Devices
         public override string ToString() => Name ?? "";
     }
 
-    public readonly record struct DeviceIdiom(string Name)
-    {
-        public static DeviceIdiom Phone { get; } = new("Phone");
-        public static DeviceIdiom Tablet { get; } = new("Tablet");
-        public static DeviceIdiom Desktop { get; } = new("Desktop");
-        public override string ToString() => Name ?? "";
-    }
-
     public interface IDeviceInfo
     {
         DevicePlatform Platform { get; }
-        DeviceIdiom Idiom { get; }
     }
 
     /// <summary>The stand-in device is an Android phone.</summary>
     public class DeviceInfoImplementation : IDeviceInfo
     {
         public DevicePlatform Platform => DevicePlatform.Android;
-        public DeviceIdiom Idiom => DeviceIdiom.Phone;
     }
 
     public static class DeviceInfo
     {
         public static IDeviceInfo Current { get; } = new DeviceInfoImplementation();
         public static DevicePlatform Platform => Current.Platform;
-        public static DeviceIdiom Idiom => Current.Idiom;
     }
 }
 
@@ -203,9 +153,7 @@ namespace Microsoft.Maui.Dispatching
 {
     public interface IDispatcher
     {
-        bool IsDispatchRequired { get; }
         bool Dispatch(Action action);
-        bool DispatchDelayed(TimeSpan delay, Action action);
     }
 
     /// <summary>The dispatcher of the device's UI loop.</summary>
@@ -214,18 +162,9 @@ namespace Microsoft.Maui.Dispatching
         static readonly Dispatcher Loop = new Dispatcher();
         public static IDispatcher GetForCurrentThread() => Loop;
 
-        public bool IsDispatchRequired => !UiLoop.Main.IsLoopThread;
-
         public bool Dispatch(Action action)
         {
             UiLoop.Main.Post(_ => action(), null);
-            return true;
-        }
-
-        public bool DispatchDelayed(TimeSpan delay, Action action)
-        {
-            UiLoop.Main.OperationStarted();
-            Task.Delay(delay).ContinueWith(_ => UiLoop.Main.Post(__ => { try { action(); } finally { UiLoop.Main.OperationCompleted(); } }, null));
             return true;
         }
 
@@ -252,14 +191,12 @@ namespace Microsoft.Maui.Devices
 
     public interface IDeviceDisplay
     {
-        bool KeepScreenOn { get; set; }
         DisplayInfo MainDisplayInfo { get; }
     }
 
     /// <summary>The stand-in phone's screen: 1080 x 2400 pixels at density 2.625 (about 411 x 914 units), portrait.</summary>
     public class DeviceDisplayImplementation : IDeviceDisplay
     {
-        public bool KeepScreenOn { get; set; }
         public DisplayInfo MainDisplayInfo { get; } = new DisplayInfo(1080, 2400, 2.625, DisplayOrientation.Portrait, DisplayRotation.Rotation0);
     }
 
@@ -267,6 +204,5 @@ namespace Microsoft.Maui.Devices
     {
         public static IDeviceDisplay Current { get; } = new DeviceDisplayImplementation();
         public static DisplayInfo MainDisplayInfo => Current.MainDisplayInfo;
-        public static bool KeepScreenOn { get => Current.KeepScreenOn; set => Current.KeepScreenOn = value; }
     }
 }
