@@ -93,15 +93,8 @@ namespace Android.Widget
 
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
 
-        /// <summary>The keyboard's action key was pressed.</summary>
-        public void OnEditorAction(Android.Views.InputMethods.ImeAction action) =>
-            EditorAction?.Invoke(this, new EditorActionEventArgs(action));
-
         public class EditorActionEventArgs : EventArgs
         {
-            public EditorActionEventArgs(Android.Views.InputMethods.ImeAction actionId) { ActionId = actionId; }
-            public Android.Views.InputMethods.ImeAction ActionId { get; }
-            public bool Handled { get; set; }
         }
     }
 

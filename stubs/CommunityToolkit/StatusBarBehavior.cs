@@ -1,14 +1,8 @@
 // Stand-in for CommunityToolkit.Maui's StatusBarBehavior: keeps the colour the page asks for (no status bar here).
-namespace CommunityToolkit.Maui.Core
-{
-    public enum StatusBarStyle { Default, LightContent, DarkContent }
-}
-
 namespace CommunityToolkit.Maui.Behaviors
 {
     public class StatusBarBehavior : Microsoft.Maui.Controls.Behavior<Microsoft.Maui.Controls.Page>
     {
         public Microsoft.Maui.Graphics.Color StatusBarColor { get; set; }
-        public CommunityToolkit.Maui.Core.StatusBarStyle StatusBarStyle { get; set; }
     }
 }

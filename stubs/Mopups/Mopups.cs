@@ -12,7 +12,6 @@ namespace Mopups.Interfaces
 
     public interface IPopupNavigation
     {
-        IReadOnlyList<PopupPage> PopupStack { get; }
         Task PushAsync(PopupPage page, bool animate = true);
         Task PopAsync(bool animate = true);
     }
@@ -28,8 +27,6 @@ namespace Mopups.Services
         public static IPopupNavigation Instance { get; } = new MopupService();
 
         readonly List<PopupPage> stack = new();
-
-        public IReadOnlyList<PopupPage> PopupStack => stack;
 
         public Task PushAsync(PopupPage page, bool animate = true)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Plugin.InAppBilling: the store answers unpaid; only a test's own call (MarkPaidForTest) records a purchase.
+// Stand-in for Plugin.InAppBilling: the store answers unpaid.
 namespace Plugin.InAppBilling
 {
     public enum ItemType { InAppPurchase, Subscription }
@@ -22,8 +22,6 @@ namespace Plugin.InAppBilling
     public class InAppBillingImplementation : IInAppBilling
     {
         readonly HashSet<string> owned = new();
-
-        public void MarkPaidForTest(string productId) => owned.Add(productId);
 
         public Task<bool> ConnectAsync(bool enablePendingPurchases = true) => Task.FromResult(true);
 

@@ -14,11 +14,8 @@ public sealed class RecommendationServer : IDisposable
     readonly HttpListener listener = new();
     readonly List<JObject> strains;
 
-    public string Url { get; }
-
     public RecommendationServer(string url, IEnumerable<JObject> strains)
     {
-        Url = url;
         this.strains = strains.ToList();
         var uri = new Uri(url);
         listener.Prefixes.Add($"{uri.Scheme}://{uri.Authority}/");

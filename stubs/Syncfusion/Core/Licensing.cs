@@ -3,9 +3,7 @@ namespace Syncfusion.Licensing
 {
     public static class SyncfusionLicenseProvider
     {
-        internal static string RegisteredKey { get; private set; }
-
-        public static void RegisterLicense(string licenseKey) => RegisteredKey = licenseKey;
+        public static void RegisterLicense(string licenseKey) { }
     }
 }
 

@@ -7,18 +7,14 @@ namespace Syncfusion.Maui.Core
 
     public enum ContentType { Default, Initials, AvatarCharacter, Custom, Group }
 
-    public enum AvatarCharacter { Avatar1, Avatar2, Avatar3, Avatar4, Avatar5, Avatar6, Avatar7, Avatar8, Avatar9, Avatar10 }
-
-    /// <summary>An avatar: the image of its <see cref="ImageSource"/>, or the initials of its name.</summary>
+    /// <summary>An avatar: the image of its <see cref="ImageSource"/>.</summary>
     public class SfAvatarView : SfContentView
     {
         public static readonly BindableProperty ContentTypeProperty = BindableProperty.Create(nameof(ContentType), typeof(ContentType), typeof(SfAvatarView), ContentType.Default);
         public static readonly BindableProperty ImageSourceProperty = BindableProperty.Create(nameof(ImageSource), typeof(ImageSource), typeof(SfAvatarView), null);
-        public static readonly BindableProperty AvatarNameProperty = BindableProperty.Create(nameof(AvatarName), typeof(string), typeof(SfAvatarView), null);
         public static readonly BindableProperty CornerRadiusProperty = BindableProperty.Create(nameof(CornerRadius), typeof(CornerRadius), typeof(SfAvatarView), default(CornerRadius));
         public static readonly BindableProperty StrokeProperty = BindableProperty.Create(nameof(Stroke), typeof(Brush), typeof(SfAvatarView), null);
         public static readonly BindableProperty StrokeThicknessProperty = BindableProperty.Create(nameof(StrokeThickness), typeof(double), typeof(SfAvatarView), 1d);
-        public static readonly BindableProperty AvatarCharacterProperty = BindableProperty.Create(nameof(AvatarCharacter), typeof(AvatarCharacter), typeof(SfAvatarView), AvatarCharacter.Avatar1);
 
         public SfAvatarView()
         {
@@ -29,10 +25,8 @@ namespace Syncfusion.Maui.Core
 
         public ContentType ContentType { get => (ContentType)GetValue(ContentTypeProperty); set => SetValue(ContentTypeProperty, value); }
         public ImageSource ImageSource { get => (ImageSource)GetValue(ImageSourceProperty); set => SetValue(ImageSourceProperty, value); }
-        public string AvatarName { get => (string)GetValue(AvatarNameProperty); set => SetValue(AvatarNameProperty, value); }
         public CornerRadius CornerRadius { get => (CornerRadius)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
         public Brush Stroke { get => (Brush)GetValue(StrokeProperty); set => SetValue(StrokeProperty, value); }
         public double StrokeThickness { get => (double)GetValue(StrokeThicknessProperty); set => SetValue(StrokeThicknessProperty, value); }
-        public AvatarCharacter AvatarCharacter { get => (AvatarCharacter)GetValue(AvatarCharacterProperty); set => SetValue(AvatarCharacterProperty, value); }
     }
 }

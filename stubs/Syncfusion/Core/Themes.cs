@@ -23,11 +23,8 @@ namespace Syncfusion.Maui.Themes
         }
     }
 
-    public enum SfVisuals { MaterialLight, MaterialDark }
-
     /// <summary>The theme dictionary an app puts in its resources; its merged dictionaries hold the keys it overrides.</summary>
     public class SyncfusionThemeDictionary : ResourceDictionary
     {
-        public SfVisuals VisualTheme { get; set; }
     }
 }

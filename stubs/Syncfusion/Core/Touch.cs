@@ -1,4 +1,4 @@
-// Stands in for Syncfusion.Maui.Core.Internals' touch listener: views hand pointer actions to their listeners.
+// Stands in for Syncfusion.Maui.Core.Internals' touch listener: views keep their listeners; the console raises no pointer actions.
 using System.Runtime.CompilerServices;
 
 namespace Syncfusion.Maui.Core.Internals
@@ -26,8 +26,6 @@ namespace Syncfusion.Maui.Core.Internals
     public interface ITouchListener
     {
         void OnTouch(PointerEventArgs e);
-
-        bool IsTouchHandled => false;
     }
 
     public static class TouchListenerExtension
@@ -36,19 +34,5 @@ namespace Syncfusion.Maui.Core.Internals
 
         public static void AddTouchListener(this BindableObject target, ITouchListener listener) =>
             listeners.GetOrCreateValue(target).Add(listener);
-
-        public static void RemoveTouchListener(this BindableObject target, ITouchListener listener)
-        {
-            if (listeners.TryGetValue(target, out var list))
-                list.Remove(listener);
-        }
-
-        /// <summary>Hands a pointer action on <paramref name="target"/> to its listeners (the device's touch handler does this).</summary>
-        public static void RaiseTouch(this BindableObject target, PointerEventArgs e)
-        {
-            if (listeners.TryGetValue(target, out var list))
-                foreach (var listener in list.ToList())
-                    listener.OnTouch(e);
-        }
     }
 }

@@ -238,7 +238,6 @@ namespace Syncfusion.Maui.DataSource.Extensions
         public List<object> Records { get; } = new();
         public IEnumerable<object> Items => Records;
         public int Count => Records.Count;
-        public int Level => 1;
         public override string ToString() => Key?.ToString();
     }
 }

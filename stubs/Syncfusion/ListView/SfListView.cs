@@ -146,7 +146,6 @@ namespace Syncfusion.Maui.ListView
         public static readonly BindableProperty IsStickyHeaderProperty = P(nameof(IsStickyHeader), false);
         public static readonly BindableProperty IsStickyFooterProperty = P(nameof(IsStickyFooter), false);
         public static readonly BindableProperty IsStickyGroupHeaderProperty = P(nameof(IsStickyGroupHeader), false);
-        public static readonly BindableProperty HeaderSizeProperty = P(nameof(HeaderSize), 0d);
         public static readonly BindableProperty FooterSizeProperty = P(nameof(FooterSize), 0d);
         public static readonly BindableProperty ScrollBarVisibilityProperty = P(nameof(ScrollBarVisibility), ScrollBarVisibility.Default);
         public static readonly BindableProperty IsScrollingEnabledProperty = P(nameof(IsScrollingEnabled), true);
@@ -234,7 +233,6 @@ namespace Syncfusion.Maui.ListView
         public bool IsStickyHeader { get => (bool)GetValue(IsStickyHeaderProperty); set => SetValue(IsStickyHeaderProperty, value); }
         public bool IsStickyFooter { get => (bool)GetValue(IsStickyFooterProperty); set => SetValue(IsStickyFooterProperty, value); }
         public bool IsStickyGroupHeader { get => (bool)GetValue(IsStickyGroupHeaderProperty); set => SetValue(IsStickyGroupHeaderProperty, value); }
-        public double HeaderSize { get => (double)GetValue(HeaderSizeProperty); set => SetValue(HeaderSizeProperty, value); }
         public double FooterSize { get => (double)GetValue(FooterSizeProperty); set => SetValue(FooterSizeProperty, value); }
         public ScrollBarVisibility ScrollBarVisibility { get => (ScrollBarVisibility)GetValue(ScrollBarVisibilityProperty); set => SetValue(ScrollBarVisibilityProperty, value); }
         public bool IsScrollingEnabled { get => (bool)GetValue(IsScrollingEnabledProperty); set => SetValue(IsScrollingEnabledProperty, value); }

@@ -5,7 +5,7 @@ namespace Syncfusion.Maui.Picker
 {
     public enum PickerTimeFormat { HH_mm, HH_mm_ss, hh_mm_tt, hh_mm_ss_tt, H_mm, h_mm_tt, Default }
 
-    public class PickerFooterView { public double Height { get; set; } = 50; public bool ShowOkButton { get; set; } = true; }
+    public class PickerFooterView { public double Height { get; set; } = 50; }
 
     public class PickerColumnHeaderView { public double Height { get; set; } = 40; }
 

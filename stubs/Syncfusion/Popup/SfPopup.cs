@@ -17,7 +17,6 @@ namespace Syncfusion.Maui.Popup
         bool isOpen;
 
         public bool ShowHeader { get; set; } = true;
-        public bool ShowFooter { get; set; }
         public string HeaderTitle { get; set; }
         public PopupAutoSizeMode AutoSizeMode { get; set; }
         public View RelativeView { get; set; }
@@ -43,10 +42,6 @@ namespace Syncfusion.Maui.Popup
                     Close();
             }
         }
-
-        public void Show() => IsOpen = true;
-
-        public void Dismiss() => IsOpen = false;
 
         async void Open()
         {
