@@ -85,11 +85,10 @@ namespace Android.Widget
     public partial class TextView : Android.Views.View
     {
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
-        public bool IsSingleLine { get; private set; }
         public int MaxLines { get; private set; } = int.MaxValue;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
-        public void SetSingleLine(bool singleLine) => IsSingleLine = singleLine;
+        public void SetSingleLine(bool singleLine) { }
 
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
 

@@ -9,7 +9,6 @@ namespace Microsoft.Maui
     {
         protected MauiApplication(IntPtr handle, Android.Runtime.JniHandleOwnership ownership) : base(handle, ownership) { }
 
-        public static MauiApplication Current { get; private set; }
         public IServiceProvider Services { get; protected set; }
         public IApplication Application { get; protected set; }
 
@@ -18,7 +17,6 @@ namespace Microsoft.Maui
         // As on Android: the app's services are built, then the MAUI Application is made from them.
         public override void OnCreate()
         {
-            Current = this;
             IPlatformApplication.Current = this;
             Services = CreateMauiApp().Services;
             Application = Services.GetRequiredService<IApplication>();

@@ -19,7 +19,6 @@ namespace StandIn.Device
         }
 
         public Application App { get; }
-        public static UiLoop Loop => UiLoop.Main;
         public Window Window => App.Windows.FirstOrDefault();
         /// <summary>The page a user sees (top of the navigation and modal stacks, the Shell's current tab).</summary>
         public Page CurrentPage => Window?.CurrentPage;

@@ -1,11 +1,9 @@
-// Stand-in for the Parse SDK's ParseClient: keeps the configuration the app starts it with (see ParseServer.cs for the data).
+// Stand-in for the Parse SDK's ParseClient: takes the configuration the app starts it with (see ParseServer.cs for the data).
 namespace Parse
 {
     public class ParseClient
     {
-        public static Configuration CurrentConfiguration { get; private set; }
-
-        public static void Initialize(Configuration configuration) => CurrentConfiguration = configuration;
+        public static void Initialize(Configuration configuration) { }
 
         public class Configuration
         {

@@ -32,11 +32,8 @@ namespace Firebase.Database
 
         public FirebaseClient(string baseUrl, FirebaseOptions options = null)
         {
-            BaseUrl = baseUrl;
             Options = options ?? new FirebaseOptions();
         }
-
-        public string BaseUrl { get; }
 
         public FirebaseOptions Options { get; }
 

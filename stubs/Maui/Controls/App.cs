@@ -206,9 +206,7 @@ namespace Microsoft.Maui.Controls
         public const string Android = "Android";
         public const string iOS = "iOS";
         public const string WinUI = "WinUI";
-        public const string macOS = "macOS";
         public const string MacCatalyst = "MacCatalyst";
-        public const string Tizen = "Tizen";
         public static void BeginInvokeOnMainThread(Action action) => MainThread.BeginInvokeOnMainThread(action);
     }
 
@@ -255,8 +253,6 @@ namespace Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific
     public static class Cell
     {
         public static readonly BindableProperty DefaultBackgroundColorProperty = BindableProperty.CreateAttached("DefaultBackgroundColor", typeof(Color), typeof(Cell), null);
-        public static Color GetDefaultBackgroundColor(BindableObject b) => (Color)b.GetValue(DefaultBackgroundColorProperty);
-        public static void SetDefaultBackgroundColor(BindableObject b, Color value) => b.SetValue(DefaultBackgroundColorProperty, value);
     }
 }
 

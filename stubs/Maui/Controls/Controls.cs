@@ -16,11 +16,8 @@ namespace Microsoft.Maui
         readonly string name;
         Keyboard(string name) { this.name = name; }
         public static Keyboard Default { get; } = new Keyboard("Default");
-        public static Keyboard Plain { get; } = new Keyboard("Plain");
         public static Keyboard Chat { get; } = new Keyboard("Chat");
         public static Keyboard Email { get; } = new Keyboard("Email");
-        public static Keyboard Numeric { get; } = new Keyboard("Numeric");
-        public static Keyboard Telephone { get; } = new Keyboard("Telephone");
         public static Keyboard Text { get; } = new Keyboard("Text");
         public static Keyboard Url { get; } = new Keyboard("Url");
         public static Keyboard Create(KeyboardFlags flags) => new Keyboard("Custom " + flags);
@@ -346,13 +343,10 @@ namespace Microsoft.Maui.Controls
         public static ImageSource FromUri(Uri uri) => uri == null ? null : new UriImageSource { Uri = uri };
         public static ImageSource FromResource(string resource, Assembly sourceAssembly = null)
             => new StreamImageSource { Stream = _ => Task.FromResult((sourceAssembly ?? Assembly.GetCallingAssembly()).GetManifestResourceStream(resource)), Name = resource };
-        public static ImageSource FromResource(string resource, Type resolvingType) => FromResource(resource, resolvingType.Assembly);
 
         public static implicit operator ImageSource(string source)
             => source == null ? null : Uri.TryCreate(source, UriKind.Absolute, out var uri) && uri.Scheme is "http" or "https" ? FromUri(uri) : FromFile(source);
         public static implicit operator ImageSource(Uri uri) => uri == null ? null : uri.IsAbsoluteUri ? FromUri(uri) : FromFile(uri.OriginalString);
-
-        public virtual Task<bool> Cancel() => Task.FromResult(false);
     }
 
     public sealed partial class FileImageSource : ImageSource

@@ -183,13 +183,9 @@ namespace Microsoft.Maui.Controls
         internal void RaisePushed(Page p) => Pushed?.Invoke(this, new NavigationEventArgs(p));
         internal void RaisePopped(Page p) => Popped?.Invoke(this, new NavigationEventArgs(p));
 
-        public Task PushAsync(Page page) => Navigation.PushAsync(page);
-        public Task PushAsync(Page page, bool animated) => Navigation.PushAsync(page, animated);
-
         public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
         public static View GetTitleView(BindableObject page) => (View)page.GetValue(TitleViewProperty);
-        public static void SetTitleView(BindableObject page, View value) => page.SetValue(TitleViewProperty, value);
 
         protected override bool OnBackButtonPressed()
         {

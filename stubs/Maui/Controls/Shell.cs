@@ -207,7 +207,6 @@ namespace Microsoft.Maui.Controls
         public event EventHandler<ShellNavigatedEventArgs> Navigated;
 
         public static View GetTitleView(BindableObject b) => (View)b.GetValue(TitleViewProperty);
-        public static void SetTitleView(BindableObject b, View value) => b.SetValue(TitleViewProperty, value);
         public static bool GetNavBarIsVisible(BindableObject b) => (bool)b.GetValue(NavBarIsVisibleProperty);
         public static bool GetTabBarIsVisible(BindableObject b) => (bool)b.GetValue(TabBarIsVisibleProperty);
 

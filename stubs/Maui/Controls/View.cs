@@ -175,8 +175,6 @@ namespace Microsoft.Maui.Controls
         }
 
         public void SetRow(IView view, int row) => SetRow((BindableObject)view, row);
-        public void SetColumn(IView view, int column) => SetColumn((BindableObject)view, column);
-        public void SetColumnSpan(IView view, int span) => SetColumnSpan((BindableObject)view, span);
     }
 
     public partial class AbsoluteLayout : Layout

@@ -217,12 +217,3 @@ namespace Microsoft.Maui.Controls
         }
     }
 }
-
-namespace Microsoft.Maui.Controls
-{
-    public static class BindableObjectExtensions
-    {
-        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null)
-            => self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat: stringFormat));
-    }
-}

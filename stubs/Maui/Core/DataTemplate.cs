@@ -16,7 +16,6 @@ namespace Microsoft.Maui.Controls
             if (this is DataTemplate dt && content is BindableObject bo)
             {
                 foreach (var kv in dt.Values) bo.SetValue(kv.Key, kv.Value);
-                foreach (var kv in dt.Bindings) bo.SetBinding(kv.Key, kv.Value);
             }
             return content;
         }
@@ -27,9 +26,7 @@ namespace Microsoft.Maui.Controls
         public DataTemplate() { }
         public DataTemplate(Type type) : base(type) { }
         public DataTemplate(Func<object> loadTemplate) : base(loadTemplate) { }
-        public IDictionary<BindableProperty, BindingBase> Bindings { get; } = new Dictionary<BindableProperty, BindingBase>();
         public IDictionary<BindableProperty, object> Values { get; } = new Dictionary<BindableProperty, object>();
-        public void SetBinding(BindableProperty property, BindingBase binding) => Bindings[property] = binding;
         public void SetValue(BindableProperty property, object value) => Values[property] = value;
     }
 

@@ -236,7 +236,7 @@ namespace Microsoft.Maui.Controls
     {
         public static class CommonStates
         {
-            public const string Normal = "Normal", Disabled = "Disabled", Focused = "Focused", PointerOver = "PointerOver", Selected = "Selected";
+            public const string Normal = "Normal", Disabled = "Disabled", Focused = "Focused", Selected = "Selected";
         }
 
         public static readonly BindableProperty VisualStateGroupsProperty = BindableProperty.CreateAttached("VisualStateGroups", typeof(VisualStateGroupList), typeof(VisualElement), null,

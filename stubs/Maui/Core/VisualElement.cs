@@ -47,8 +47,6 @@ namespace Microsoft.Maui.Controls
         public bool IsFocused => (bool)GetValue(IsFocusedProperty);
         public double Width => (double)GetValue(WidthProperty);
         public double Height => (double)GetValue(HeightProperty);
-        public double X { get; private set; }
-        public double Y { get; private set; }
         public IList<TriggerBase> Triggers { get; }
         public IList<Behavior> Behaviors { get; }
 
@@ -94,7 +92,6 @@ namespace Microsoft.Maui.Controls
         /// <summary>Sets the size the stand-in device gives the element (there is no layout pass).</summary>
         public void Layout(Rect bounds)
         {
-            X = bounds.X; Y = bounds.Y;
             SetValue(WidthPropertyKey, bounds.Width);
             SetValue(HeightPropertyKey, bounds.Height);
             SizeChanged?.Invoke(this, EventArgs.Empty);

@@ -30,7 +30,6 @@ namespace Microsoft.Maui.ApplicationModel
     {
         public static IAppInfo Current { get; } = new AppInfoImplementation();
         public static string Name => Current.Name;
-        public static Version Version => Current.Version;
     }
 
     /// <summary>Runs work on the device's UI loop.</summary>
@@ -104,8 +103,6 @@ namespace Microsoft.Maui.Devices
         public static DevicePlatform iOS { get; } = new("iOS");
         public static DevicePlatform MacCatalyst { get; } = new("MacCatalyst");
         public static DevicePlatform WinUI { get; } = new("WinUI");
-        public static DevicePlatform Tizen { get; } = new("Tizen");
-        public static DevicePlatform Unknown { get; } = new("Unknown");
         public override string ToString() => Name ?? "";
     }
 

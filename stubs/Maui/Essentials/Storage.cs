@@ -58,7 +58,6 @@ namespace Microsoft.Maui.Storage
     {
         bool ContainsKey(string key, string sharedName = null);
         void Remove(string key, string sharedName = null);
-        void Clear(string sharedName = null);
         void Set<T>(string key, T value, string sharedName = null);
         T Get<T>(string key, T defaultValue, string sharedName = null);
     }
@@ -69,7 +68,6 @@ namespace Microsoft.Maui.Storage
 
         public bool ContainsKey(string key, string sharedName = null) => SettingsFile.Read(Section(sharedName), key) != null;
         public void Remove(string key, string sharedName = null) => SettingsFile.Change(Section(sharedName), s => s.Remove(key));
-        public void Clear(string sharedName = null) => SettingsFile.Change(Section(sharedName), s => s.RemoveAll());
 
         public void Set<T>(string key, T value, string sharedName = null) => SettingsFile.Change(Section(sharedName), s =>
         {
@@ -91,7 +89,6 @@ namespace Microsoft.Maui.Storage
 
         public static bool ContainsKey(string key) => Default.ContainsKey(key);
         public static void Remove(string key) => Default.Remove(key);
-        public static void Clear() => Default.Clear();
 
         public static string Get(string key, string defaultValue) => Default.Get(key, defaultValue);
         public static bool Get(string key, bool defaultValue) => Default.Get(key, defaultValue);
@@ -104,46 +101,31 @@ namespace Microsoft.Maui.Storage
         public static void Set(string key, string value) => Default.Set(key, value);
         public static void Set(string key, bool value) => Default.Set(key, value);
         public static void Set(string key, int value) => Default.Set(key, value);
-        public static void Set(string key, double value) => Default.Set(key, value);
-        public static void Set(string key, float value) => Default.Set(key, value);
-        public static void Set(string key, long value) => Default.Set(key, value);
-        public static void Set(string key, DateTime value) => Default.Set(key, value);
     }
 
     public interface ISecureStorage
     {
         Task<string> GetAsync(string key);
-        Task SetAsync(string key, string value);
         bool Remove(string key);
-        void RemoveAll();
     }
 
     public class SecureStorageImplementation : ISecureStorage
     {
         const string Section = "SecureStorage";
         public Task<string> GetAsync(string key) => Task.FromResult((string)SettingsFile.Read(Section, key));
-        public Task SetAsync(string key, string value)
-        {
-            if (value == null) throw new ArgumentNullException(nameof(value));
-            SettingsFile.Change(Section, s => s[key] = value);
-            return Task.CompletedTask;
-        }
         public bool Remove(string key)
         {
             bool found = false;
             SettingsFile.Change(Section, s => found = s.Remove(key));
             return found;
         }
-        public void RemoveAll() => SettingsFile.Change(Section, s => s.RemoveAll());
     }
 
     public static class SecureStorage
     {
         public static ISecureStorage Default { get; } = new SecureStorageImplementation();
         public static Task<string> GetAsync(string key) => Default.GetAsync(key);
-        public static Task SetAsync(string key, string value) => Default.SetAsync(key, value);
         public static bool Remove(string key) => Default.Remove(key);
-        public static void RemoveAll() => Default.RemoveAll();
     }
 
     public interface IFileSystem
