@@ -4,7 +4,6 @@ using System.Reflection;
 
 namespace Microsoft.Maui.Controls
 {
-
     /// <summary>A list of shell elements that also takes what MAUI converts implicitly (a MenuItem, a ShellContent, a page).</summary>
     public class ShellElementCollection<T> : ElementCollection<T>, IList where T : Element
     {
