@@ -85,23 +85,15 @@ namespace Android.Widget
     public partial class TextView : Android.Views.View
     {
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
-        public bool IsSingleLine { get; private set; }
         public int MaxLines { get; private set; } = int.MaxValue;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
-        public void SetSingleLine(bool singleLine) => IsSingleLine = singleLine;
+        public void SetSingleLine(bool singleLine) { }
 
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
 
-        /// <summary>The keyboard's action key was pressed.</summary>
-        public void OnEditorAction(Android.Views.InputMethods.ImeAction action) =>
-            EditorAction?.Invoke(this, new EditorActionEventArgs(action));
-
         public class EditorActionEventArgs : EventArgs
         {
-            public EditorActionEventArgs(Android.Views.InputMethods.ImeAction actionId) { ActionId = actionId; }
-            public Android.Views.InputMethods.ImeAction ActionId { get; }
-            public bool Handled { get; set; }
         }
     }
 

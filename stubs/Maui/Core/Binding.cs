@@ -23,7 +23,6 @@ namespace Microsoft.Maui.Controls
 
     public sealed partial class Binding : BindingBase
     {
-        public const string SelfPath = ".";
         public Binding() { }
         public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null, string stringFormat = null, object source = null)
         {
@@ -216,14 +215,5 @@ namespace Microsoft.Maui.Controls
             }
             finally { _pushing = false; }
         }
-    }
-}
-
-namespace Microsoft.Maui.Controls
-{
-    public static class BindableObjectExtensions
-    {
-        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null)
-            => self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat: stringFormat));
     }
 }
