@@ -21,17 +21,15 @@ namespace Plugin.InAppBilling
 
     public class InAppBillingImplementation : IInAppBilling
     {
-        readonly HashSet<string> owned = new();
-
         public Task<bool> ConnectAsync(bool enablePendingPurchases = true) => Task.FromResult(true);
 
         public Task DisconnectAsync() => Task.CompletedTask;
 
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType, string obfuscatedAccountId = null, string obfuscatedProfileId = null)
-            => Task.FromResult(owned.Contains(productId) ? new InAppBillingPurchase { ProductId = productId, State = PurchaseState.Purchased } : null);
+            => Task.FromResult<InAppBillingPurchase>(null);
 
         public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
-            => Task.FromResult(owned.Select(p => new InAppBillingPurchase { ProductId = p, State = PurchaseState.Purchased }));
+            => Task.FromResult(Enumerable.Empty<InAppBillingPurchase>());
     }
 
     public static class CrossInAppBilling

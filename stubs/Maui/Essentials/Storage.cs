@@ -106,6 +106,7 @@ namespace Microsoft.Maui.Storage
     public interface ISecureStorage
     {
         Task<string> GetAsync(string key);
+        Task SetAsync(string key, string value);
         bool Remove(string key);
     }
 
@@ -113,6 +114,11 @@ namespace Microsoft.Maui.Storage
     {
         const string Section = "SecureStorage";
         public Task<string> GetAsync(string key) => Task.FromResult((string)SettingsFile.Read(Section, key));
+        public Task SetAsync(string key, string value)
+        {
+            SettingsFile.Change(Section, s => s[key] = value);
+            return Task.CompletedTask;
+        }
         public bool Remove(string key)
         {
             bool found = false;
@@ -125,6 +131,7 @@ namespace Microsoft.Maui.Storage
     {
         public static ISecureStorage Default { get; } = new SecureStorageImplementation();
         public static Task<string> GetAsync(string key) => Default.GetAsync(key);
+        public static Task SetAsync(string key, string value) => Default.SetAsync(key, value);
         public static bool Remove(string key) => Default.Remove(key);
     }
 

@@ -94,7 +94,7 @@ namespace Syncfusion.Maui.ListView
 
     public class ListViewScrollView : ScrollView
     {
-        public new event EventHandler<ScrolledEventArgs> Scrolled;
+        public event EventHandler<ScrolledEventArgs> Scrolled;
 
         internal void RaiseScrolled(double y) => Scrolled?.Invoke(this, new ScrolledEventArgs(0, y));
     }
