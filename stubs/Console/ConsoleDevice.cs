@@ -59,7 +59,7 @@ namespace StandIn.Device
             Invoke(() => run(f));
         }
 
-        /// <summary>Answers the open alert, action sheet or prompt (the newest): a button's text, or the prompt's text.</summary>
+        /// <summary>Answers the open alert or prompt (the newest): a button's text, or the prompt's text.</summary>
         public void Answer(string text)
         {
             var d = Dialog.Open.LastOrDefault() ?? throw new ArgumentException("no alert is open");

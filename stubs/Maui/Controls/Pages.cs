@@ -146,12 +146,12 @@ namespace Microsoft.Maui.Controls
 
         public bool SendBackButtonPressed() => OnBackButtonPressed();
 
-        public Task DisplayAlert(string title, string message, string cancel) => Dialog.Show(new Dialog(DialogKind.Alert, title, message, null, cancel, null, null));
+        public Task DisplayAlert(string title, string message, string cancel) => Dialog.Show(new Dialog(DialogKind.Alert, title, message, null, cancel));
         public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
-            => Dialog.Show(new Dialog(DialogKind.Alert, title, message, accept, cancel, null, null)).ContinueWith(t => t.Result == accept, TaskContinuationOptions.ExecuteSynchronously);
+            => Dialog.Show(new Dialog(DialogKind.Alert, title, message, accept, cancel)).ContinueWith(t => t.Result == accept, TaskContinuationOptions.ExecuteSynchronously);
         public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null,
             int maxLength = -1, Keyboard keyboard = null, string initialValue = "")
-            => Dialog.Show(new Dialog(DialogKind.Prompt, title, message, accept, cancel, null, null) { Placeholder = placeholder, InitialValue = initialValue, MaxLength = maxLength });
+            => Dialog.Show(new Dialog(DialogKind.Prompt, title, message, accept, cancel) { Placeholder = placeholder, InitialValue = initialValue, MaxLength = maxLength });
     }
 
     public partial class TemplatedPage : Page { }
@@ -198,18 +198,17 @@ namespace Microsoft.Maui.Controls
         }
     }
 
-    public enum DialogKind { Alert, ActionSheet, Prompt }
+    public enum DialogKind { Alert, Prompt }
 
-    /// <summary>An open alert, action sheet or prompt; the user's answer (the button text, or the prompt's text) completes it.</summary>
+    /// <summary>An open alert or prompt; the user's answer (the button text, or the prompt's text) completes it.</summary>
     public sealed class Dialog
     {
         static readonly List<Dialog> open = new();
         readonly TaskCompletionSource<string> answer = new(TaskCreationOptions.RunContinuationsAsynchronously);
 
-        public Dialog(DialogKind kind, string title, string message, string accept, string cancel, string destruction, string[] buttons)
+        public Dialog(DialogKind kind, string title, string message, string accept, string cancel)
         {
-            Kind = kind; Title = title; Message = message; Accept = accept; Cancel = cancel; Destruction = destruction;
-            Buttons = buttons?.Where(b => b != null).ToArray() ?? Array.Empty<string>();
+            Kind = kind; Title = title; Message = message; Accept = accept; Cancel = cancel;
         }
 
         public DialogKind Kind { get; }
@@ -217,8 +216,6 @@ namespace Microsoft.Maui.Controls
         public string Message { get; }
         public string Accept { get; }
         public string Cancel { get; }
-        public string Destruction { get; }
-        public string[] Buttons { get; }
         public string Placeholder { get; init; }
         public string InitialValue { get; init; }
         public int MaxLength { get; init; } = -1;
@@ -226,9 +223,7 @@ namespace Microsoft.Maui.Controls
         /// <summary>The dialogs waiting for an answer, oldest first.</summary>
         public static IReadOnlyList<Dialog> Open { get { lock (open) return open.ToList(); } }
 
-        public IEnumerable<string> Choices => Kind == DialogKind.ActionSheet
-            ? Buttons.Concat(new[] { Destruction, Cancel }).Where(b => b != null)
-            : new[] { Accept, Cancel }.Where(b => b != null);
+        public IEnumerable<string> Choices => new[] { Accept, Cancel }.Where(b => b != null);
 
         /// <summary>Drops the open dialogs unanswered (their app is gone).</summary>
         public static void Forget() { lock (open) open.Clear(); }
@@ -240,7 +235,7 @@ namespace Microsoft.Maui.Controls
             return d.answer.Task;
         }
 
-        /// <summary>Answers with a button's text (an alert or action sheet) or the text typed (a prompt; the cancel text cancels).</summary>
+        /// <summary>Answers with a button's text (an alert) or the text typed (a prompt; the cancel text cancels).</summary>
         public void Answer(string text)
         {
             text = text?.Trim() ?? "";
