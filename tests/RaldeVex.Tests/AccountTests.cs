@@ -78,10 +78,13 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
-    public void A6_GoogleSignInAndSignUp_ThePickerAsksForTheAccount()
+    public void A6_GoogleSignInAndSignUp_ThePickerAsksForTheAccount_ACancelledPickGivesAnAlert()
     {
         Start();
         Tap("<Log In>");
+        Tap("LOG IN USING GMAIL");
+        Assert.Contains("Could not sign in. Please try again.", Answer("Cancel"));
+        Answer("Ok");
         Assert.Contains("Choose an account", Tap("LOG IN USING GMAIL"));
         Assert.True(OnTabs(Answer("gina@gmail.com")));
         Assert.Equal("gina@gmail.com", CrossFirebaseAuth.Current.CurrentUser.Email);

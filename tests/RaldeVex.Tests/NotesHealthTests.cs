@@ -45,13 +45,26 @@ public class NotesHealthTests : IDisposable
     static List<StrainsModel> Saved(Func<FirebasDataBaseService, Task<List<StrainsModel>>> get) => Task.Run(() => get(Data)).Result;
 
     [Fact]
-    public void A13_OfflineHomeRaisesNoError_AndTheTabsStayUsable()
+    public void A13_OfflineHomeSaysSoAndRaisesNoError_TheTabsStayUsable_BackOnlineHomeLoads_AlsoFromSavesRatedBelowThree()
     {
         Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
         var reported = DeviceLog.Lines.Count;
-        var device = OpenTab("3");
+        var device = AppStart.SkipToTabs();
+        Assert.Contains("There was an issue loading the home page.", device.Screen());
+        device.Answer("Ok");
+        device.Tab("3");
         Assert.Contains("My Strains", device.Screen());
         Assert.DoesNotContain(device.Reports.Skip(reported), r => r.StartsWith("[error]"));
+
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        device.Invoke(async () =>
+        {
+            var strain = await ServiceCollectionUtility.Resolve<ParseManager>().GetCompleteSelectedStrainDataAsync("og kush");
+            strain.ratingscore = 2;
+            await Data.PostSavedStrainAsync(strain);
+        });
+        device.Tab("1");
+        Assert.Contains("[frame]", device.Screen());
     }
 
     [Fact]

@@ -65,5 +65,9 @@ public class GoogleAuthService
                 _tcs.SetException(ex);
             }
         }
+        else
+        {
+            _tcs?.SetCanceled();
+        }
     }
 }

@@ -70,7 +70,7 @@ namespace RaldeVex.Helpers
                 if (savedStrains != null && savedStrains.Any())
                 {
                     await CalculatePreferences(savedStrains);
-                    List<WACounterModel> savedPreferences = JsonConvert.DeserializeObject<List<WACounterModel>>(Preferences.Get("StrainPreferences", null), _settings);
+                    List<WACounterModel> savedPreferences = JsonConvert.DeserializeObject<List<WACounterModel>>(Preferences.Get("StrainPreferences", "[]"), _settings);
                     if (savedPreferences.Any() && savedPreferences.Count >= 4)
                     {
                         strains = await ProvideRelevantStrains(savedPreferences);
@@ -242,14 +242,15 @@ namespace RaldeVex.Helpers
         {
             ExtractStrainInformation(strains);
             CalculateStrainPreferenceCounter();
-            StrainPreferenceList = JsonConvert.DeserializeObject<List<WACounterModel>>(Preferences.Get("StrainPreferences", null), _settings);
-            for (int i = 0; i < SortedCounter.Count; i++)
+            StrainPreferenceList = JsonConvert.DeserializeObject<List<WACounterModel>>(Preferences.Get("StrainPreferences", "[]"), _settings);
+            var counters = SortedCounter.Concat(SortedStrainTypeCounter).ToList();
+            for (int i = 0; i < counters.Count; i++)
             {
-                var index = StrainPreferenceList.FindIndex(x => x.Name == SortedCounter[i].Name);
+                var index = StrainPreferenceList.FindIndex(x => x.Name == counters[i].Name);
                 if (index >= 0)
                     StrainPreferenceList[index].Count = StrainPreferenceList[index].Count + 1;
                 else
-                    StrainPreferenceList.Add(SortedCounter[i]); // added new array element
+                    StrainPreferenceList.Add(counters[i]); // added new array element
             }
 
             Preferences.Set("StrainPreferences", JsonConvert.SerializeObject(StrainPreferenceList));
@@ -263,7 +264,7 @@ namespace RaldeVex.Helpers
                 ExtractStrainInformation(strains);
                 CalculateStrainPreferenceCounter();
                 StrainPreferenceList = JsonConvert.DeserializeObject<List<WACounterModel>>(Preferences.Get("StrainPreferences", null), _settings);
-                foreach (var strain in SortedCounter)
+                foreach (var strain in SortedCounter.Concat(SortedStrainTypeCounter))
                 {
                     var index = StrainPreferenceList.FindIndex(x => x.Name == strain.Name);
                     if (index >= 0)

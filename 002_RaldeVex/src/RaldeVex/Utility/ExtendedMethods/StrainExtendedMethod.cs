@@ -73,7 +73,7 @@ namespace RaldeVex.Utility.ExtendedMethods
         {
             foreach (var (value, index) in conditionsList.Select((value, index) => (value, index)))
             {
-                if (toValuate.Contains(value))
+                if (toValuate != null && toValuate.Contains(value))
                 {
                     counterList[index]++;
                 }

@@ -32,6 +32,8 @@ public partial class DashboardPage : ContentPage
         }
         catch (Exception)
         {
+            loaded = false;
+            await DisplayAlert("Error", "There was an issue loading the home page. Please try again later.", "Ok");
         }
     }
 
