@@ -161,6 +161,13 @@ public class ChatControlTests
         device.Type(Handle("Editor:"), "Noted");
         device.Tap("sendMessageView");
         Assert.Equal(new Note("You", "Noted", notes.Last().When), notes.Last());
+        notes.Insert(0, new("Nancy", "Older history", yesterday.AddDays(-1)));
+        Assert.Equal("Older history", ((TextMessage)chat.Messages[0]).Text);
+        chat.ItemsSource = notes.Take(1);
+        Assert.Equal(new[] { "Older history" }, chat.Messages.Cast<TextMessage>().Select(m => m.Text));
+        chat.ItemsSource = null;
+        Assert.Empty(chat.Messages);
+        Assert.Equal(4, notes.Count);
     }
 
     [Fact]

@@ -1870,7 +1870,7 @@ namespace Syncfusion.Maui.Chat
                     sfChat.ChatListView.LoadMoreTemplate = null;
                     if (!sfChat.ShowTimeBreak)
                     {
-                        sfChat.ChatListView.HeaderTemplate = sfChat.ChatListView.LoadMoreTemplate != null ? sfChat.ChatListView.LoadMoreTemplate : sfChat.ChatListView.CreateLoadMoreTemplate(true);
+                        sfChat.ChatListView.HeaderTemplate = sfChat.LoadMoreTemplate != null ? sfChat.LoadMoreTemplate : sfChat.ChatListView.CreateLoadMoreTemplate(true);
                     }
 
                     sfChat.ChatListView.LoadMoreOption = LoadMoreOption.None;
@@ -2108,9 +2108,10 @@ namespace Syncfusion.Maui.Chat
                     this.isItemsSourceChanging = true;
                     if (e.NewItems != null)
                     {
+                        int index = e.NewStartingIndex;
                         foreach (var item in e.NewItems)
                         {
-                            this.Messages.Add(this.ItemsSourceConverter.ConvertToChatMessage(item, this));
+                            this.Messages.Insert(index++, this.ItemsSourceConverter.ConvertToChatMessage(item, this));
                         }
                     }
 
@@ -2139,7 +2140,7 @@ namespace Syncfusion.Maui.Chat
                     this.isItemsSourceChanging = false;
                     break;
                 case NotifyCollectionChangedAction.Reset:
-                    var itemsSource = this.ItemsSource as IList;
+                    var itemsSource = this.dataSource.DisplayItems;
                     if (itemsSource.Count == 0 && Messages.Count != 0)
                     {
                         Messages.Clear();
