@@ -273,15 +273,29 @@ public class ChatControlTests
         using var server = new System.Net.HttpListener { Prefixes = { url } };
         server.Start();
         int bareFetches = 0;
+        var newServed = new TaskCompletionSource();
         _ = Task.Run(async () =>
         {
             while (server.IsListening)
             {
                 var context = await server.GetContextAsync();
-                var bare = context.Request.Url.AbsolutePath.EndsWith("/bare") && Interlocked.Increment(ref bareFetches) > 0;
-                var page = System.Text.Encoding.UTF8.GetBytes(bare ? "<html></html>" : $"<html><head><title>Trip notes</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
-                context.Response.OutputStream.Write(page);
-                context.Response.Close();
+                var path = context.Request.Url.AbsolutePath;
+                var bare = path.EndsWith("/bare") && Interlocked.Increment(ref bareFetches) > 0;
+                var title = path.EndsWith("/old") ? "Old page" : path.EndsWith("/new") ? "New page" : "Trip notes";
+                var page = System.Text.Encoding.UTF8.GetBytes(bare ? "<html></html>" : $"<html><head><title>{title}</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
+                _ = Task.Run(async () =>
+                {
+                    if (path.EndsWith("/old"))
+                    {
+                        await newServed.Task;
+                        await Task.Delay(200);
+                    }
+
+                    context.Response.OutputStream.Write(page);
+                    context.Response.Close();
+                    if (path.EndsWith("/new"))
+                        newServed.TrySetResult();
+                });
             }
         });
         Show();
@@ -298,6 +312,28 @@ public class ChatControlTests
         device.Invoke(() => messages.Add(new HyperlinkMessage { Author = bot, Url = url + "bare" }));
         Assert.Equal(1, bareFetches);
         Assert.Equal(2, Regex.Matches(Screen, "Trip notes").Count);
+
+        // Bubbles given another message (as the list recycles them) while their first page loads show the new page only.
+        device.Invoke(() =>
+        {
+            messages.Add(new HyperlinkMessage { Author = bot, Url = url + "old" });
+            messages.Add(new HyperlinkMessage { Author = me, Url = url + "old" });
+            foreach (var bubble in Below(chat).Where(e => e is HyperlinkMessageTemplate or OutgoingHyperlinkMessageTemplate).ToList())
+                if (((IHyperlinkMessage)bubble.BindingContext).Url.EndsWith("old"))
+                    bubble.BindingContext = new HyperlinkMessage { Author = bot, Url = url + "new" };
+        });
+        Assert.Equal(2, Regex.Matches(Screen, "New page").Count);
+        Assert.DoesNotContain("Old page", Screen);
+
+        // A message type of one's own that implements the hyperlink interface opens too.
+        device.Invoke(() => messages.Add(new OwnLink { Author = bot, Url = url + "own" }));
+        device.Tap(Handle(url + "own"));
+        Assert.Contains("[launcher] " + url + "own", device.Reports);
+    }
+
+    class OwnLink : TextMessage, IHyperlinkMessage
+    {
+        public string Url { get; set; }
     }
 
     [Fact]

@@ -42,6 +42,17 @@ namespace Microsoft.Maui.ApplicationModel
             if (IsMainThread) action();
             else UiLoop.Main.Post(_ => action(), null);
         }
+
+        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
+        {
+            var result = new TaskCompletionSource<T>();
+            BeginInvokeOnMainThread(() =>
+            {
+                try { result.SetResult(func()); }
+                catch (Exception e) { result.SetException(e); }
+            });
+            return result.Task;
+        }
     }
 
     public enum BrowserLaunchMode { SystemPreferred, External }

@@ -59,6 +59,11 @@ namespace Syncfusion.Maui.Chat.Internals
                 using (var client = new HttpClient())
                 {
                     var response = await client.GetAsync(message.Url);
+                    if (this.BindingContext != message)
+                    {
+                        return;
+                    }
+
                     if (response.IsSuccessStatusCode)
                     {
                         string responseFromServer = await response.Content.ReadAsStringAsync();
@@ -71,16 +76,24 @@ namespace Syncfusion.Maui.Chat.Internals
                         {
                             this.HideLinkDetails(message);
                         }
+                        else
+                        {
+                            this.linkDetailsBorder.IsVisible = true;
+                        }
                     }
                     else
                     {
                         System.Console.WriteLine($"HTTP request failed with status code: {response.StatusCode}");
+                        this.HideLinkDetails(message);
                     }
                 }
             }
             catch (Exception)
             {
-                this.HideLinkDetails(message);
+                if (this.BindingContext == message)
+                {
+                    this.HideLinkDetails(message);
+                }
             }
         }
 
@@ -98,7 +111,7 @@ namespace Syncfusion.Maui.Chat.Internals
             if (match.Success)
                 return match.Groups[2].Value;
             else
-                return this.linkTitle.Text;
+                return MainThread.InvokeOnMainThreadAsync(() => this.linkTitle.Text).Result;
         }
 
         private string GetLinkTitle(string htmlCode)
@@ -109,8 +122,11 @@ namespace Syncfusion.Maui.Chat.Internals
                 return match.Groups[1].Value;
             else
             {
-                this.linkTitle.IsVisible = true;
-                return this.linkTitle.Text;
+                return MainThread.InvokeOnMainThreadAsync(() =>
+                {
+                    this.linkTitle.IsVisible = true;
+                    return this.linkTitle.Text;
+                }).Result;
             }
         }
 
@@ -118,15 +134,15 @@ namespace Syncfusion.Maui.Chat.Internals
         {
             Regex urlRegex = new Regex("<meta property=\"og:image\".*? content=\"(.*?)\"", RegexOptions.IgnoreCase);
             Match match = urlRegex.Match(url);
-            if (match.Success)
-                return Microsoft.Maui.Controls.ImageSource.FromUri(new Uri(match.Groups[1].Value));
+            if (match.Success && Uri.TryCreate(match.Groups[1].Value, UriKind.Absolute, out Uri imageUri))
+                return Microsoft.Maui.Controls.ImageSource.FromUri(imageUri);
             else
                 return null;
         }
 
         private void OnMessageHyperLinkTapped(object sender, TappedEventArgs e)
         {
-            HyperlinkMessage message = this.BindingContext as HyperlinkMessage;
+            IHyperlinkMessage message = this.BindingContext as IHyperlinkMessage;
             Launcher.OpenAsync(new Uri(message.Url));
         }
     }
