@@ -378,5 +378,18 @@ public class ChatControlTests
         Assert.Equal(new[] { "05 January 2027", "9:30 AM", new DateTime(2027, 2, 1).ToString().Split(' ')[0] }, replies.Select(m => m.Text));
         Assert.True(replies[0] is DatePickerMessage && replies[1] is TimePickerMessage && replies[2] is CalendarMessage);
         Assert.Contains("05 January 2027", Screen);
+
+        // A culture that does not write its dates with slashes.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            device.Invoke(() => messages.Add(new CalendarMessage { Author = bot, Text = "And back?" }));
+            calendar = Handle("Entry: (yyyy-MM-dd)");
+            device.Type(calendar, "2027-02-01");
+            device.Send(calendar);
+            Assert.Equal("01.02.2027", ((TextMessage)messages.Last()).Text);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Syncfusion.Maui.Calendar;
@@ -42,13 +43,14 @@ namespace Syncfusion.Maui.Chat.Internals
         {
             if (BindingContext is CalendarMessage calendarMessage)
             {
-                string[] dateParts = e.NewValue?.ToString()?.Split("/", StringSplitOptions.None);
+                string separator = CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator;
+                string[] dateParts = e.NewValue?.ToString()?.Split(separator, StringSplitOptions.None);
                 if (dateParts == null || dateParts.Length < 3)
                 {
                     return;
                 }
 
-                string selectedDate = dateParts[0] + "/" + dateParts[1] + "/" + dateParts[2].Split(" ", StringSplitOptions.None)[0];
+                string selectedDate = dateParts[0] + separator + dateParts[1] + separator + dateParts[2].Split(" ", StringSplitOptions.None)[0];
                 if (!Chat.RaiseSendButtonCommand(selectedDate, "CalendarInputMessage"))
                 {
                     calendarMessage.IsMessageContentHiddenAfterSelection = calendarMessage.HideAfterSelection;
