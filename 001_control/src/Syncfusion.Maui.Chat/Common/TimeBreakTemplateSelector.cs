@@ -122,14 +122,16 @@ namespace Syncfusion.Maui.Chat
                 dateTime2 = DateTime.ParseExact(groupResult!.Key.ToString()!, "d/M/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
 
-            if (DateTime.Compare(dateTime1, dateTime2) >= 0)
+            if (DateTime.Compare(dateTime1, dateTime2) > 0)
             {
                 return SortDirection == System.ComponentModel.ListSortDirection.Ascending ? 1 : -1;
             }
-            else
+            else if (DateTime.Compare(dateTime1, dateTime2) < 0)
             {
                 return SortDirection == System.ComponentModel.ListSortDirection.Ascending ? -1 : 1;
             }
+
+            return 0;
         }
         #endregion
     }

@@ -17,7 +17,7 @@ namespace Syncfusion.Maui.Chat
         /// The selected date message property.
         /// </summary>
         public static readonly BindableProperty SelectedDateProperty =
-            BindableProperty.Create(nameof(SelectedDate), typeof(DateTime), typeof(CalendarMessage), DateTime.Now, defaultBindingMode: BindingMode.TwoWay);
+            BindableProperty.Create(nameof(SelectedDate), typeof(DateTime), typeof(DatePickerMessage), DateTime.Now, defaultBindingMode: BindingMode.TwoWay);
 
         /// <summary>
         /// Gets or sets the selected date in the date picker.
