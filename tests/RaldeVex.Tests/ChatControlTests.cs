@@ -161,6 +161,13 @@ public class ChatControlTests
         device.Type(Handle("Editor:"), "Noted");
         device.Tap("sendMessageView");
         Assert.Equal(new Note("You", "Noted", notes.Last().When), notes.Last());
+        notes.Insert(0, new("Nancy", "Older history", yesterday.AddDays(-1)));
+        Assert.Equal("Older history", ((TextMessage)chat.Messages[0]).Text);
+        chat.ItemsSource = notes.Take(1);
+        Assert.Equal(new[] { "Older history" }, chat.Messages.Cast<TextMessage>().Select(m => m.Text));
+        chat.ItemsSource = null;
+        Assert.Empty(chat.Messages);
+        Assert.Equal(4, notes.Count);
     }
 
     [Fact]
@@ -266,15 +273,29 @@ public class ChatControlTests
         using var server = new System.Net.HttpListener { Prefixes = { url } };
         server.Start();
         int bareFetches = 0;
+        var newServed = new TaskCompletionSource();
         _ = Task.Run(async () =>
         {
             while (server.IsListening)
             {
                 var context = await server.GetContextAsync();
-                var bare = context.Request.Url.AbsolutePath.EndsWith("/bare") && Interlocked.Increment(ref bareFetches) > 0;
-                var page = System.Text.Encoding.UTF8.GetBytes(bare ? "<html></html>" : $"<html><head><title>Trip notes</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
-                context.Response.OutputStream.Write(page);
-                context.Response.Close();
+                var path = context.Request.Url.AbsolutePath;
+                var bare = path.EndsWith("/bare") && Interlocked.Increment(ref bareFetches) > 0;
+                var title = path.EndsWith("/old") ? "Old page" : path.EndsWith("/new") ? "New page" : "Trip notes";
+                var page = System.Text.Encoding.UTF8.GetBytes(bare ? "<html></html>" : $"<html><head><title>{title}</title><meta name=\"description\" content=\"Where to go next\"><meta property=\"og:image\" content=\"{url}map.png\"></head></html>");
+                _ = Task.Run(async () =>
+                {
+                    if (path.EndsWith("/old"))
+                    {
+                        await newServed.Task;
+                        await Task.Delay(200);
+                    }
+
+                    context.Response.OutputStream.Write(page);
+                    context.Response.Close();
+                    if (path.EndsWith("/new"))
+                        newServed.TrySetResult();
+                });
             }
         });
         Show();
@@ -291,6 +312,28 @@ public class ChatControlTests
         device.Invoke(() => messages.Add(new HyperlinkMessage { Author = bot, Url = url + "bare" }));
         Assert.Equal(1, bareFetches);
         Assert.Equal(2, Regex.Matches(Screen, "Trip notes").Count);
+
+        // Bubbles given another message (as the list recycles them) while their first page loads show the new page only.
+        device.Invoke(() =>
+        {
+            messages.Add(new HyperlinkMessage { Author = bot, Url = url + "old" });
+            messages.Add(new HyperlinkMessage { Author = me, Url = url + "old" });
+            foreach (var bubble in Below(chat).Where(e => e is HyperlinkMessageTemplate or OutgoingHyperlinkMessageTemplate).ToList())
+                if (((IHyperlinkMessage)bubble.BindingContext).Url.EndsWith("old"))
+                    bubble.BindingContext = new HyperlinkMessage { Author = bot, Url = url + "new" };
+        });
+        Assert.Equal(2, Regex.Matches(Screen, "New page").Count);
+        Assert.DoesNotContain("Old page", Screen);
+
+        // A message type of one's own that implements the hyperlink interface opens too.
+        device.Invoke(() => messages.Add(new OwnLink { Author = bot, Url = url + "own" }));
+        device.Tap(Handle(url + "own"));
+        Assert.Contains("[launcher] " + url + "own", device.Reports);
+    }
+
+    class OwnLink : TextMessage, IHyperlinkMessage
+    {
+        public string Url { get; set; }
     }
 
     [Fact]
@@ -335,5 +378,18 @@ public class ChatControlTests
         Assert.Equal(new[] { "05 January 2027", "9:30 AM", new DateTime(2027, 2, 1).ToString().Split(' ')[0] }, replies.Select(m => m.Text));
         Assert.True(replies[0] is DatePickerMessage && replies[1] is TimePickerMessage && replies[2] is CalendarMessage);
         Assert.Contains("05 January 2027", Screen);
+
+        // A culture that does not write its dates with slashes.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            device.Invoke(() => messages.Add(new CalendarMessage { Author = bot, Text = "And back?" }));
+            calendar = Handle("Entry: (yyyy-MM-dd)");
+            device.Type(calendar, "2027-02-01");
+            device.Send(calendar);
+            Assert.Equal("01.02.2027", ((TextMessage)messages.Last()).Text);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }
