@@ -100,6 +100,7 @@ namespace RaldeVex.ViewModel.Strains
             }
             catch (Exception)
             {
+                Services.Messaging.MessagingService.ShowMessage("Error", "Try selecting your strain again.");
             }
         }
 

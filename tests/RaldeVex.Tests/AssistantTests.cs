@@ -21,7 +21,7 @@ public class AssistantTests
     static TextMessage Last(ElvoTorAssistantViewModel vm) => (TextMessage)vm.Messages.Last();
 
     [Fact]
-    public void A33_AskTheAssistant_SuggestionsOpenTheStrain_NoMatchHasNone_ServiceDownStaysUsable()
+    public void A33_AskTheAssistant_SuggestionsOpenTheStrain_NoMatchHasNone_ServiceDownSaysSoAndStaysUsable()
     {
         var server = RecommendationServer.StartAt(FirebaseConstants.StrainRecommendationLink);
         var device = AppStart.Start();
@@ -54,7 +54,9 @@ public class AssistantTests
         device.Type("typingAreaView", "pain relief");
         device.Tap("sendMessageView");
         Assert.IsType<ElvoTorAssistantPage>(device.CurrentPage);
-        Assert.Equal(count + 1, vm.Messages.Count);
-        Assert.Equal("pain relief", Last(vm).Text);
+        Assert.Equal(count + 2, vm.Messages.Count);
+        Assert.Equal("pain relief", ((TextMessage)vm.Messages[^2]).Text);
+        Assert.Contains("Please try again.", Last(vm).Text);
+        Assert.False(vm.ShowTypingIndicator);
     }
 }

@@ -1,5 +1,6 @@
 using elvotor;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
 using Plugin.Firebase.Auth;
 using RaldeVex.Services.Firebase.Database;
 using Xunit;
@@ -31,7 +32,7 @@ public class DataTests : IDisposable
     }
 
     [Fact]
-    public async Task SignedIn_StrainIsSavedInTheAccount_AndListedFromTheCacheOffline()
+    public async Task SignedIn_StrainIsSavedInTheAccount_AndListedFromTheCacheOffline_AlsoPastItsLifetime()
     {
         var service = await SignedInService("grower@example.com");
         var strain = await parse.GetCompleteSelectedStrainDataAsync("sour diesel");
@@ -41,6 +42,12 @@ public class DataTests : IDisposable
         Assert.DoesNotContain(await App.Database.GetItemsAsync(), s => s.name2 == "sour diesel");
 
         Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
+        Assert.Contains(await service.GetStrainsAsync(), s => s.Shortname == "Sour Diesel");
+        // A cache entry past its lifetime still lists them offline.
+        var file = Path.Combine(folder, "cache", "entities", "SavedStrains.json");
+        var entry = JObject.Parse(File.ReadAllText(file));
+        entry["CreatedAt"] = DateTimeOffset.UtcNow.AddDays(-30);
+        File.WriteAllText(file, entry.ToString());
         Assert.Contains(await service.GetStrainsAsync(), s => s.Shortname == "Sour Diesel");
         Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
 

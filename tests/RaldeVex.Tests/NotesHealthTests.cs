@@ -49,8 +49,14 @@ public class NotesHealthTests : IDisposable
     {
         Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
         var reported = DeviceLog.Lines.Count;
-        var device = AppStart.SkipToTabs();
-        Assert.Contains("There was an issue loading the home page.", device.Screen());
+        AppStart.PastOnboarding();
+        var device = AppStart.Start();
+        device.Tap("SkipForNowLabel");
+        device.Answer("Accept");
+        device.Answer("Accept");
+        // The sign-up hint and, when its load has failed, the home page's alert: answered both.
+        Assert.True(SpinWait.SpinUntil(() => { device.RunUntilIdle(); return Dialog.Open.Any(d => d.ToString().Contains("There was an issue loading the home page.")); }, TimeSpan.FromSeconds(5)));
+        device.Answer("Ok");
         device.Answer("Ok");
         device.Tab("3");
         Assert.Contains("My Strains", device.Screen());
@@ -195,12 +201,17 @@ public class NotesHealthTests : IDisposable
     }
 
     [Fact]
-    public void A29_QuickAddFindsStrainsConditionsAndSymptoms_ThenSavesTheNote()
+    public void A29_QuickAddFindsStrainsConditionsAndSymptoms_OfflineRaisesNoError_ThenSavesTheNote()
     {
         var device = OpenTab("4");
         Tap(device, "plusicon");
         device.Type("MainSearchBar", "blue");
         Assert.Contains("Strains", device.Screen());
+        var reported = DeviceLog.Lines.Count;
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
+        device.Type("MainSearchBar", "kush");
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        Assert.DoesNotContain(device.Reports.Skip(reported), r => r.StartsWith("[error]"));
         device.Type("MainSearchBar", "pain");
         var screen = device.Screen();
         Assert.True(screen.IndexOf("Symptoms") < screen.IndexOf("| Pain") && screen.IndexOf("Conditions") < screen.IndexOf("Phantom Limb Pain"), screen);

@@ -183,9 +183,12 @@ public class StrainTests
     }
 
     [Fact]
-    public void A17_FilterByAnEffectListsOnlyTheStrainsWithIt_ResetUnticksAll_TheFilterPageWaitsForTheUserOnly()
+    public void A17_FilterByAnEffectListsOnlyTheStrainsWithIt_ResetUnticksAll_TheFilterPageWaitsForTheUserOnly_ApplyingNothingThenBackLeavesTheFilterUsable()
     {
         device.Tab("2");
+        device.Tap("filter");
+        device.Tap("apply");
+        device.Back();
         var watch = Stopwatch.StartNew();
         device.Tap("filter");
         device.Tap(Handle("Sleepy"));
@@ -204,7 +207,7 @@ public class StrainTests
     }
 
     [Fact]
-    public void A18_AToZListsAllStrainsByLetter_LoadMoreRepeatsNone_ATapOpensOne()
+    public void A18_AToZListsAllStrainsByLetter_LoadMoreRepeatsNone_OfflineRaisesNoError_ATapOpensOne()
     {
         device.Tab("2");
         device.Tap("az");
@@ -214,6 +217,11 @@ public class StrainTests
         var strains = Rows.Where(r => r.Contains(" | ")).ToList();
         Assert.Equal(15, strains.Distinct().Count());
         Assert.Equal(15, strains.Count);
+        var reported = DeviceLog.Lines.Count;
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", "1");
+        device.Tap(Handle("Load More Items"));
+        Environment.SetEnvironmentVariable("RALDEVEX_OFFLINE", null);
+        Assert.DoesNotContain(device.Reports.Skip(reported), r => r.StartsWith("[error]"));
         device.Tap(Handle("Blue Dream"));
         Assert.Contains("=== < Blue Dream ===", Screen);
     }

@@ -4,16 +4,19 @@ namespace elvotor.Controls
 {
     public class BorderlessEntry : Entry
     {
-        public BorderlessEntry()
+        static BorderlessEntry()
         {
             RemoveiOSBorder();
         }
 
-        private void RemoveiOSBorder()
+        private static void RemoveiOSBorder()
         {
             EntryHandler.Mapper.AppendToMapping("iOSBorder", (handler, view) =>
             {
 #if IOS || MACCATALYST
+                                    if (view is not BorderlessEntry)
+                                        return;
+
                                     // Remove iOS Border
                                     handler.PlatformView.BackgroundColor = UIKit.UIColor.Clear;
                                     handler.PlatformView.Layer.BorderWidth = 0;

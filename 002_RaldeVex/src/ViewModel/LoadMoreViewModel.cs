@@ -54,7 +54,7 @@ namespace elvotor.ViewModel
                 await Task.Delay(1000);
                 int index = Strains!.Count;
                 int count = (index + LoadQuantity) >= totalItems ? totalItems - index : LoadQuantity;
-                AddStrains(index, count);
+                await AddStrains(index, count);
             }
 			catch
 			{
@@ -66,7 +66,7 @@ namespace elvotor.ViewModel
 			}
 		}
 
-        async void AddStrains(int index, int count)
+        async Task AddStrains(int index, int count)
         {
             foreach (var strain in await _parseManager.GetCompleteIndexStrainListDataAsync(index, count))
             {

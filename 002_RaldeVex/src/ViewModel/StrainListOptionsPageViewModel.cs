@@ -89,7 +89,7 @@ public partial class StrainListOptionsPageViewModel : ObservableObject
     [RelayCommand]
     async Task FilterButton()
     {
-        _filterButtonTapped = true;
+        _filterButtonTapped = PreferenceChanged;
 
         if (PreferenceChanged)
         {
@@ -149,7 +149,7 @@ public partial class StrainListOptionsPageViewModel : ObservableObject
 
     void UpdateButton()
     {
-        ButtonText = MatchList.Count > 0 && (MatchList.Count <= 0)
+        ButtonText = FilterStrainList.Count == 0
             ? "Apply"
             : MatchList.Count == 0
                 ? "Apply (No Results)"

@@ -53,6 +53,8 @@ namespace Microsoft.Maui.ApplicationModel
             });
             return result.Task;
         }
+
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => InvokeOnMainThreadAsync<Task>(funcTask).Unwrap();
     }
 
     public enum BrowserLaunchMode { SystemPreferred, External }

@@ -112,17 +112,10 @@ namespace RaldeVex.Helpers
         {
             try
             {
-                var serviceaccount = new DialogFlowKeyConstant();
-                string privateKey = serviceaccount.Private_key;
-
-                var cred = new ServiceAccountCredential(
-                       new ServiceAccountCredential.Initializer(serviceaccount.Client_email)
-                       {
-                           User = serviceaccount.Client_email,
-                           Scopes = new[] { "https://www.googleapis.com/auth/cloud-platform" }
-
-                       }.FromPrivateKey(privateKey));
-                return await cred.GetAccessTokenForRequestAsync();
+                // The service account comes from the environment (GOOGLE_APPLICATION_CREDENTIALS), never from the app's code.
+                var cred = (await GoogleCredential.GetApplicationDefaultAsync())
+                       .CreateScoped("https://www.googleapis.com/auth/cloud-platform");
+                return await cred.UnderlyingCredential.GetAccessTokenForRequestAsync();
             }
             catch (Exception ex)
             {

@@ -87,7 +87,10 @@ namespace RaldeVex.ViewModel.Strains
 
         private async Task<bool> LoadCompleteSingleOilAsync()
         {
-            var completeList = await parser.GetCompleteSingleOilAsync(SearchTerm);
+            var searchTerm = SearchTerm;
+            var completeList = await parser.GetCompleteSingleOilAsync(searchTerm);
+            if (searchTerm != SearchTerm)
+                return false;
             Strains = new ObservableCollection<StrainsModel>(completeList);
             return true;
         }

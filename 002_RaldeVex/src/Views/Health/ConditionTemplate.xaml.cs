@@ -76,6 +76,7 @@ public partial class ConditionTemplate : ContentPage
         }
         catch (Exception)
         {
+            await DisplayAlert("Error", "Try selecting your strain again.", "Ok");
         }
         listView.SelectedItem = null;
     }

@@ -123,7 +123,7 @@ public partial class SymptomTemplate : ContentPage
         }
         catch (Exception)
         {
-
+            await DisplayAlert("Error", "Try selecting your strain again.", "Ok");
 
         }
 

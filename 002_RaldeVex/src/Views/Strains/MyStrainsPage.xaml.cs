@@ -158,7 +158,7 @@ public partial class MyStrainsPage : ContentPage
         }
         catch (Exception )
         {
-            
+            await DisplayAlert("Error", "There was an issue deleting the strain. Please try again later.", "Ok");
         }
     }
 }

@@ -106,7 +106,7 @@ public partial class StrainsTemplate : ContentPage
 
     private async void SaveStrain()
     {
-        StrainsModel bindingcontext = ((StrainsModel)BindingContext);
+        StrainsModel bindingcontext = viewModel.Strain;
 
         save.Source = save.Source.ToString().Contains("saveicon.png") ?
             "saveicon_filled.png" : "saveicon.png";
@@ -150,7 +150,7 @@ public partial class StrainsTemplate : ContentPage
 
     private async Task<bool> CheckIsBookmarked()
     {
-        StrainsModel bindingcontext = ((StrainsModel)BindingContext);
+        StrainsModel bindingcontext = viewModel.Strain;
         List<StrainsModel> strainlist = await _firebaseService.GetStrainsAsync();
         if (strainlist.Exists(x => x.Shortname == bindingcontext.Shortname))
         {
@@ -168,7 +168,7 @@ public partial class StrainsTemplate : ContentPage
     {
         try
         {
-            StrainsModel bindingcontext = (StrainsModel)BindingContext;
+            StrainsModel bindingcontext = viewModel.Strain;
             List<StrainsModel> strainlist = await _firebaseService.GetStrainsAsync();
 
             var notepage = new MyNoteEdit(bindingcontext);
@@ -192,7 +192,7 @@ public partial class StrainsTemplate : ContentPage
 
     private async void Share_Clicked()
     {
-        StrainsModel strain = (StrainsModel)BindingContext;
+        StrainsModel strain = viewModel.Strain;
         string appOpenUrl = PlatformHelper.AppStoreLink;
 
         ShareTextRequest request = new ShareTextRequest

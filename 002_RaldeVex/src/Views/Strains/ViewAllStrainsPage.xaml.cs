@@ -56,6 +56,7 @@ public partial class ViewAllStrainsPage : ContentPage
         {
             await MopupService.Instance.PushAsync(new LoadingPage());
 
+            listView.DataSource.GroupDescriptors.Clear();
             listView.DataSource.GroupDescriptors.Add(new GroupDescriptor()
             {
                 PropertyName = "StrainName",

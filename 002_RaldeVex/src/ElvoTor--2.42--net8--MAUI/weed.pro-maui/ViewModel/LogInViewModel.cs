@@ -42,7 +42,7 @@ namespace RaldeVex.ViewModel
                     return;
                 }
 
-                var successLogin = await _firebase.LoginWithEmailAndPassword(Email, Password.Trim());
+                var successLogin = await _firebase.LoginWithEmailAndPassword(Email.Trim(), Password);
                 if (successLogin)
                 {
                     Services.Navigation.NavigationService.ReplaceCurrentMainPage(new AppShell());

@@ -4,14 +4,16 @@ namespace RaldeVex.Services.Messaging
 {
     static class LoadingService
     {
+        static IProgressDialog loader;
+
         public static void ShowLoader(string message = "Loading...")
         {
-            UserDialogs.Instance.Loading(message);
+            loader = UserDialogs.Instance.Loading(message);
         }
 
         public static void HideLoader()
         {
-            UserDialogs.Instance.Loading(null, null, null, false);
+            loader?.Hide();
         }
     }
 }

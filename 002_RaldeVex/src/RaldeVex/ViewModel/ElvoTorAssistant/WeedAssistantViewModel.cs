@@ -97,7 +97,13 @@ namespace RaldeVex.ViewModel.ElvoTorAssistant
 
             catch (Exception ex)
             {
-                
+                ShowTypingIndicator = false;
+                Messages.Add(new TextMessage
+                {
+                    Author = Asssistant,
+                    Text = "Sorry, I couldn't answer that right now. Please try again.",
+                    DateTime = DateTime.Now
+                });
             }
         }
         public async Task<bool> StrainInSuggestion(string message)

@@ -36,6 +36,8 @@ public partial class QuickStrainAddPage : ContentPage
             {
                 NoIndexlistView.IsVisible = true;
                 var searchResults = await _parseManager.GetCompleteSingleOilAsync(searchBarText);
+                if (searchBarText != MainSearchBar.Text)
+                    return;
                 NoIndexlistView.ItemsSource = new ObservableCollection<StrainsModel>(searchResults);
             }
         }

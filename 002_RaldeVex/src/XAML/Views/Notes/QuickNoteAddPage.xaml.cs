@@ -34,9 +34,11 @@ public partial class QuickNoteAddPage : ContentPage
             }
             else
             {
-                MainThread.BeginInvokeOnMainThread(async () =>
+                await MainThread.InvokeOnMainThreadAsync(async () =>
                 {
                     ObservableCollection<Grouping<object, StrainsModel>> items = await parse.GetConditionsSymptomsStrains(keyword);
+                    if (keyword != MainSearchBar.Text)
+                        return;
                     listView.IsVisible = true;
                     listView.ItemsSource = items;
                 });
@@ -118,6 +120,7 @@ public partial class QuickNoteAddPage : ContentPage
         }
         catch (Exception)
         {
+            await DisplayAlert("Notes", "There was an issue loading the notes page. Please try again later.", "Ok");
         }
     }
 

@@ -62,7 +62,7 @@ namespace RaldeVex.Services.Firebase.Database
             {
                 var cacheSavedStrains =
                     await cache.GetCacheEntityAsync<List<StrainsModel>>(CacheConstants.SavedStrainsKey,
-                        InternetConnectionService.IsConnected);
+                        !InternetConnectionService.IsConnected);
 
                 if (!isLoggedIn || (!InternetConnectionService.IsConnected && cacheSavedStrains != null))
                 {
@@ -138,6 +138,11 @@ namespace RaldeVex.Services.Firebase.Database
                         .OnceAsync<StrainsModel>();
 
             var sv = saved.FirstOrDefault(s => s.Object.name2 == strainToDelete.name2);
+
+            if (sv == null)
+            {
+                return;
+            }
 
             await firebaseClient!.Child("SavedStrains")
                         .Child(userId)
