@@ -1913,12 +1913,11 @@ namespace Syncfusion.Maui.Chat
 
                 if ((bool)newValue)
                 {
-                    sfChat.ChatListView.TotalExtent = (double)sfChat.ChatListView.VisualContainer.TotalExtent;
+                    sfChat.ChatListView.TotalExtent = sfChat.ChatListView.VisualContainer.TotalExtent;
                 }
                 else
                 {
-                    double currentScrollOffsetY = sfChat.ChatListView.VisualContainer.TotalExtent;
-                    sfChat.currentScrollY = currentScrollOffsetY - sfChat.ChatListView.TotalExtent;
+                    sfChat.currentScrollY = sfChat.ChatListView.VisualContainer.TotalExtent - sfChat.ChatListView.TotalExtent;
                     sfChat.ChatListView.ScrollTo(sfChat.currentScrollY, true);
                 }
             }
@@ -2226,8 +2225,7 @@ namespace Syncfusion.Maui.Chat
                 }
                 else if (this.AttachmentButtonClicked != null)
                 {
-                    var eventArgs = new EventArgs();
-                    this.AttachmentButtonClicked(this, eventArgs);
+                    this.AttachmentButtonClicked(this, new EventArgs());
                 }
             }
         }
@@ -2239,32 +2237,32 @@ namespace Syncfusion.Maui.Chat
 
         internal virtual bool RaiseSendButtonCommand(string text, string messageType=null)
         {
-            TextMessage eventArgs;
+            TextMessage message;
             if (messageType == "TimePickerInputMessage")
             {
-                eventArgs = new TimePickerMessage() { IsTimePickerInput = true };
+                message = new TimePickerMessage() { IsTimePickerInput = true };
             }
             else if (messageType == "DatePickerInputMessage")
             {
-                eventArgs = new DatePickerMessage() { IsDatePickerInput = true };
+                message = new DatePickerMessage() { IsDatePickerInput = true };
             }
             else if (messageType == "CalendarInputMessage")
             {
-                eventArgs = new CalendarMessage() { IsCalendarInput=true };
+                message = new CalendarMessage() { IsCalendarInput=true };
             }
             else
             {
-                eventArgs = new TextMessage();
+                message = new TextMessage();
             }
 
-            eventArgs.Author = this.CurrentUser;
-            eventArgs.DateTime = DateTime.Now;
-            eventArgs.Text = text;
+            message.Author = this.CurrentUser;
+            message.DateTime = DateTime.Now;
+            message.Text = text;
 
             if (this.SendMessageCommand != null || this.SendMessage != null)
             {
                 var sendMessageEventArgs = new SendMessageEventArgs();
-                sendMessageEventArgs.Message = eventArgs;
+                sendMessageEventArgs.Message = message;
                 sendMessageEventArgs.Handled = false;
 
                 if (this.SendMessageCommand != null && this.SendMessageCommand.CanExecute(sendMessageEventArgs))
@@ -2272,7 +2270,7 @@ namespace Syncfusion.Maui.Chat
                     this.SendMessageCommand.Execute(sendMessageEventArgs);
                     if (!sendMessageEventArgs.Handled)
                     {
-                        this.Messages.Add(eventArgs);
+                        this.Messages.Add(message);
                         this.Editor.Text = string.Empty;
                     }
                 }
@@ -2281,13 +2279,13 @@ namespace Syncfusion.Maui.Chat
                     this.SendMessage(this, sendMessageEventArgs);
                     if (!sendMessageEventArgs.Handled)
                     {
-                        this.Messages.Add(eventArgs);
+                        this.Messages.Add(message);
                         this.Editor.Text = string.Empty;
                     }
                 }
                 else
                 {
-                    this.Messages.Add(eventArgs);
+                    this.Messages.Add(message);
                     this.Editor.Text = string.Empty;
                 }
 
@@ -2295,7 +2293,7 @@ namespace Syncfusion.Maui.Chat
             }
             else
             {
-                this.Messages.Add(eventArgs);
+                this.Messages.Add(message);
                 this.Editor.Text = string.Empty;
                 return false;
             }
@@ -2371,7 +2369,7 @@ namespace Syncfusion.Maui.Chat
             }
         }
 
-        internal void RaiseCardTapped(ICardMessage cardMessage, Card selectedCard, CardButton cardButton, SfGrid actualMessageBorder)
+        internal void RaiseCardTapped(ICardMessage cardMessage, Card selectedCard, CardButton cardButton, SfGrid cardMessageContainer)
         {
             if (this.CardCommand != null || this.CardTapped != null)
             {
@@ -2388,12 +2386,12 @@ namespace Syncfusion.Maui.Chat
 
                 if (!cardItemTappedEventArgs.Handled)
                 {
-                    this.CardTappedHandler(cardButton, selectedCard, cardMessage, actualMessageBorder);
+                    this.CardTappedHandler(cardButton, selectedCard, cardMessage, cardMessageContainer);
                 }
             }
             else
             {
-                this.CardTappedHandler(cardButton, selectedCard, cardMessage, actualMessageBorder);
+                this.CardTappedHandler(cardButton, selectedCard, cardMessage, cardMessageContainer);
             }
         }
 
@@ -2438,10 +2436,10 @@ namespace Syncfusion.Maui.Chat
         {
             if (this.Scrolled != null)
             {
-                var chatScorlledEventArgs = new ChatScrolledEventArgs(scrollValues.ScrollX, scrollValues.ScrollY);
-                chatScorlledEventArgs.IsBottomReached = bottom;
-                chatScorlledEventArgs.IsTopReached = top;
-                this.Scrolled(this, chatScorlledEventArgs);
+                var chatScrolledEventArgs = new ChatScrolledEventArgs(scrollValues.ScrollX, scrollValues.ScrollY);
+                chatScrolledEventArgs.IsBottomReached = bottom;
+                chatScrolledEventArgs.IsTopReached = top;
+                this.Scrolled(this, chatScrolledEventArgs);
             }
         }
 
@@ -2528,7 +2526,7 @@ namespace Syncfusion.Maui.Chat
             }
         }
 
-        private void CardTappedHandler(CardButton cardButton, Card selectedCard, ICardMessage cardMessage, SfGrid actualMessageBorder)
+        private void CardTappedHandler(CardButton cardButton, Card selectedCard, ICardMessage cardMessage, SfGrid cardMessageContainer)
         {
             string text = string.Empty;
             if (cardButton != null)
