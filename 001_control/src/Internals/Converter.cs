@@ -92,7 +92,7 @@ namespace Syncfusion.Maui.Chat.Internals
                     {
                         if (!(chat.ShowIncomingMessageTimestamp || chat.ShowIncomingMessageAuthorName))
                         {
-                            messageTemplate.avatar.IsVisible = false;
+                            messageTemplate.authorAndTimestampView.IsVisible = false;
                             Grid.SetRowSpan(messageTemplate.IncomingMessageAvatarView, 2);
                             Grid.SetRow(messageTemplate.IncomingMessageAvatarView, 0);
                         }

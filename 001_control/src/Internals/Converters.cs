@@ -35,7 +35,7 @@ namespace Syncfusion.Maui.Chat.Internals
 					{
 						if (!chat.ShowOutgoingMessageAuthorName && !chat.ShowOutgoingMessageTimestamp)
 						{
-							outgoingTemplate.avatar.IsVisible = false;
+							outgoingTemplate.authorAndTimestampView.IsVisible = false;
 							Grid.SetRowSpan(outgoingTemplate.OutgoingMessageAvatarView, 2);
 							Grid.SetRow(outgoingTemplate.OutgoingMessageAvatarView, 0);
 						}
@@ -181,8 +181,8 @@ namespace Syncfusion.Maui.Chat.Internals
 				}
 				else 
 				{
-                    var incomingTemplat = parameter as BaseMessageTemplate;
-					var chat = incomingTemplat.Chat;
+                    var incomingTemplate = parameter as BaseMessageTemplate;
+					var chat = incomingTemplate.Chat;
 					if (chat != null && chat.ShowIncomingMessageAuthorName)
 					{
 						var message = value as ITextMessage;
@@ -200,7 +200,7 @@ namespace Syncfusion.Maui.Chat.Internals
 						{
 							message = null;
 							previousMsg = null;
-							incomingTemplat = null;
+							incomingTemplate = null;
 							return chat.ShowIncomingMessageAuthorName;
 						}
 					}

@@ -23,7 +23,7 @@ namespace Syncfusion.Maui.Chat.Internals
 
         internal SfGrid mainGrid;
         internal SfGrid fullMessageView;
-        internal SfStackLayout avatar;
+        internal SfStackLayout authorAndTimestampView;
         internal SfBorder actualMessageBorder;
         internal IncomingMessageAvatarView IncomingMessageAvatarView;
         internal IncomingMessageAuthorView IncomingMessageAuthorView;
@@ -53,9 +53,9 @@ namespace Syncfusion.Maui.Chat.Internals
             this.IncomingMessageAvatarView = new IncomingMessageAvatarView { VerticalOptions = LayoutOptions.End };
             this.IncomingMessageAuthorView = new IncomingMessageAuthorView();
             this.IncomingMessageTimestampView = new IncomingMessageTimestampView();
-            this.avatar = new SfStackLayout { Orientation = StackOrientation.Horizontal, Spacing = 8, Margin = new Thickness(0, 0, 0, 4) };
-            this.avatar.Children.Add(this.IncomingMessageAuthorView);
-            this.avatar.Children.Add(this.IncomingMessageTimestampView);
+            this.authorAndTimestampView = new SfStackLayout { Orientation = StackOrientation.Horizontal, Spacing = 8, Margin = new Thickness(0, 0, 0, 4) };
+            this.authorAndTimestampView.Children.Add(this.IncomingMessageAuthorView);
+            this.authorAndTimestampView.Children.Add(this.IncomingMessageTimestampView);
             this.actualMessageBorder = new SfBorder { StrokeThickness = 0, Stroke = Colors.Transparent, Background = Colors.Transparent, IsVisible = false };
             this.fullMessageView = new SfGrid
             {
@@ -65,7 +65,7 @@ namespace Syncfusion.Maui.Chat.Internals
                     new RowDefinition { Height = GridLength.Auto },
                 },
             };
-            this.fullMessageView.Children.Add(this.avatar);
+            this.fullMessageView.Children.Add(this.authorAndTimestampView);
             this.fullMessageView.Children.Add(this.actualMessageBorder);
             Grid.SetRow(this.actualMessageBorder, 1);
             this.suggestionView = new SuggestionsListView { Margin = new Thickness(0, 8, 0, 0) };

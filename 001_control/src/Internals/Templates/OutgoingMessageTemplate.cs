@@ -23,7 +23,7 @@ namespace Syncfusion.Maui.Chat.Internals
 
         internal SfGrid mainGrid;
         internal SfGrid fullMessageView;
-        internal SfStackLayout avatar;
+        internal SfStackLayout authorAndTimestampView;
         internal SfBorder outgoingActualMessageBorder;
         internal OutgoingMessageAvatarView OutgoingMessageAvatarView;
         internal OutgoingMessageAuthorView OutgoingMessageAuthorView;
@@ -47,9 +47,9 @@ namespace Syncfusion.Maui.Chat.Internals
             this.OutgoingMessageAuthorView = new OutgoingMessageAuthorView();
             this.OutgoingMessageTimestampView = new OutgoingMessageTimestampView();
             this.OutgoingMessageAvatarView = new OutgoingMessageAvatarView { VerticalOptions = LayoutOptions.End };
-            this.avatar = new SfStackLayout { Orientation = StackOrientation.Horizontal, Spacing = 8, HorizontalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 0, 4) };
-            this.avatar.Children.Add(this.OutgoingMessageAuthorView);
-            this.avatar.Children.Add(this.OutgoingMessageTimestampView);
+            this.authorAndTimestampView = new SfStackLayout { Orientation = StackOrientation.Horizontal, Spacing = 8, HorizontalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 0, 4) };
+            this.authorAndTimestampView.Children.Add(this.OutgoingMessageAuthorView);
+            this.authorAndTimestampView.Children.Add(this.OutgoingMessageTimestampView);
             this.outgoingActualMessageBorder = new SfBorder { StrokeThickness = 0, Stroke = Colors.Transparent, Background = Colors.Transparent, IsVisible = false, HorizontalOptions = LayoutOptions.End };
             this.fullMessageView = new SfGrid
             {
@@ -59,7 +59,7 @@ namespace Syncfusion.Maui.Chat.Internals
                     new RowDefinition { Height = GridLength.Auto },
                 },
             };
-            this.fullMessageView.Children.Add(this.avatar);
+            this.fullMessageView.Children.Add(this.authorAndTimestampView);
             this.fullMessageView.Children.Add(this.outgoingActualMessageBorder);
             Grid.SetRow(this.outgoingActualMessageBorder, 1);
 
