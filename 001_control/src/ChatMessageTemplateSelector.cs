@@ -166,8 +166,8 @@ namespace Syncfusion.Maui.Chat
             }
             else if (item is ITimePickerMessage)
             {
-                var datetimeMessage = item as TimePickerMessage;
-                if (datetimeMessage.IsTimePickerInput)
+                var timePicker = item as TimePickerMessage;
+                if (timePicker.IsTimePickerInput)
                 {
                     if ((item as ITextMessage)?.Author == chat.CurrentUser)
                     {

@@ -37,7 +37,7 @@ namespace Syncfusion.Maui.Chat.Internals
         public DateTimeMessageTemplate()
         {
             this.InitializeComponent();
-            InitializeDatePikcer();
+            InitializeDatePicker();
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Syncfusion.Maui.Chat.Internals
         /// <summary>
         /// Initializes the date picker control with custom events and popup configuration.
         /// </summary>
-        private void InitializeDatePikcer()
+        private void InitializeDatePicker()
         {
             this.datePicker = new SfDatePicker();
             this.datePicker.HeightRequest = 320;

@@ -130,10 +130,10 @@ namespace Syncfusion.Maui.Chat.Internals
             }
         }
 
-        private Microsoft.Maui.Controls.ImageSource GetLinkImage(string url)
+        private Microsoft.Maui.Controls.ImageSource GetLinkImage(string htmlCode)
         {
             Regex urlRegex = new Regex("<meta property=\"og:image\".*? content=\"(.*?)\"", RegexOptions.IgnoreCase);
-            Match match = urlRegex.Match(url);
+            Match match = urlRegex.Match(htmlCode);
             if (match.Success && Uri.TryCreate(match.Groups[1].Value, UriKind.Absolute, out Uri imageUri))
                 return Microsoft.Maui.Controls.ImageSource.FromUri(imageUri);
             else

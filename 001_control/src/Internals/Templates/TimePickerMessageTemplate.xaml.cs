@@ -29,7 +29,7 @@ namespace Syncfusion.Maui.Chat.Internals
         public TimePickerMessageTemplate()
         {
             InitializeComponent();
-            this.InitializeTimePikcer();
+            this.InitializeTimePicker();
         }
 
         /// <inheritdoc/>
@@ -68,8 +68,7 @@ namespace Syncfusion.Maui.Chat.Internals
         {
             var messageBindingContext = this.BindingContext as TimePickerMessage;
             string outgoingCaption = new DateTime(this.selectedTime.Ticks).ToString("h:mm tt", CultureInfo.InvariantCulture);
-            var restrict = this.Chat.RaiseSendButtonCommand(outgoingCaption, "TimePickerInputMessage");
-            if (!restrict)
+            if (!this.Chat.RaiseSendButtonCommand(outgoingCaption, "TimePickerInputMessage"))
             {
                 messageBindingContext!.IsMessageContentHiddenAfterSelection = messageBindingContext.HideAfterSelection;
                 if (messageBindingContext.HideAfterSelection && string.IsNullOrEmpty(messageBindingContext.Text))
@@ -93,7 +92,7 @@ namespace Syncfusion.Maui.Chat.Internals
             this.selectedTime = e.NewValue!.Value;
         }
 
-        private void InitializeTimePikcer()
+        private void InitializeTimePicker()
         {
             this.timePicker = new SfTimePicker();
             this.timePicker.HeightRequest = 320;
