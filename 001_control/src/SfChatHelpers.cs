@@ -84,7 +84,7 @@ namespace Syncfusion.Maui.Chat
                 }
                 else if (page.GetType() == typeof(Microsoft.Maui.Controls.NavigationPage))
                 {
-                    if (page as Microsoft.Maui.Controls.NavigationPage is Microsoft.Maui.Controls.NavigationPage navPage && navPage.CurrentPage.Resources.ContainsKey(typeOfMessage))
+                    if (page is Microsoft.Maui.Controls.NavigationPage navPage && navPage.CurrentPage.Resources.ContainsKey(typeOfMessage))
                     {
                         if (navPage.CurrentPage.Resources[typeOfMessage] is Microsoft.Maui.Controls.Style style &&
                             style.Setters.Any(x => x.Property.PropertyName == Microsoft.Maui.Controls.View.BackgroundColorProperty.PropertyName))

@@ -37,7 +37,7 @@ namespace Syncfusion.Maui.Chat.Internals
             }
 
             IncomingMessageTextView.SetStyle(Chat);
-            textMessageBorder.Margin = new Thickness(0, 0, (((Microsoft.Maui.Controls.View)Chat.ChatListView).Width + 48) * 0.2, 0);
+            textMessageBorder.Margin = new Thickness(0, 0, (Chat.ChatListView.Width + 48) * 0.2, 0);
             mainGrid.ColumnDefinitions.Clear();
             mainGrid.ColumnDefinitions = new Microsoft.Maui.Controls.ColumnDefinitionCollection
                     {

@@ -53,7 +53,7 @@ namespace Syncfusion.Maui.Chat.Internals
                 {
                     StrokeShape = new RoundRectangle
                     {
-                        CornerRadius = (double)49
+                        CornerRadius = 49
                     }
                 };
 

@@ -53,20 +53,18 @@ namespace Syncfusion.Maui.Chat
         /// </summary>
         private void WireEvents()
         {
-            if (Handler?.PlatformView is TextView)
+            if (Handler?.PlatformView is TextView nativeEditor)
             {
-                var nativeEditor = Handler.PlatformView as TextView;
-
                 if (chat != null && !chat.AllowMultilineInput)
                 {
                     // To set the "Send" action button
-                    nativeEditor!.ImeOptions = ImeAction.Send;
+                    nativeEditor.ImeOptions = ImeAction.Send;
                     nativeEditor.SetSingleLine(true);
                     nativeEditor.EditorAction += ChatEditorView_EditorAction;
                 }
                 else
                 {
-                    nativeEditor!.ImeOptions = ImeAction.None;
+                    nativeEditor.ImeOptions = ImeAction.None;
                     nativeEditor.SetSingleLine(false);
                     nativeEditor.SetMaxLines(6);
                     nativeEditor.EditorAction -= ChatEditorView_EditorAction;
