@@ -136,7 +136,7 @@ namespace Syncfusion.Maui.Chat
             {
                 return new DataTemplate(() =>
                 {
-                    SfGrid viewCell = new SfGrid()
+                    SfGrid grid = new SfGrid()
                     {
                         Padding = new Thickness(0, 16, 0, 16),
                     };
@@ -148,15 +148,15 @@ namespace Syncfusion.Maui.Chat
                     indicator.SetBinding(ActivityIndicator.ColorProperty, new Binding("LoadMoreIndicatorColor", source: this.Chat!.ChatStyle));
                     indicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsLazyLoading", source: this));
                     indicator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLazyLoading", source: this));
-                    viewCell.Children.Add(indicator);
-                    return viewCell;
+                    grid.Children.Add(indicator);
+                    return grid;
                 });
             }
             else
             {
                 return new DataTemplate(() =>
                 {
-                    SfGrid viewCell = new SfGrid();
+                    SfGrid grid = new SfGrid();
                     loadMoreBorder = new SfBorder()
                     {
                         WidthRequest = 210,
@@ -187,11 +187,11 @@ namespace Syncfusion.Maui.Chat
                     indicator.SetBinding(ActivityIndicator.ColorProperty, new Binding("LoadMoreIndicatorColor", source: this.Chat!.ChatStyle));
                     indicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsLazyLoading", source: this));
                     indicator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLazyLoading", source: this));
-                    viewCell.Children.Add(loadMoreBorder);
-                    viewCell.Children.Add(indicator);
+                    grid.Children.Add(loadMoreBorder);
+                    grid.Children.Add(indicator);
                     SemanticProperties.SetDescription(loadMoreBorder, "Load more button");
                     SemanticProperties.SetHint(loadMoreBorder, "Double tap to load more messages");
-                    return viewCell;
+                    return grid;
                 });
             }
         }
@@ -406,11 +406,11 @@ namespace Syncfusion.Maui.Chat
         private void OnScrolled(object? sender, ScrolledEventArgs e)
         {
             int lastVisibleBodyLine = ScrollRows!.LastBodyVisibleLineIndex, firstBodyLine = ScrollRows.ScrollLineIndex;
-            int headerHeight = Chat!.LoadMoreBehavior == LoadMoreOption.None ? 0 : 1;
+            int headerLine = Chat!.LoadMoreBehavior == LoadMoreOption.None ? 0 : 1;
             int headerTemplateLine = Chat!.LoadMoreBehavior == LoadMoreOption.None && this.HeaderTemplate != null
                          && IsStickyHeader == false ? 1 : 0;
-            int footerHeight = this.FooterTemplate != null && IsStickyFooter == false ? 1 : 0;
-            int lastBodyLine = DataSource.DisplayItems.Count + headerTemplateLine + footerHeight + headerHeight;
+            int footerLine = this.FooterTemplate != null && IsStickyFooter == false ? 1 : 0;
+            int lastBodyLine = DataSource.DisplayItems.Count + headerTemplateLine + footerLine + headerLine;
             
             if (firstBodyLine == 0 && this.headerItem == null && (Chat!.LoadMoreBehavior == LoadMoreOption.Auto || Chat!.LoadMoreBehavior == LoadMoreOption.AutoOnScroll))
             {
@@ -425,7 +425,7 @@ namespace Syncfusion.Maui.Chat
                 isScrolledToBottom = false;
                 Chat?.RaiseChatScrolledEvent(true, false, e);
             }
-            else if (firstBodyLine == headerHeight)
+            else if (firstBodyLine == headerLine)
             {
                 isScrolledToBottom = true;
                 Chat?.RaiseChatScrolledEvent(false, true, e);
