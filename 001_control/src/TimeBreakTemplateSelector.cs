@@ -28,7 +28,7 @@ namespace Syncfusion.Maui.Chat
             }
             else
             {
-                var dataTemplate = new DataTemplate(() =>
+                return new DataTemplate(() =>
                 {
                     var groupResult = item as Syncfusion.Maui.DataSource.Extensions.GroupResult;
                     var strDate = groupResult!.Key.ToString();
@@ -90,8 +90,6 @@ namespace Syncfusion.Maui.Chat
                     label.BackgroundColor = Microsoft.Maui.Graphics.Colors.Transparent;
                     return grid;
                 });
-
-                return dataTemplate;
             }
         }
         #endregion
