@@ -13,7 +13,6 @@ using elvotor.Services;
 using RaldeVex.Services.Firebase.Authenticator;
 using System.Windows.Input;
 using RaldeVex.AppConstants;
-using elvotor.CustomControl;
 using RaldeVex.Utility;
 
 namespace RaldeVex

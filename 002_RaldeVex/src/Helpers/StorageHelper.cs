@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
-using elvotor.ViewModels;
 
 namespace elvotor.Helpers
 {

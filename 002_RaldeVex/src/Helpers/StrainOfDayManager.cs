@@ -1,6 +1,5 @@
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Storage;
-using elvotor.ViewModels;
 using RaldeVex;
 
 namespace elvotor.Helpers

@@ -1,6 +1,5 @@
 using System;
 using RaldeVex.Services.Firebase.Authenticator;
-using RaldeVex.Services.Firebase.Cloud;
 using RaldeVex.Services.Firebase.Database;
 using RaldeVex.Services.Pages;
 using elvotor;

@@ -1,6 +1,5 @@
 using elvotor.ViewModel;
 using RaldeVex.AppConstants;
-using RaldeVex.Models.StorageModel;
 
 namespace elvotor.ViewModel;
 

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using elvotor.Model;
-using RaldeVex.Services.Firebase.Cloud;
 using RaldeVex.Services.Firebase.Database;
 using RaldeVex.Utility.ExtendedMethods;
 using elvotor;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using elvotor;
 using RaldeVex.AppConstants;
 using RaldeVex.Services.Firebase.Database;
-using RaldeVex.Services.Locale;
 using RaldeVex.Services.Messaging;
 using RaldeVex.Services.Navigation;
 using RaldeVex.Utility;

@@ -7,7 +7,6 @@ using elvotor.Helpers;
 using RaldeVex.AppConstants;
 using RaldeVex.Services.Connectivity;
 using RaldeVex.Services.Firebase.Database;
-using RaldeVex.Services.Locale;
 using RaldeVex.Services.Messaging;
 using RaldeVex.Services.Navigation;
 using RaldeVex.Utility;

@@ -7,7 +7,6 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Maui.Alerts;
 using System.Collections.ObjectModel;
-using RaldeVex.Services.Firebase;
 using elvotor;
 using elvotor.Converters;
 using elvotor.Helpers;

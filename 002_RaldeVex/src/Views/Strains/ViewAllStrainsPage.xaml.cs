@@ -6,7 +6,6 @@ using elvotor.Enum;
 using elvotor.Helpers;
 using RaldeVex.AppConstants;
 using RaldeVex.Utility;
-using RaldeVex.Views.Shared;
 
 namespace RaldeVex.Views.Strains;
 

@@ -3,11 +3,9 @@ using Firebase.Database.Query;
 using elvotor;
 using elvotor.AppConstants;
 using elvotor.Repositories;
-using RaldeVex.Helpers.Extension;
 using RaldeVex.Model;
 using RaldeVex.Services.Firebase.Authenticator;
 using RaldeVex.Services.Connectivity;
-using RaldeVex.Shared.ARModel;
 
 namespace RaldeVex.Services.Firebase.Database
 {
