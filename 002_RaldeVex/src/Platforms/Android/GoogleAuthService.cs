@@ -44,7 +44,7 @@ public class GoogleAuthService
         _tcs = new TaskCompletionSource<AuthCredential>();
 
         var signInIntent = _googleSignInClient.SignInIntent;
-        _activity.StartActivityForResult(signInIntent, 9001);
+        _activity.StartActivityForResult(signInIntent, MainActivity.GoogleSignInRequestCode);
 
 
         return _tcs.Task;
