@@ -211,10 +211,10 @@ namespace RaldeVex.Helpers
         {
             //below 3 in rating, should not consider those.
             List<StrainsModel> fsavedstrains = new List<StrainsModel>();
-            foreach (var lin in savedStrains)
+            foreach (var strain in savedStrains)
             {
-                if (lin.ratingscore >= 3 || lin.ratingscore == 0)
-                    fsavedstrains.Add(lin);
+                if (strain.ratingscore >= 3 || strain.ratingscore == 0)
+                    fsavedstrains.Add(strain);
             }
 
             if (!fsavedstrains.Any())

@@ -9,16 +9,16 @@ namespace RaldeVex.Services.Pages
     public class DashboardService
     {
         private FirebasDataBaseService firebaseDatabase;
-        private ParseManager pasManager;
+        private ParseManager parseManager;
         private JsonSerializerSettings _settings;
         const string STRAIN_PREFERENCES = "StrainPreferences";
 
         public Dictionary<string, List<StrainsModel>> CurrentRecommendedStrains;
 
-        public DashboardService(FirebasDataBaseService firebasDataBase, ParseManager pasManager)
+        public DashboardService(FirebasDataBaseService firebasDataBase, ParseManager parseManager)
         {
             this.firebaseDatabase = firebasDataBase;
-            this.pasManager = pasManager;
+            this.parseManager = parseManager;
             _settings = new JsonSerializerSettings { Error = (sender, args) => { Console.WriteLine(args.ErrorContext.Error.Message); args.ErrorContext.Handled = true; } };
 
             CurrentRecommendedStrains = new Dictionary<string, List<StrainsModel>>();
@@ -32,27 +32,27 @@ namespace RaldeVex.Services.Pages
 
                 if (strains.Count <= 0)
                 {
-                    return await StrainExtendedMethod.ProvideRelevantStrains(pasManager);
+                    return await StrainExtendedMethod.ProvideRelevantStrains(parseManager);
                 }
 
                 var strainComparison = await CalculatePreference(strains);
 
                 if (strainComparison.Count >= 4)
                 {
-                    return await StrainExtendedMethod.ProvideRelevantStrains(pasManager, strainComparison);
+                    return await StrainExtendedMethod.ProvideRelevantStrains(parseManager, strainComparison);
                 }
 
-                return await StrainExtendedMethod.ProvideRelevantStrains(pasManager);
+                return await StrainExtendedMethod.ProvideRelevantStrains(parseManager);
             }
 
             var preferencesList = JsonConvert.DeserializeObject<List<WACounterModel>>(Preferences.Get(STRAIN_PREFERENCES, string.Empty), _settings) ?? new List<WACounterModel>();
 
             if (preferencesList.Count >= 4)
             {
-                return CurrentRecommendedStrains = await StrainExtendedMethod.ProvideRelevantStrains(pasManager, preferencesList);
+                return CurrentRecommendedStrains = await StrainExtendedMethod.ProvideRelevantStrains(parseManager, preferencesList);
             }
 
-            return CurrentRecommendedStrains = await StrainExtendedMethod.ProvideRelevantStrains(pasManager);
+            return CurrentRecommendedStrains = await StrainExtendedMethod.ProvideRelevantStrains(parseManager);
         }
 
 
@@ -73,7 +73,7 @@ namespace RaldeVex.Services.Pages
 
         async Task<StrainsModel> SaveNewStrainOfDay()
         {
-            var todayStrain = await pasManager.GetStrainOfDayAsync();
+            var todayStrain = await parseManager.GetStrainOfDayAsync();
             StrainOfDayManagerService.SaveStrainOfDay(todayStrain);
             return todayStrain;
         }

@@ -88,7 +88,7 @@ namespace RaldeVex.Utility.ExtendedMethods
                   .ToList();
         }
 
-        public static async Task<Dictionary<string, List<StrainsModel>>> ProvideRelevantStrains(ParseManager pasManager, IEnumerable<WACounterModel> preferences = null)
+        public static async Task<Dictionary<string, List<StrainsModel>>> ProvideRelevantStrains(ParseManager parseManager, IEnumerable<WACounterModel> preferences = null)
         {
             if (preferences == null)
             {
@@ -102,16 +102,16 @@ namespace RaldeVex.Utility.ExtendedMethods
                 switch (preference.Type)
                 {
                     case "conditions":
-                        await GetRelevantStrains(output, pasManager.GetDashboardConditionDataASync, ConditionDashboardTitlesList.TitleArray, preference);
+                        await GetRelevantStrains(output, parseManager.GetDashboardConditionDataASync, ConditionDashboardTitlesList.TitleArray, preference);
                         break;
                     case "symptoms":
-                        await GetRelevantStrains(output, pasManager.GetDashboardSymptomDataASync, SymptomDashboardTitlesList.TitleArray, preference);
+                        await GetRelevantStrains(output, parseManager.GetDashboardSymptomDataASync, SymptomDashboardTitlesList.TitleArray, preference);
                         break;
                     case "effects":
-                        await GetRelevantStrains(output, pasManager.GetDashboardEffectsDataASync, EffectsDashboardTitlesList.TitleArray, preference);
+                        await GetRelevantStrains(output, parseManager.GetDashboardEffectsDataASync, EffectsDashboardTitlesList.TitleArray, preference);
                         break;
                     case "strain":
-                        await GetRelevantStrains(output, pasManager.GetDashboardStrainTypeListAsync, Array.Empty<string>(), preference, true);
+                        await GetRelevantStrains(output, parseManager.GetDashboardStrainTypeListAsync, Array.Empty<string>(), preference, true);
                         break;
                 }
             }

@@ -15,14 +15,14 @@ namespace RaldeVex.ViewModel.Strains
 {
     public partial class MyStrainViewModel : ObservableObject
     {
-        private readonly FirebasDataBaseService cam;
+        private readonly FirebasDataBaseService firebaseService;
 
         [ObservableProperty]
         private ObservableCollection<StrainsModel> strains;
 
         public MyStrainViewModel(FirebasDataBaseService firebase)
         {
-            cam = firebase;
+            firebaseService = firebase;
             Strains = new ObservableCollection<StrainsModel>();
         }
 
@@ -35,7 +35,7 @@ namespace RaldeVex.ViewModel.Strains
         [RelayCommand]
         async Task DeleteStrain(StrainsModel strain)
         {
-            await cam.DeleteStrainAsync(strain);
+            await firebaseService.DeleteStrainAsync(strain);
             await LoadStrains();
         }
 
@@ -53,9 +53,9 @@ namespace RaldeVex.ViewModel.Strains
 
         private async Task<ObservableCollection<StrainsModel>> GetInformationList()
         {
-            var strains = await cam.GetStrainsAsync();
+            var strains = await firebaseService.GetStrainsAsync();
             // Load StrainRating objects and convert to a dictionary
-            var strandRatingList = await cam.GetStrainRatingStrains();
+            var strandRatingList = await firebaseService.GetStrainRatingStrains();
             var strainRatings = strandRatingList.ToDictionary(r => r.name2); // Assuming name2 is unique
 
             // Match ratings with strains

@@ -92,8 +92,7 @@ public partial class HealthPage
         try
         {
             conditionNoIndexlistView.IsVisible = false;
-            var val = await OrderedConditionsAndSymptomsEnumerable();
-            conditionListView.ItemsSource = val;
+            conditionListView.ItemsSource = await OrderedConditionsAndSymptomsEnumerable();
         }
         catch
         {
@@ -102,11 +101,11 @@ public partial class HealthPage
     }
     private async Task<IOrderedEnumerable<StrainsModel>> OrderedConditionsAndSymptomsEnumerable()
     {
-        var val2 = await _parseManager.GetIndexConditionsDataAsync();
+        var conditionGroups = await _parseManager.GetIndexConditionsDataAsync();
 
-        ObservableCollection<StrainsModel> flattenedDataConditions = new ObservableCollection<StrainsModel>(val2.SelectMany(group => group));
-        var val3 = await _parseManager.GetIndexSymptomsDataAsync();
-        ObservableCollection<StrainsModel> flattenedDataSymptoms = new ObservableCollection<StrainsModel>(val3.SelectMany(group => group));
+        ObservableCollection<StrainsModel> flattenedDataConditions = new ObservableCollection<StrainsModel>(conditionGroups.SelectMany(group => group));
+        var symptomGroups = await _parseManager.GetIndexSymptomsDataAsync();
+        ObservableCollection<StrainsModel> flattenedDataSymptoms = new ObservableCollection<StrainsModel>(symptomGroups.SelectMany(group => group));
 
         var conditionsAndSymptoms = flattenedDataConditions.Concat(flattenedDataSymptoms);
         var conditionsAndSymptomsCollection = new ObservableCollection<StrainsModel>(conditionsAndSymptoms);

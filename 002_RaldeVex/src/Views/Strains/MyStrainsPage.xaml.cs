@@ -63,7 +63,7 @@ public partial class MyStrainsPage : ContentPage
         try
         {
             var strains = await _firebaseService.GetStrainsAsync();
-            var strainavailable = await _firebaseService.GetStrainRatingStrains();
+            var strainRatings = await _firebaseService.GetStrainRatingStrains();
             if (strains is null)
             {
                 listView.ItemsSource = new List<StrainsModel>();
@@ -73,14 +73,14 @@ public partial class MyStrainsPage : ContentPage
             
             foreach (var strain in strains)
             {
-                var ss = strainavailable.FirstOrDefault(x => x.name2 == strain.name2);
-                if (ss != null)
+                var rating = strainRatings.FirstOrDefault(x => x.name2 == strain.name2);
+                if (rating != null)
                 {
                     // Check if ratingscore is > 0, if so ratingavailable is true, otherwise ratingavailable is false
-                    if (ss.ratingscore > 0)
+                    if (rating.ratingscore > 0)
                     {
                         strain.ratingavailable = true;
-                        strain.ratingscore = ss.ratingscore;
+                        strain.ratingscore = rating.ratingscore;
                     }
                     else
                     {
@@ -147,10 +147,10 @@ public partial class MyStrainsPage : ContentPage
     {
         try
         {
-            var strains = e.Parameter as StrainsModel; 
-            if (strains != null)
+            var strain = e.Parameter as StrainsModel; 
+            if (strain != null)
             {
-                await _firebaseService.DeleteStrainAsync(strains);
+                await _firebaseService.DeleteStrainAsync(strain);
                 await Task.Delay(500);
             }
              

@@ -98,10 +98,10 @@ public partial class ViewAllStrainsPage : ContentPage
         try
         {
             var selectedstrain = e.DataItem as StrainsModel;
-            var selectedstrains = await _parseManager.GetCompleteSelectedStrainDataAsync(selectedstrain.name2);
-            var completelistview = new StrainsTemplate(selectedstrains);
+            var strainData = await _parseManager.GetCompleteSelectedStrainDataAsync(selectedstrain.name2);
+            var strainPage = new StrainsTemplate(strainData);
             AnalyticsHelper.LogEvent(AnalyticsOptions.StrainSelected, AnalyticsOptions.ViewAllStrainsPage, selectedstrain.name2);
-            await Navigation.PushAsync(completelistview);
+            await Navigation.PushAsync(strainPage);
             listView.SelectedItem = null;
         }
         catch

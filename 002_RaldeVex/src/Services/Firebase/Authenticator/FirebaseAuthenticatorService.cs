@@ -92,9 +92,9 @@ public class FirebaseAuthenticatorService
 
         var result = await FirebaseAuth.Instance.SignInWithCredentialAsync(authCredential);
 
-        var uu = result.User.ToAbstract(result.AdditionalUserInfo);
+        var user = result.User.ToAbstract(result.AdditionalUserInfo);
 
-        var token = await uu.GetIdTokenResultAsync();
+        var token = await user.GetIdTokenResultAsync();
 
         if (!string.IsNullOrEmpty(token.Token)) {
             Preferences.Set("access_token", token.Token);

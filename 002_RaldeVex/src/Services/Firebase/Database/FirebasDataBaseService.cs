@@ -135,9 +135,9 @@ namespace RaldeVex.Services.Firebase.Database
                         .Child(userId)
                         .OnceAsync<StrainsModel>();
 
-            var sv = saved.FirstOrDefault(s => s.Object.name2 == strainToDelete.name2);
+            var savedStrain = saved.FirstOrDefault(s => s.Object.name2 == strainToDelete.name2);
 
-            if (sv == null)
+            if (savedStrain == null)
             {
                 return;
             }
@@ -145,7 +145,7 @@ namespace RaldeVex.Services.Firebase.Database
             await firebaseClient!.Child("SavedStrains")
                         .Child(userId)
 
-                        .Child(sv!.Key)
+                        .Child(savedStrain!.Key)
                         .DeleteAsync();
         }
 
@@ -164,9 +164,9 @@ namespace RaldeVex.Services.Firebase.Database
 
                 }
 
-                var s = await firebaseClient!.Child("StrainRatings").Child(userId).OnceAsync<StrainsModel>();
+                var ratings = await firebaseClient!.Child("StrainRatings").Child(userId).OnceAsync<StrainsModel>();
 
-                return s.Select(s => s.Object).ToList();
+                return ratings.Select(s => s.Object).ToList();
 
 
             }
