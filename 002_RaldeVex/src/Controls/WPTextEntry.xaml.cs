@@ -82,9 +82,7 @@ public partial class WPTextEntry : StackLayout
 
 	static void HandlePlaceHolderPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 	{
-		WPTextEntry wPTextEntry = ((WPTextEntry)bindable);
-
-		wPTextEntry.TypeAreaEntry.Placeholder = (string)newValue;
+		((WPTextEntry)bindable).TypeAreaEntry.Placeholder = (string)newValue;
 	}
 
 	void EntryText_TextChanged(object sender, TextChangedEventArgs e)

@@ -357,7 +357,6 @@ namespace elvotor.Data
         public static async Task<List<StrainsModel>> RefreshSingleOilDataAsync(string searchinfo)
         {
             searchinfo = searchinfo.ToLower();
-            var Model = new StrainsModel();
             List<StrainsModel> Items = new List<StrainsModel> { };
             var results = await ParseObject.GetQuery("straindatabaseV2LEAN").OrderBy("name").WhereContains("name2", searchinfo).Limit(1000).FindAsync();
             foreach (var result in results)
@@ -371,7 +370,6 @@ namespace elvotor.Data
 
         public static async Task<ObservableCollection<Grouping<object, StrainsModel>>> RefreshIndexSingleOilDataAsync()
         {
-            var Model = new StrainsModel();
             List<StrainsModel> Items = new List<StrainsModel> { };
             var results = await ParseObject.GetQuery("straindatabaseV2LEAN").OrderBy("name").Limit(1000).FindAsync();
             foreach (var result in results)
@@ -387,7 +385,6 @@ namespace elvotor.Data
         public static async Task<List<StrainsModel>> RefreshCompleteSingleOilDataAsync(string searchinfo)
         {
             searchinfo = searchinfo.ToLower();
-            var Model = new StrainsModel();
             List<StrainsModel> Items = new List<StrainsModel> { };
             var results = await ParseObject.GetQuery("straindatabaseV5LEAN").OrderBy("name").WhereContains("name2", searchinfo).Limit(1000).FindAsync();
             foreach (var result in results)
@@ -417,7 +414,6 @@ namespace elvotor.Data
 
         public static async Task<ObservableCollection<Grouping<object, StrainsModel>>> straintypefilter(string straintype)
         {
-            var Model = new StrainsModel();
             List<StrainsModel> Items = new List<StrainsModel> { };
             var results = await ParseObject.GetQuery("straindatabaseV2LEAN").OrderBy("name").Limit(1000).WhereEqualTo("strain", straintype).FindAsync();
             foreach (var result in results)

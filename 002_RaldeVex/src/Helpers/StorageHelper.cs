@@ -11,8 +11,7 @@ namespace elvotor.Helpers
     {
         public static int ReadLocalVariableInt(string variable)
         {
-            int localVariable = Preferences.Get(variable, 0);
-            return localVariable;
+            return Preferences.Get(variable, 0);
         }
 
         public static void SaveLocalVariable(string variable, string value)

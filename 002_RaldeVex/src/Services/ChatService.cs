@@ -21,8 +21,7 @@ public class ChatService : IChatService
         var response = await client.PostAsync(AppConstants.FirebaseConstants.StrainRecommendationLink, content);
 
         if (response.IsSuccessStatusCode) {
-            var data = JsonConvert.DeserializeObject<StrainChatResponse>(await response.Content.ReadAsStringAsync());
-            return data;
+            return JsonConvert.DeserializeObject<StrainChatResponse>(await response.Content.ReadAsStringAsync());
         }
         else {
             throw new Exception("Error: " + response.StatusCode);

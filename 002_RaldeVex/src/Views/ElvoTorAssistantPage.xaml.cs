@@ -61,7 +61,6 @@ public partial class ElvoTorAssistantPage : ContentPage
         try
         {
             e.HideAfterSelection = false;
-            var selectedItem = e.SelectedItem;
         }
         catch (Exception ex)
         {

@@ -96,8 +96,7 @@ public partial class QuickNoteAddPage : ContentPage
 
         try
         {
-            var strain = SelectedItem;
-            SaveNote(strain);
+            SaveNote(SelectedItem);
             listView.SelectedItem = null;
         }
         catch

@@ -147,8 +147,7 @@ namespace RaldeVex.ViewModel.Home
         {
             try
             {
-                var res = await _firebaseDataBaseService.GetStrainRatingStrains();
-                var savedStrains = res;
+                var savedStrains = await _firebaseDataBaseService.GetStrainRatingStrains();
                 var ratings = await App.StrainRateDB.GetRatingsAsync();
                 if (ratings == null || ratings.Count() < 1)
                 {

@@ -173,12 +173,10 @@ namespace RaldeVex.ViewModel.Strains
 
                 var mergedStrains = dashboard.CurrentRecommendedStrains.Values.SelectMany(x => x).ToList();
 
-                var distinctStrains = mergedStrains
+                return mergedStrains
                     .GroupBy(p => p.name2)
                     .Select(g => g.First())
                     .ToList();
-
-                return distinctStrains;
 
             }
             catch (Exception)

@@ -64,9 +64,7 @@ public partial class HealthPage
 
         var conditionsAndSymptoms = symptoms.Concat(conditions);
         var conditionsAndSymptomsCollection = new ObservableCollection<StrainsModel>(conditionsAndSymptoms);
-        IOrderedEnumerable<StrainsModel> combinedAndSortedData = conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
-
-        return combinedAndSortedData;
+        return conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
     }
 
     private async void Condition_OnTapped(object sender, TappedEventArgs e)
@@ -109,9 +107,7 @@ public partial class HealthPage
 
         var conditionsAndSymptoms = flattenedDataConditions.Concat(flattenedDataSymptoms);
         var conditionsAndSymptomsCollection = new ObservableCollection<StrainsModel>(conditionsAndSymptoms);
-        IOrderedEnumerable<StrainsModel> combinedAndSortedData = conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
-
-        return combinedAndSortedData;
+        return conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
     }
 
     private async void Reload_Clicked(object sender, EventArgs e)

@@ -126,8 +126,7 @@ public partial class QuickStrainAddPage : ContentPage
             StrainsModel selectedStrain = new StrainsModel();
             try
             {
-                var SelectedStrainData = await _parseManager.GetCompleteSelectedStrainDataAsync(strain.name2);
-                selectedStrain = SelectedStrainData;
+                selectedStrain = await _parseManager.GetCompleteSelectedStrainDataAsync(strain.name2);
 
             }
             catch

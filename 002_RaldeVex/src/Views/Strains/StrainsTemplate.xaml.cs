@@ -98,8 +98,7 @@ public partial class StrainsTemplate : ContentPage
             stacklayout.Children.Add(labelheader);
             stacklayout.Children.Add(descriptionlabel);
 
-            var viewcell1 = new ViewCell { View = stacklayout };
-            TableViewSection.Add(viewcell1);
+            TableViewSection.Add(new ViewCell { View = stacklayout });
         }
     }
 

@@ -459,11 +459,9 @@ namespace RaldeVex.Services.Firebase.Database
                     return null!;
                 }
 
-                var questions = await firebaseClient!.Child("CannabisUses")
+                return await firebaseClient!.Child("CannabisUses")
                     .Child(userId)
                     .PostAsync(question);
-
-                return questions;
             }
             catch (Exception e)
             {
