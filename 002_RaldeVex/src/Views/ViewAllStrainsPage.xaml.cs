@@ -44,7 +44,7 @@ public partial class ViewAllStrainsPage : ContentPage
             listView.DataSource.GroupDescriptors.Add(new Syncfusion.Maui.DataSource.GroupDescriptor()
             {
                 PropertyName = "StrainName",
-                KeySelector = (obj1) => (char.ToUpper((obj1 as StrainsModel).name2[0]))
+                KeySelector = (item) => (char.ToUpper((item as StrainsModel).name2[0]))
             });
             listView.IsVisible = true;
         }

@@ -16,9 +16,9 @@ public partial class HealthPage
             conditionListView.DataSource.GroupDescriptors.Add(new Syncfusion.Maui.DataSource.GroupDescriptor()
             {
                 PropertyName = "Group",
-                KeySelector = (obj1) =>
+                KeySelector = (item) =>
                 {
-                    return (obj1 as StrainsModel).Group;
+                    return (item as StrainsModel).Group;
                 },
             });
         });

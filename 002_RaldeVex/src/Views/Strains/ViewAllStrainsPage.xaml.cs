@@ -59,10 +59,10 @@ public partial class ViewAllStrainsPage : ContentPage
             listView.DataSource.GroupDescriptors.Add(new GroupDescriptor()
             {
                 PropertyName = "StrainName",
-                KeySelector = (object obj1) =>
+                KeySelector = (object item) =>
                 {
-                    var item = (obj1 as StrainsModel);
-                    return char.ToUpper(item.name2[0]);
+                    var strain = (item as StrainsModel);
+                    return char.ToUpper(strain.name2[0]);
                 }
             });
 
