@@ -16,9 +16,9 @@ public partial class HealthPage
             conditionListView.DataSource.GroupDescriptors.Add(new Syncfusion.Maui.DataSource.GroupDescriptor()
             {
                 PropertyName = "Group",
-                KeySelector = (obj1) =>
+                KeySelector = (item) =>
                 {
-                    return (obj1 as StrainsModel).Group;
+                    return (item as StrainsModel).Group;
                 },
             });
         });
@@ -64,9 +64,7 @@ public partial class HealthPage
 
         var conditionsAndSymptoms = symptoms.Concat(conditions);
         var conditionsAndSymptomsCollection = new ObservableCollection<StrainsModel>(conditionsAndSymptoms);
-        IOrderedEnumerable<StrainsModel> combinedAndSortedData = conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
-
-        return combinedAndSortedData;
+        return conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
     }
 
     private async void Condition_OnTapped(object sender, TappedEventArgs e)
@@ -92,8 +90,7 @@ public partial class HealthPage
         try
         {
             conditionNoIndexlistView.IsVisible = false;
-            var val = await OrderedConditionsAndSymptomsEnumerable();
-            conditionListView.ItemsSource = val;
+            conditionListView.ItemsSource = await OrderedConditionsAndSymptomsEnumerable();
         }
         catch
         {
@@ -102,17 +99,15 @@ public partial class HealthPage
     }
     private async Task<IOrderedEnumerable<StrainsModel>> OrderedConditionsAndSymptomsEnumerable()
     {
-        var val2 = await _parseManager.GetIndexConditionsDataAsync();
+        var conditionGroups = await _parseManager.GetIndexConditionsDataAsync();
 
-        ObservableCollection<StrainsModel> flattenedDataConditions = new ObservableCollection<StrainsModel>(val2.SelectMany(group => group));
-        var val3 = await _parseManager.GetIndexSymptomsDataAsync();
-        ObservableCollection<StrainsModel> flattenedDataSymptoms = new ObservableCollection<StrainsModel>(val3.SelectMany(group => group));
+        ObservableCollection<StrainsModel> flattenedDataConditions = new ObservableCollection<StrainsModel>(conditionGroups.SelectMany(group => group));
+        var symptomGroups = await _parseManager.GetIndexSymptomsDataAsync();
+        ObservableCollection<StrainsModel> flattenedDataSymptoms = new ObservableCollection<StrainsModel>(symptomGroups.SelectMany(group => group));
 
         var conditionsAndSymptoms = flattenedDataConditions.Concat(flattenedDataSymptoms);
         var conditionsAndSymptomsCollection = new ObservableCollection<StrainsModel>(conditionsAndSymptoms);
-        IOrderedEnumerable<StrainsModel> combinedAndSortedData = conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
-
-        return combinedAndSortedData;
+        return conditionsAndSymptomsCollection.OrderBy(x => x.Shortname);
     }
 
     private async void Reload_Clicked(object sender, EventArgs e)

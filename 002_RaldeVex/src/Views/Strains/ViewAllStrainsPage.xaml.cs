@@ -6,7 +6,6 @@ using elvotor.Enum;
 using elvotor.Helpers;
 using RaldeVex.AppConstants;
 using RaldeVex.Utility;
-using RaldeVex.Views.Shared;
 
 namespace RaldeVex.Views.Strains;
 
@@ -60,10 +59,10 @@ public partial class ViewAllStrainsPage : ContentPage
             listView.DataSource.GroupDescriptors.Add(new GroupDescriptor()
             {
                 PropertyName = "StrainName",
-                KeySelector = (object obj1) =>
+                KeySelector = (object item) =>
                 {
-                    var item = (obj1 as StrainsModel);
-                    return char.ToUpper(item.name2[0]);
+                    var strain = (item as StrainsModel);
+                    return char.ToUpper(strain.name2[0]);
                 }
             });
 
@@ -99,10 +98,10 @@ public partial class ViewAllStrainsPage : ContentPage
         try
         {
             var selectedstrain = e.DataItem as StrainsModel;
-            var selectedstrains = await _parseManager.GetCompleteSelectedStrainDataAsync(selectedstrain.name2);
-            var completelistview = new StrainsTemplate(selectedstrains);
+            var strainData = await _parseManager.GetCompleteSelectedStrainDataAsync(selectedstrain.name2);
+            var strainPage = new StrainsTemplate(strainData);
             AnalyticsHelper.LogEvent(AnalyticsOptions.StrainSelected, AnalyticsOptions.ViewAllStrainsPage, selectedstrain.name2);
-            await Navigation.PushAsync(completelistview);
+            await Navigation.PushAsync(strainPage);
             listView.SelectedItem = null;
         }
         catch
