@@ -126,8 +126,7 @@ namespace StandIn.Device
                     b.Text("--- menu ---");
                     foreach (var item in shell.FlyoutItems)
                     {
-                        var it = item;
-                        b.Text(it.ShownName, new ConsoleAction { Tap = () => { shell.FlyoutIsPresented = false; shell.CurrentItem = it; } }, it is MenuShellItem m ? (Element)m.MenuItem : it);
+                        b.Text(item.ShownName, new ConsoleAction { Tap = () => { shell.FlyoutIsPresented = false; shell.CurrentItem = item; } }, item is MenuShellItem m ? (Element)m.MenuItem : item);
                     }
                 }
                 if (shell?.CurrentItem is { } current && Shell.GetTabBarIsVisible(page) && current.Items.Count(s => s.IsVisible) > 1)

@@ -188,8 +188,7 @@ namespace StandIn.Device
                 foreach (var item in items)
                 {
                     var cell = lv.RealizeCell(item);
-                    var g = group;
-                    Block(new ConsoleAction { Tap = () => lv.NotifyRowTapped(g, item), Swipe = ContextAction(cell) }, cell, () => View(cell));
+                    Block(new ConsoleAction { Tap = () => lv.NotifyRowTapped(group, item), Swipe = ContextAction(cell) }, cell, () => View(cell));
                 }
             }
             View(lv.FooterElement ?? (object)(lv.Footer as string));

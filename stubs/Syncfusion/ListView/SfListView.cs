@@ -489,15 +489,14 @@ namespace Syncfusion.Maui.ListView
                     continue;
                 }
 
-                var line = item;
                 var action = new StandIn.Device.ConsoleAction
                 {
-                    Tap = line.Tap,
-                    DoubleTap = line.DoubleTap,
-                    Hold = line.LongPress,
-                    Swipe = AllowSwiping ? () => line.Swipe(EndSwipeTemplate != null || StartSwipeTemplate == null ? SwipeDirection.Left : SwipeDirection.Right) : null,
+                    Tap = item.Tap,
+                    DoubleTap = item.DoubleTap,
+                    Hold = item.LongPress,
+                    Swipe = AllowSwiping ? () => item.Swipe(EndSwipeTemplate != null || StartSwipeTemplate == null ? SwipeDirection.Left : SwipeDirection.Right) : null,
                 };
-                screen.Block(action, line, () => screen.View(line.Content));
+                screen.Block(action, item, () => screen.View(item.Content));
             }
         }
 
