@@ -97,7 +97,7 @@ namespace Microsoft.Maui.Controls
                 result = new SolidColorBrush((Color)c); return true;
             }
             // Named values: LayoutOptions.Center, Keyboard.Numeric, ...
-            var named = (object)target.GetField(s, BindingFlags.Public | BindingFlags.Static)?.GetValue(null) ?? target.GetProperty(s, BindingFlags.Public | BindingFlags.Static)?.GetValue(null);
+            var named = target.GetField(s, BindingFlags.Public | BindingFlags.Static)?.GetValue(null) ?? target.GetProperty(s, BindingFlags.Public | BindingFlags.Static)?.GetValue(null);
             if (named != null && target.IsInstanceOfType(named)) { result = named; return true; }
             if (Implicit(s, target, out result)) return true;
             // Definition lists such as "*,Auto,2*": a collection of items built from a GridLength each.
